@@ -1,0 +1,105 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Both callbacks are optional; a null one means the dialog only closes.
+/// </summary>
+public class AlertQuitGameMenuParams : Window2Params {
+	public AlertMenu.ClickAction yesFunc;
+	public AlertMenu.ClickAction noFunc;
+}
+
+public class AlertQuitGameMenu : Window2 {
+	
+	//buttons
+	public InputElement yesButton;
+	public InputElement noButton;
+	public MenuSelector menuSelector;
+	
+	AlertQuitGameMenuParams param;
+
+    protected override void Enable()
+	{
+		yesButton.inputAction 			 += OnInputAction;
+		noButton.inputAction 	 += OnInputAction;
+
+        menuSelector.onSelectMenuItem += OnSelectMenuItem;
+    }
+	
+	protected override void Disable()
+	{
+		yesButton.inputAction     -= OnInputAction;
+		noButton.inputAction 	 -= OnInputAction;
+
+        menuSelector.onSelectMenuItem -= OnSelectMenuItem;
+    }
+
+
+    void OnSelectMenuItem(string itemId)
+    {
+        switch (itemId)
+        {
+            case "Yes":
+                SelectYes();
+                break;
+            case "No":
+                SelectNo();
+                break;
+        }
+    }
+	
+	void SelectYes()
+	{
+		// Yes leaves Time.timeScale as it is, while No resets it to 1.
+		CloseSelf();
+		if (param != null && param.yesFunc != null)
+		{
+			param.yesFunc();
+		}
+	}
+	
+	void SelectNo()
+	{
+        Time.timeScale = 1f;
+		CloseSelf();
+		if (param != null && param.noFunc != null)
+		{
+			param.noFunc();
+		}
+	}
+	
+	void Update()
+	{
+		// Escape counts as No.
+		if (Input.GetKey(KeyCode.Escape))
+		{
+			SelectNo();
+		}
+	}
+	
+	void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
+	{
+		if (action == InputElement.InputAction.UP)
+		{
+            // Buttons act only on release (UP).
+            if (target == yesButton)
+			{
+				SelectYes();
+			}
+			else if (target == noButton)
+			{
+				SelectNo();
+			}
+		}
+	}
+	
+	protected override IEnumerator ProcessOpen(Window2Params parameters)
+	{
+		// A null parameter casts to null, and then both answers only close the dialog.
+		param = (AlertQuitGameMenuParams) parameters;
+		
+		OnOpenComplete();
+		
+		yield break;
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// LOCAL is zero, so an unset mode defaults to LOCAL.
+/// </summary>
+public enum GameMode
+{
+    LOCAL,
+    SERVER,
+    TRAINING
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Extends IJSONEntity, so every criterion must also populate itself from JSON.
+/// </summary>
+public interface ICriteria : IJSONEntity {
+    void Call();
+    bool IsMet();
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Write side of JSON handling; IJSONEntity is the matching read side.
+/// </summary>
+public interface IJSONEncodable {
+    string ConvertToJSON();
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Local is zero, so an unset mode defaults to Local.
+/// </summary>
+public enum ServerMode {
+	Local,
+	Dev,
+	Server
+}
