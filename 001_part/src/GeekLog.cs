@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// wrapper for UnityEngine.Debug, with support for "vararg" style statements

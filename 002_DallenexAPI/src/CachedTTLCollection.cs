@@ -65,6 +65,7 @@ public class CachedTTLCollection<T> where T: class, IJSONEntity, IJSONEncodable,
 			if(!string.IsNullOrEmpty(jsonString)) {
 				current = new JSONTTLData<T>();
 				current.PopulateFromJSON(new JSONWrapper(jsonString));
+				data.Add(current);
 			}
 		}
 		
@@ -72,11 +73,11 @@ public class CachedTTLCollection<T> where T: class, IJSONEntity, IJSONEncodable,
 	}
 	
 	public T Get(string key) {
-		RemoveExpired();
-		
 		JSONTTLData<T> current = Current(key);
 		
-		return current == null ? null : current.data;
+		RemoveExpired();
+		
+		return current == null || current.expired ? null : current.data;
 	}
 	
 	public void Set(string key, T item, int ttl) {

@@ -16,12 +16,12 @@ public class FacebookDefinition : IJSONEntity
 
 	public void PopulateFromJSON(JSONWrapper json)
 	{
-		json.Get<string>("postToWallText", ref this.postToWallText);
-		json.Get<string>("link", ref this.link);
-		json.Get<string>("name", ref this.name);
-		json.Get<string>("description", ref this.description);
-		json.Get<string>("caption", ref this.caption);
-		json.Get<string>("requestText", ref this.requestText);
+		json.Get("postToWallText", ref this.postToWallText);
+		json.Get("link", ref this.link);
+		json.Get("name", ref this.name);
+		json.Get("description", ref this.description);
+		json.Get("caption", ref this.caption);
+		json.Get("requestText", ref this.requestText);
 	}
 }
 

@@ -1,0 +1,26 @@
+// Stand-in for Unity's AnimationClip and AudioClip: named assets with no data.
+using System;
+
+namespace UnityEngine
+{
+    public sealed class AnimationClip : Object
+    {
+        public AnimationClip()
+        {
+            name = "";
+        }
+    }
+
+    public sealed class AudioClip : Object
+    {
+        internal AudioClip()
+        {
+            name = "";
+        }
+
+        internal AudioClip(string name)
+        {
+            this.name = name;
+        }
+    }
+}

@@ -1,0 +1,79 @@
+// Stand-in for the Unity engine's UnityEngine.WWW: a real HTTP GET through HttpClient, run on the thread pool.
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// The request starts when the object is made and runs on the thread pool; isDone turns true when
+    /// it ends. error is null on success, else the failure's message or the status ("404 Not Found").
+    /// Nothing here is an asset bundle, so assetBundle is always null.
+    /// </summary>
+    public sealed class WWW
+    {
+        static readonly HttpClient client = new HttpClient();
+
+        readonly string requestUrl;
+        volatile bool done;
+        byte[] data;
+        string failure;
+
+        WWW(string url)
+        {
+            requestUrl = url;
+            Task.Run(Fetch);
+        }
+
+        async Task Fetch()
+        {
+            try
+            {
+                using (HttpResponseMessage response = await client.GetAsync(requestUrl).ConfigureAwait(false))
+                {
+                    data = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                    if (!response.IsSuccessStatusCode)
+                        failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
+            }
+            catch (Exception e)
+            {
+                failure = e.Message;
+            }
+            finally
+            {
+                done = true;
+            }
+        }
+
+        /// <summary>A request for the URL; the version is ignored, as nothing is cached here.</summary>
+        public static WWW LoadFromCacheOrDownload(string url, int version)
+        {
+            return new WWW(url);
+        }
+
+        public string url { get { return requestUrl; } }
+
+        public bool isDone { get { return done; } }
+
+        public float progress { get { return done ? 1f : 0f; } }
+
+        public string error { get { return done ? failure : null; } }
+
+        public byte[] bytes { get { return done && data != null ? data : Array.Empty<byte>(); } }
+
+        /// <summary>The body as UTF-8, without a byte order mark.</summary>
+        public string text
+        {
+            get
+            {
+                if (!done || data == null) return "";
+                int skip = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;
+                return Encoding.UTF8.GetString(data, skip, data.Length - skip);
+            }
+        }
+
+        public AssetBundle assetBundle { get { return null; } }
+    }
+}
