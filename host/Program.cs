@@ -9,6 +9,7 @@ static class Program
     static int Main(string[] args)
     {
         string scene = args.Length > 0 ? args[0] : "InitLoadScene";
+        Backend.Start();
         Engine.sceneCameraCreated += camera =>
         {
             Type handler = Type.GetType("CameraInputHandler, Game");

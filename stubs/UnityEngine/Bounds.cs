@@ -14,12 +14,7 @@ namespace UnityEngine
             extentsValue = size * 0.5f;
         }
 
-        public Vector3 center { get { return centerValue; } set { centerValue = value; } }
         public Vector3 size { get { return extentsValue * 2f; } set { extentsValue = value * 0.5f; } }
-        public Vector3 extents { get { return extentsValue; } set { extentsValue = value; } }
-        public Vector3 min { get { return centerValue - extentsValue; } }
-        public Vector3 max { get { return centerValue + extentsValue; } }
 
-        public override string ToString() { return "Center: " + centerValue + ", Extents: " + extentsValue; }
     }
 }

@@ -17,10 +17,5 @@ namespace UnityEngine
         {
             name = "";
         }
-
-        internal AudioClip(string name)
-        {
-            this.name = name;
-        }
     }
 }

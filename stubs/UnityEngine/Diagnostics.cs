@@ -40,11 +40,6 @@ namespace UnityEngine
             lock (all) all.Clear();
         }
 
-        public void Remove()
-        {
-            lock (all) all.Remove(this);
-        }
-
         internal static void Add(string text)
         {
             lock (all) all.Add(new CrashReport(DateTime.Now, text));

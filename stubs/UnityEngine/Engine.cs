@@ -105,7 +105,7 @@ namespace UnityEngine
         internal static MethodInfo FindMethod(Type type, string name)
         {
             if (methods.TryGetValue((type, name), out MethodInfo found)) return found;
-            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
             {
                 found = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
                 if (found != null) break;
@@ -115,7 +115,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message method by name, as Unity does; an exception is logged and the frame goes on.</summary>
-        internal static object Send(Component c, string message)
+        internal static object Send(Object c, string message)
         {
             MethodInfo m = FindMethod(c.GetType(), message);
             if (m == null) return null;

@@ -21,12 +21,8 @@ namespace UnityEngine
             { "Dallenex_Scroll", 11 },
         };
 
-        int mask;
 
-        public int value { get { return mask; } set { mask = value; } }
 
-        public static implicit operator int(LayerMask m) { return m.mask; }
-        public static implicit operator LayerMask(int i) { LayerMask m = new LayerMask(); m.mask = i; return m; }
 
         // -1 for an unknown name, as in Unity.
         public static int NameToLayer(string layerName)

@@ -33,7 +33,7 @@ namespace UnityEngine
 
         public Bounds bounds { get; set; }
 
-        public void RecalculateBounds()
+        void RecalculateBounds()
         {
             if (verticesValue.Length == 0)
             {

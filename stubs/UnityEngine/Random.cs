@@ -5,19 +5,12 @@ namespace UnityEngine
 {
     public static class Random
     {
-        static System.Random rng = new System.Random();
-
-        internal static void InitState(int seed) { rng = new System.Random(seed); }
-
-        public static float value
-        {
-            get { return rng.Next(0, 0x1000001) / (float)0x1000000; }
-        }
+        static readonly System.Random rng = new System.Random();
 
         // Both ends inclusive.
         public static float Range(float min, float max)
         {
-            return min + (max - min) * value;
+            return min + (max - min) * (rng.Next(0, 0x1000001) / (float)0x1000000);
         }
 
         // min inclusive, max exclusive; min when they are equal; (max, min] when max < min.

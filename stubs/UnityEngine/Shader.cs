@@ -50,14 +50,6 @@ namespace UnityEngine
             name = "";
         }
 
-        public Material(Material source)
-        {
-            shader = source.shader;
-            color = source.color;
-            mainTexture = source.mainTexture;
-            name = source.name;
-        }
-
         public Shader shader { get; set; }
         public Color color { get; set; }
         public Texture mainTexture { get; set; }

@@ -19,12 +19,6 @@ namespace UnityEngine
         {
         }
 
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
-
         public void ReadPixels(Rect source, int destX, int destY)
         {
         }
@@ -40,20 +34,11 @@ namespace UnityEngine
         {
         }
 
-        public RenderTexture(int width, int height, int depth)
-        {
-            this.width = width;
-            this.height = height;
-            this.depth = depth;
-        }
-
-        public int depth { get; set; }
-
         public static RenderTexture active { get; set; }
 
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer)
         {
-            return new RenderTexture(width, height, depthBuffer);
+            return new RenderTexture { width = width, height = height };
         }
 
         public static void ReleaseTemporary(RenderTexture temp)
