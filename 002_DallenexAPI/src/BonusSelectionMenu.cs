@@ -19,7 +19,7 @@ public class BonusSelectionMenu : Window2
 	{
 		switch(action)
 		{
-		case InputElement.InputAction.Pressed:
+		case InputElement.InputAction.PRESS:
 			// Only the continue button closes the dialog; other pressed elements are ignored.
 			if(target == continueButton)
 			{

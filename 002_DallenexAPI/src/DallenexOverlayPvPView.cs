@@ -166,7 +166,7 @@ public class DallenexOverlayPvPView : DallenexOverlayFacebookListView {
 	{
 		base.HandleinputAction (element, action, input);
 
-		if(action != InputElement.InputAction.Action)
+		if(action != InputElement.InputAction.SELECT)
 			return;
 
 		PvPLabel pvpLabel = element.GetComponent<PvPLabel>();

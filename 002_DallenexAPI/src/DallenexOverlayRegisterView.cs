@@ -47,7 +47,7 @@ public class DallenexOverlayRegisterView : BaseDallenexView {
 
 	void HandleOptinButtonAction (InputElement element, InputElement.InputAction action, IInput input)
 	{
-		if(action == InputElement.InputAction.Action) {
+		if(action == InputElement.InputAction.SELECT) {
 			optIn = !optIn;
 		}
 	}
@@ -85,17 +85,17 @@ public class DallenexOverlayRegisterView : BaseDallenexView {
 	}
 
 	void HandleTermsInputAction (InputElement element, InputElement.InputAction action, IInput input) {
-		if(action == InputElement.InputAction.Action) {
+		if(action == InputElement.InputAction.SELECT) {
 		}
 	}
 
 	void HandleTermsPolicyAction (InputElement element, InputElement.InputAction action, IInput input) {
-		if(action == InputElement.InputAction.Action) {
+		if(action == InputElement.InputAction.SELECT) {
 		}
 	}
 
 	void HandleSubmitButtonInputAction (InputElement element, InputElement.InputAction action, IInput input) {
-		if(action == InputElement.InputAction.Action) {
+		if(action == InputElement.InputAction.SELECT) {
 			SubmitForm();
 		}
 	}

@@ -78,7 +78,7 @@ public class DallenexOverlayWelcomeView : BaseDallenexView {
 
 	void HandleInputAction (InputElement element, InputElement.InputAction action, IInput input) {
 
-		if(action != InputElement.InputAction.Action)
+		if(action != InputElement.InputAction.SELECT)
 			return;
 
 		if(element == loginButton) {
@@ -122,7 +122,7 @@ public class DallenexOverlayWelcomeView : BaseDallenexView {
 
 	void HandleFacebookButton (InputElement element, InputElement.InputAction action, IInput input) {
 
-		if(action != InputElement.InputAction.Action)
+		if(action != InputElement.InputAction.SELECT)
 			return;
 
 		// Logs in if there is no session; otherwise starts from the existing session.

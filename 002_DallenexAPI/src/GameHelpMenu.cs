@@ -65,7 +65,7 @@ public class GameHelpMenu : Window2
 
 	void OnInputAction (InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.Select)
+		if (action == InputElement.InputAction.SELECT)
 		{
 			if (target == continueButton)
 			{

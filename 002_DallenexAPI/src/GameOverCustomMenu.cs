@@ -80,7 +80,7 @@ public class GameOverCustomMenu : Window2
 	
 	void OnInputAction (InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.Select)
+		if (action == InputElement.InputAction.SELECT)
 		{
 			if (target == playAgainButton)
 			{

@@ -48,7 +48,7 @@ public class GameOverDallenexStatsMenu : Window2
 
 	void OnInputAction (InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.Select)
+		if (action == InputElement.InputAction.SELECT)
 		{
 			if (target == okButton)
 			{

@@ -199,7 +199,7 @@ public class GameOverMenu : Window2
 
 	void OnInputAction (InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.Select)
+		if (action == InputElement.InputAction.SELECT)
 		{
 			if (target == playAgainButton)
 			{

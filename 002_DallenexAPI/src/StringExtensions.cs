@@ -9,4 +9,12 @@ public static class StringExtensions
 	{
 		return WebUtility.HtmlDecode(s);
 	}
+
+	/// <summary>
+	/// Pads the string on the left with zeros to the length given, e.g. "7" to "007".
+	/// </summary>
+	public static string ZeroPadLeft(this string s, int length)
+	{
+		return s.PadLeft(length, '0');
+	}
 }

@@ -34,6 +34,12 @@ namespace UnityEngine
             return ViewportToWorldPoint(new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z));
         }
 
+        /// <summary>The ray from the camera through that screen point, along the camera's forward axis.</summary>
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            return new Ray(ScreenToWorldPoint(position), transform.forward);
+        }
+
         public void Render() { }
     }
 

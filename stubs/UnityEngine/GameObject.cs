@@ -68,6 +68,30 @@ namespace UnityEngine
             return null;
         }
 
+        public T[] GetComponents<T>() where T : Component
+        {
+            List<T> found = new List<T>();
+            foreach (Component c in components)
+                if (c is T t && c.IsAlive()) found.Add(t);
+            return found.ToArray();
+        }
+
+        /// <summary>Calls the method of that name taking one argument (or none) on each script of this object.</summary>
+        public void SendMessage(string methodName, object value)
+        {
+            foreach (Component c in components.ToArray())
+            {
+                if (!(c is MonoBehaviour m) || !m.IsAlive()) continue;
+                for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                {
+                    System.Reflection.MethodInfo method = t.GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                    if (method == null) continue;
+                    method.Invoke(c, method.GetParameters().Length == 0 ? null : new[] { value });
+                    break;
+                }
+            }
+        }
+
         public T GetComponentInChildren<T>() where T : Component
         {
             T[] all = GetComponentsInChildren<T>();

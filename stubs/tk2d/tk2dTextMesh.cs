@@ -1,0 +1,22 @@
+// Stand-in for 2D Toolkit's text mesh: it keeps its settings, and Commit shows the text as the
+// screen would, by printing "NAME: text".
+using System;
+using UnityEngine;
+
+public class tk2dTextMesh : MonoBehaviour
+{
+	public string text { get; set; } = string.Empty;
+	public Color color { get; set; } = Color.white;
+	public Color color2 { get; set; } = Color.white;
+	public bool useGradient { get; set; }
+	public Vector3 scale { get; set; } = Vector3.one;
+	public TextAnchor anchor { get; set; }
+	public int maxChars { get; set; } = 16;
+	public tk2dFontData font { get; set; }
+	public bool kerning { get; set; }
+
+	public void Commit()
+	{
+		Console.WriteLine(name + ": " + text);
+	}
+}
