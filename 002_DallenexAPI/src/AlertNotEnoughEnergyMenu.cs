@@ -52,14 +52,17 @@ public class AlertNotEnoughEnergyMenu : Window2
     private void SelectFreeEnergy()
     {
         // False means no video could be shown. The no-videos alert then opens with empty params,
-        // so its store button goes to the energy menu and its close runs nothing.
+        // so its store button goes to the energy menu and its close runs nothing. Opening it on
+        // this window's manager closes this window; otherwise it closes itself.
         if (!ChartboostHandler.ShowRewardedVideo("energy"))
         {
             WindowManager2 eam = WindowManager2.GetInstance("Alerts");
             eam.OpenWindow("AlertNoVideosAvailableMenu", new AlertNoVideosAvailableMenuParams());
         }
-        // This window closes whether or not the video started.
-        CloseSelf();
+        else
+        {
+            CloseSelf();
+        }
     }
 
     private void Close()

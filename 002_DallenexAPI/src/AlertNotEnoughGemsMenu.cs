@@ -108,8 +108,8 @@ public class AlertNotEnoughGemsMenu : Window2
                     break;
                 }
             }
-            // With type still INVALID, the store opens instead.
-            if (type == IAPManager.IAP.INVALID)
+            // With type still NONE, the store opens instead.
+            if (type == IAPManager.IAP.NONE)
             {
                 GoToStore();
             }

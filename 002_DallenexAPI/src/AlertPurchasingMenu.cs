@@ -9,7 +9,7 @@ public class AlertPurchasingMenu : Window2 {
 	
 	void StartDirectPurchase()
 	{
-		if (isPurchasing == false && param.type != HardCurrencyType.None)
+		if (isPurchasing == false && param.type != IAPManager.IAP.NONE)
 		{
 		}
 	}

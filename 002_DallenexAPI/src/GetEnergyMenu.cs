@@ -109,7 +109,7 @@ public class GetEnergyMenu : Window2
     }
     
     /// <summary>
-    /// Ids not listed are ignored. On this screen "FreeGems" opens the energy offer wall.
+    /// Ids not listed are ignored. On this screen "FreeEnergy" opens the energy offer wall.
     /// </summary>
     void OnSelectMenuItem(string itemId)
     {
@@ -124,7 +124,7 @@ public class GetEnergyMenu : Window2
             case "InfiniteEnergy":
 		        ActivatePurchaseButton(IAPManager.IAP.INFINITE_ENERGY);
                 break;
-            case "FreeGems":
+            case "FreeEnergy":
 		        SelectFreeGems();
                 break;
             case "DoubleDeal":

@@ -41,6 +41,7 @@ public class GetGemsMetroMenu : Window2
         backButton.inputAction += OnInputAction;
         
         StoreManager.OnPurchaseSuccess += HandlePurchaseSuccess;
+        menuSelector.onSelectMenuItem += OnSelectMenuItem;
     }
     
     protected override void Disable()
@@ -53,6 +54,7 @@ public class GetGemsMetroMenu : Window2
         backButton.inputAction -= OnInputAction;
         
         StoreManager.OnPurchaseSuccess -= HandlePurchaseSuccess;
+        menuSelector.onSelectMenuItem -= OnSelectMenuItem;
     }
 
     void HandlePurchaseSuccess(StorePurchase purchase)

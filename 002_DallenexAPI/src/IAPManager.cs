@@ -28,7 +28,7 @@ public static class IAPManager {
             if(s.Length > 0) {
                 iapList.Add(new StoreProduct(s, 
                                              (iap == IAPManager.IAP.INFINITE_ENERGY || iap == IAPManager.IAP.FULLY_LOADED || iap == IAPManager.IAP.MASSIVE_GEMS) 
-                                             ? StoreProductType.NON_CONSUMABLE 
+                                             ? StoreProductType.NONCONSUMABLE 
                                              : StoreProductType.CONSUMABLE));
             }
         }

@@ -74,6 +74,9 @@ public class OptionsSmallMenu : Window2 {
 		case "ReplayTraining":
 			SelectReplayTraining();
 			break;
+		case "RestorePurchases":
+			SelectRestorePurchases();
+			break;
 		case "Back":
 			GoBack();
 			break;
@@ -89,9 +92,6 @@ public class OptionsSmallMenu : Window2 {
 		SceneLoader.GetInstance().LoadScene("Game");
 	}
 
-	/// <summary>
-	/// Reached only through the restore button, because the selector has no item for it.
-	/// </summary>
 	private void SelectRestorePurchases() {
 		WindowManager2.GetInstance("Alerts").OpenWindowOverlay("AlertRestoringMenu");
 	}

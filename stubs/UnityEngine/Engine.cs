@@ -35,6 +35,9 @@ namespace UnityEngine
         /// <summary>The folder that holds the game's data files (Resources/).</summary>
         public static string resourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 
+        /// <summary>The folder of the scenes' data files (Scenes/NAME.json, as the prefabs' under Resources/).</summary>
+        public static string scenesPath = Path.Combine(AppContext.BaseDirectory, "Scenes");
+
         internal static void AddRoot(GameObject go) { if (!roots.Contains(go)) roots.Add(go); }
         internal static void RemoveRoot(GameObject go) { roots.Remove(go); }
 
@@ -412,7 +415,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Builds the scene of that name: its root object with the game's class of that name, and, unless added, a fresh main camera.</summary>
+        /// <summary>Builds the scene of that name: its root object with the game's class of that name and its data file if any, and, unless added, a fresh main camera.</summary>
         public static void LoadScene(string scene, bool additive)
         {
             Debug.Log("[Engine] load scene " + scene + (additive ? " (additive)" : ""));
@@ -425,7 +428,9 @@ namespace UnityEngine
                 cam.AddComponent<AudioListener>();
                 sceneCameraCreated?.Invoke(camera);
             }
-            GameObject root = Build(scene, sceneClasses.TryGetValue(scene, out string cls) ? cls : scene, null, false);
+            string file = Path.Combine(scenesPath, scene + ".json");
+            JsonElement? data = File.Exists(file) ? JsonDocument.Parse(File.ReadAllText(file)).RootElement : null;
+            GameObject root = Build(scene, sceneClasses.TryGetValue(scene, out string cls) ? cls : scene, data, false);
             root.SetActive(true);
         }
 

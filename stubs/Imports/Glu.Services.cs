@@ -1,0 +1,2 @@
+// Stand-in for the Glu services SDK: imported by the game but nothing of it is used, so only the namespace.
+namespace Glu.Services { }

@@ -1,0 +1,2 @@
+// Stand-in for Prime31's P31 library: imported by the game but nothing of it is used, so only the namespace.
+namespace P31 { }
