@@ -1,4 +1,5 @@
 using System.Net;
+using System.Text;
 
 public static class StringExtensions
 {
@@ -8,5 +9,16 @@ public static class StringExtensions
 	public static string DecodeHtmlChars(string s)
 	{
 		return WebUtility.HtmlDecode(s);
+	}
+
+	/// <summary>
+	/// The MD5 hash of the string's UTF-8 bytes as 32 lower-case hex digits.
+	/// </summary>
+	public static string MD5(this string s)
+	{
+		byte[] hash = System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(s));
+		StringBuilder hex = new StringBuilder();
+		foreach (byte b in hash) hex.Append(b.ToString("x2"));
+		return hex.ToString();
 	}
 }

@@ -38,6 +38,7 @@ public static class Backend
     public static void Start()
     {
         if (listener != null) return;
+        DallenexServer.Register();
         listener = new HttpListener();
         listener.Prefixes.Add(url);
         try { listener.Start(); }

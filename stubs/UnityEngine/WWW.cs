@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's UnityEngine.WWW: a real HTTP GET through HttpClient, run on the thread pool.
+// Stand-in for the Unity engine's UnityEngine.WWW: a real HTTP GET (or POST) through HttpClient, run on the thread pool.
 using System;
+using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -16,6 +17,8 @@ namespace UnityEngine
         static readonly HttpClient client = new HttpClient();
 
         readonly string requestUrl;
+        readonly byte[] postData;
+        readonly Dictionary<string, string> postHeaders;
         volatile bool done;
         byte[] data;
         string failure;
@@ -26,11 +29,31 @@ namespace UnityEngine
             Task.Run(Fetch);
         }
 
+        /// <summary>A POST of postData to the URL; a "Content-Type" among the headers sets the body's type.</summary>
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        {
+            requestUrl = url;
+            this.postData = postData;
+            postHeaders = headers;
+            Task.Run(Fetch);
+        }
+
+        HttpRequestMessage Message()
+        {
+            if (postData == null) return new HttpRequestMessage(HttpMethod.Get, requestUrl);
+            HttpRequestMessage message = new HttpRequestMessage(HttpMethod.Post, requestUrl) { Content = new ByteArrayContent(postData) };
+            if (postHeaders != null)
+                foreach (KeyValuePair<string, string> header in postHeaders)
+                    if (!message.Headers.TryAddWithoutValidation(header.Key, header.Value))
+                        message.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
+            return message;
+        }
+
         async Task Fetch()
         {
             try
             {
-                using (HttpResponseMessage response = await client.GetAsync(requestUrl).ConfigureAwait(false))
+                using (HttpResponseMessage response = await client.SendAsync(Message()).ConfigureAwait(false))
                 {
                     data = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                     if (!response.IsSuccessStatusCode)

@@ -1,0 +1,6 @@
+namespace DallenexAPI {
+	public class FacebookSyncRequestResult : IRequestResult {
+		public void ParseJSON(JSONWrapper json) {
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace DallenexAPI {
+	public class ForgottenPasswordRequestResult : IRequestResult {
+		public void ParseJSON(JSONWrapper json) {
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace DallenexAPI {
+	public class RequestError {
+		public int code;
+		public string description;
+	}
+}

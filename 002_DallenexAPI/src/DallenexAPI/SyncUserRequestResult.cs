@@ -1,0 +1,6 @@
+namespace DallenexAPI {
+	public class SyncUserRequestResult : IRequestResult {
+		public void ParseJSON(JSONWrapper json) {
+		}
+	}
+}

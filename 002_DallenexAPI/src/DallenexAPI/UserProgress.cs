@@ -1,0 +1,5 @@
+namespace DallenexAPI {
+	public class UserProgress {
+		public int exp;
+	}
+}
