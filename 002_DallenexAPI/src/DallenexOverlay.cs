@@ -195,7 +195,7 @@ public class DallenexOverlay : MonoBehaviour {
 	private void HandleLoginStateChange(DallenexClientAPI.LoginChangeState change, DallenexAPI.User user) {
 		extension.OnLoginStateChanged( change );
 		
-		if(change == DallenexClientAPI.LoginChangeState.NONE || change == DallenexClientAPI.LoginChangeState.REGISTERED) {
+		if(change == DallenexClientAPI.LoginChangeState.LOGIN || change == DallenexClientAPI.LoginChangeState.REGISTERED) {
 			ShowDefaultView();
 		}
 		

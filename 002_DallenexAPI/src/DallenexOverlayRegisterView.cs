@@ -108,7 +108,7 @@ public class DallenexOverlayRegisterView : BaseDallenexView {
 				DallenexClientAPI.instance.Register(username.GetText(), password.GetText(), email.GetText(), optIn, int.Parse(age.GetText()), (request, result, state) => {
 					// The reply may arrive after the view has closed.
 					if(isAlive) {
-						if(state.result == RequestState.Result.Failed) {
+						if(state.result == RequestState.Result.FAIL) {
 							DallenexOverlay.ShowAlert(state.error.description);
 						}
 						else {

@@ -94,7 +94,7 @@ public class DallenexOverlayWelcomeView : BaseDallenexView {
 			client.HandleRequest(
 				new RegisterRequest(),
 				(request, result, state) => {
-					if(state.result == RequestState.Result.Failed) {
+					if(state.result == RequestState.Result.FAIL) {
 						DallenexOverlay.ShowAlert("Account creation failed..");
 					}
 					overlay.HideLoader();

@@ -29,11 +29,9 @@ namespace DallenexAPI {
 			progress.exp = json.GetInt("exp", progress.exp);
 		}
 
-		/// <summary>The data a sync uploads.</summary>
+		/// <summary>The data a sync uploads: a game's user adds its own; the server keeps the rest.</summary>
 		public virtual string ConvertToJSON() {
-			JSONWrapper json = new JSONWrapper();
-			json.Put("exp", progress.exp);
-			return json.ToString();
+			return new JSONWrapper().ToString();
 		}
 	}
 }
