@@ -27,7 +27,7 @@ public class Currency
 	
 	public bool CanSpend (int spendAmount)
 	{
-		return (spendAmount <= this.amount);
+		return (spendAmount <= this.GetAmount());
 	}
 	
 	public bool SpendAmount (int spendAmount)
@@ -37,7 +37,7 @@ public class Currency
 	
 	public bool SpendAmount (int spendAmount, bool isForceSpend)
 	{
-		if (spendAmount <= this.amount || isForceSpend) 
+		if (spendAmount <= this.GetAmount() || isForceSpend) 
 		{
 			int oldAmount = this.amount;
 			this.amount -= spendAmount;
@@ -54,7 +54,7 @@ public class Currency
 	
 	public void AddAmount (int addAmount)
 	{
-		int oldAmount = this.amount;
+		int oldAmount = this.GetAmount();
 		this.amount += addAmount;
 		// Fires before the amount is saved and before onUpdateAmount.
 		if (this.onIncrementAmount != null)

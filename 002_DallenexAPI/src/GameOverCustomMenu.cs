@@ -185,7 +185,7 @@ public class GameOverCustomMenu : Window2
 		OnOpenComplete();
 		
 		RawplotItem trackingItem = new RawplotItem();
-		if (GameSettings.instance.definition.GetRawplotItem(out trackingItem, "GameOverCustom"))
+		if (GameSettings.instance.definition.GetRawplotItem(ref trackingItem, "GameOverCustom"))
 		{
 			Rawplot.Track(trackingItem);
 		}

@@ -38,7 +38,7 @@ public class GameOverLiteMenu : Window2
 		}
 
 		AlertGroupDefinition definition = new AlertGroupDefinition();
-		if (GameSettings.instance.definition.GetAlert(out definition, "GameOverLite"))
+		if (GameSettings.instance.definition.GetAlert(ref definition, "GameOverLite"))
 		{
 			Alerts.TryTriggerAlert(definition);	
 		}
@@ -47,7 +47,7 @@ public class GameOverLiteMenu : Window2
 		if (param.pos == 1)
 		{
 			AlertGroupDefinition winDefinition = new AlertGroupDefinition();
-			if (GameSettings.instance.definition.GetAlert(out winDefinition, "GameOverLiteWin"))
+			if (GameSettings.instance.definition.GetAlert(ref winDefinition, "GameOverLiteWin"))
 			{
 				Alerts.TryTriggerAlert(winDefinition);	
 			}
@@ -80,7 +80,7 @@ public class GameOverLiteMenu : Window2
 			else if (target == upgradeButton)
 			{
 				RawplotItem trackingItem = new RawplotItem();
-				if (GameSettings.instance.definition.GetRawplotItem(out trackingItem, "Lite_ClickUpgrade"))
+				if (GameSettings.instance.definition.GetRawplotItem(ref trackingItem, "Lite_ClickUpgrade"))
 				{
 					trackingItem.stringParamOne = "GameOver";
 					Rawplot.Track(trackingItem);
@@ -129,7 +129,7 @@ public class GameOverLiteMenu : Window2
 		OnOpenComplete();
 		
 		RawplotItem trackingItem = new RawplotItem();
-		if (GameSettings.instance.definition.GetRawplotItem(out trackingItem, "GameOverLite"))
+		if (GameSettings.instance.definition.GetRawplotItem(ref trackingItem, "GameOverLite"))
 		{
 			trackingItem.stringParamOne = param.gameMode.ToString();
 			// intParamOne takes the placing as a string.

@@ -115,7 +115,7 @@ public class GameOverMenu : Window2
 		{
 			TapjoyHandler.ActionComplete("TAPJOY_WIN_ACTION_ID"); // win
 			AlertGroupDefinition definition = new AlertGroupDefinition();
-			if (GameSettings.instance.definition.GetAlert(out definition, "GameOverWin"))
+			if (GameSettings.instance.definition.GetAlert(ref definition, "GameOverWin"))
 			{
 				Alerts.TryTriggerAlert(definition);	
 			}
@@ -379,7 +379,7 @@ public class GameOverMenu : Window2
 		OnOpenComplete();
 		
 		RawplotItem trackingItem = new RawplotItem();
-		if (GameSettings.instance.definition.GetRawplotItem(out trackingItem, "GameOver"))
+		if (GameSettings.instance.definition.GetRawplotItem(ref trackingItem, "GameOver"))
 		{
 			trackingItem.stringParamOne = param.gameMode.ToString();
 			trackingItem.intParamOne = param.pos.ToString();

@@ -101,7 +101,7 @@ public class GameSettingsDefinition
   // field initializers.
   dailyBonuses = _data.Get("dailyBonuses", typeof(DailyBonusDef)) as DailyBonusDef[];
 
-  _data.Get("allMonkeySettings", ref allMonkeySettings);
+  allMonkeySettings = _data.Get("monkeys", typeof(BMonkeySettings)) as BMonkeySettings[];
   xpLevels = _data.Get("xpLevels", typeof(XPLevel)) as XPLevel[];
   rankLevels = _data.Get("rankLevels", typeof(Rank)) as Rank[];
   // The last remote rank is flagged as final, so "rankLevels" must hold at least one entry or this

@@ -66,7 +66,7 @@ public class Jungle : MonoBehaviour
                 break;
         }
 
-        WindowManager2.GetInstance("Alerts").OpenWindowOverlay("AlertDailyBonusMenu", new AlertDailyBonusMenuParams { type = type, amount = bonus.amount });
+        WindowManager2.GetInstance("Alerts").OpenWindowOverlay("AlertDailyBonusMenu", new AlertDailyBonusMenuParams { type = type, amount = bonus.amount, isFirst = bonus.isFirst });
     }
 
     public void OnCurrencyEarnedEvent(string currencyID, int amount)
@@ -233,7 +233,6 @@ public class Jungle : MonoBehaviour
 
     public bool CheckCharacterAssetBundles()
     {
-        GameSettings.instance.definition.data.Get<BMonkeySettings>("monkeys", ref allMonkeySettings);
         allMonkeySettings = GameSettings.instance.definition.allMonkeySettings;
 
         bool isNew = false;

@@ -38,6 +38,8 @@ public static class Backend
     public static void Start()
     {
         if (listener != null) return;
+        Settings.Register();
+        CrashReports.Register();
         listener = new HttpListener();
         listener.Prefixes.Add(url);
         try { listener.Start(); }

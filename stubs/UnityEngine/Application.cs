@@ -26,6 +26,7 @@ namespace UnityEngine
 
         public static Object Load(string path, System.Type systemTypeInstance)
         {
+            if (systemTypeInstance == typeof(TextAsset)) return TextAsset.Load(path);
             Object asset = Engine.LoadAsset(path);
             return systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
         }

@@ -20,7 +20,7 @@ namespace UnityEngine
         byte[] data;
         string failure;
 
-        WWW(string url)
+        public WWW(string url)
         {
             requestUrl = url;
             Task.Run(Fetch);
