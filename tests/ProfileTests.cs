@@ -1,0 +1,15 @@
+using UnityEngine;
+using Xunit;
+
+public class ProfileTests : GameTest
+{
+    [Fact]
+    public void AddingToAnUnreadWalletKeepsTheSavedAmount()
+    {
+        new Currency(200) { dataId = 1 }.SetAmount(40, true);
+        Currency coins = new Currency(200) { dataId = 1 };
+        coins.AddAmount(100);
+        Assert.True(coins.CanSpend(140));
+        Assert.Equal(140, new Currency(200) { dataId = 1 }.GetAmount());
+    }
+}

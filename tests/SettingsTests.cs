@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class SettingsTests : GameTest
+{
+    /// <summary>Starts the settings from that address and runs frames until they are updated.</summary>
+    public static void LoadSettings(string url)
+    {
+        Backend.Start();
+        GameSettings.url = url;
+        bool updated = false;
+        System.Action done = () => updated = true;
+        GameSettings.gameSettingsUpdated += done;
+        GameSettings.Init();
+        for (int i = 0; i < 300 && !updated; i++) Engine.Run(0.1f);
+        GameSettings.gameSettingsUpdated -= done;
+        Assert.True(updated);
+    }
+
+    public static void LoadShippedSettings() { LoadSettings("http://127.0.0.1:1/settings"); }
+
+    [Fact]
+    public void SettingsComeFromTheServiceAndAreSaved()
+    {
+        LoadSettings(Backend.url + "settings");
+        GameSettingsDefinition d = GameSettings.instance.definition;
+        Assert.Equal((5, 10, 3, 5), (d.allMonkeySettings.Length, d.xpLevels.Length, d.singleRewards.Length, d.dailyBonuses.Length));
+        Assert.True(d.rankLevels[d.rankLevels.Length - 1].isFinalRank);
+        Assert.Equal("127.0.0.1", d.mpIP);
+        Assert.Equal(1000, d.allMonkeySettings[1].coinCost);
+        Assert.Contains("\"xpLevels\"", PlayerPrefs.GetString("RawSettingsJSON", ""));
+    }
+
+    [Fact]
+    public void WithoutTheServiceTheSavedCopyThenTheShippedDefaultsAreUsed()
+    {
+        LoadShippedSettings();
+        Assert.Equal(1, GameSettings.instance.definition.playerPrefsVersion);
+        Assert.Equal(200, (int)GameSettings.instance.definition.startCoins);
+
+        PlayerPrefs.SetString("RawSettingsJSON", "{\"playerPrefsVersion\":7,\"startCoins\":50,\"rankLevels\":[{\"id\":1}],\"itemCosts\":[]}");
+        LoadShippedSettings();
+        Assert.Equal(7, GameSettings.instance.definition.playerPrefsVersion);
+        Assert.Equal(50, (int)GameSettings.instance.definition.startCoins);
+    }
+
+    [Fact]
+    public void TrackingItemIsSentOnceItsSettingsArrive()
+    {
+        RawplotImpression impression = null;
+        string printed = Output(() =>
+        {
+            GameObject go = new GameObject("tracked");
+            go.SetActive(false);
+            impression = go.AddComponent<RawplotImpression>();
+            impression.trackingName = "GameOver";
+            go.SetActive(true);
+            LoadShippedSettings();
+            Engine.Run(0.1f);
+        });
+        Assert.True(printed.Contains("[Rawplot] Track name=GameOver campaignID=1 interactionID=1"), printed);
+        Assert.True(impression == null);
+    }
+}
