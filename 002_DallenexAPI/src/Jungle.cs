@@ -34,7 +34,7 @@ public class Jungle : MonoBehaviour
     {
         if (instance == null)
         {
-            GameObject go = Resources.Load("Jungle", typeof(GameObject)) as GameObject;
+            GameObject go = Instantiate(Resources.Load("Jungle", typeof(GameObject))) as GameObject;
             instance = go.GetComponent<Jungle>();
             // Handlers are subscribed only when the static instance is first set, so each is added
             // once.

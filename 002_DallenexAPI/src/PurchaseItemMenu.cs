@@ -356,7 +356,7 @@ public class PurchaseItemMenu : Window2 {
                 AddonItem addon = wardrobe.GetWearableItemById((this.targetItem as OutfitItem).addonItems[i]) as AddonItem;
                 outfitItems.Add(addon);
                 
-                if(addon.parentNode == AddonNode.HEAD) {
+                if(addon.parentNode == BodyPart.HEAD) {
                     isHeadItem = true;
                 }
             }

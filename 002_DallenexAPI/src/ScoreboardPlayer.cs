@@ -74,7 +74,7 @@ public class ScoreboardPlayer : MonoBehaviour
 		{
 			AddonItem addon = player.character.mainOutfit.addons[i];
 			
-			if(addon.id != -1 && addon.parentNode == AddonData.NODE_HEAD)
+			if(addon.id != -1 && addon.parentNode == BodyPart.HEAD)
 			{
 				GameObject prefab = Instantiate(addon.prefab) as GameObject;
 				

@@ -37,12 +37,26 @@ namespace UnityEngine
         public void Render() { }
     }
 
+    /// <summary>A renderer always has a material; material is this renderer's own copy of the shared one, as in Unity.</summary>
     public class Renderer : Component
     {
+        Material shared;
+        Material own;
+
         public bool enabled { get; set; } = true;
-        public Material material { get; set; }
-        public Material sharedMaterial { get; set; }
         public bool useLightProbes { get; set; }
+
+        public Material sharedMaterial
+        {
+            get { return shared ?? (shared = new Material()); }
+            set { shared = value; own = null; }
+        }
+
+        public Material material
+        {
+            get { return own ?? (own = (Material)Object.Instantiate(sharedMaterial)); }
+            set { own = value; }
+        }
     }
 
     public class Collider : Component
@@ -65,6 +79,8 @@ namespace UnityEngine
         }
 
         public bool Play() { return false; }
+        public bool Play(string animation) { return false; }
+        public bool IsPlaying(string name) { return false; }
         public void Blend(string animation, float targetWeight, float fadeLength) { }
         public void Stop(string name) { }
     }

@@ -19,12 +19,18 @@ namespace UnityEngine
         static readonly List<(MonoBehaviour owner, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
         static readonly List<(string scene, bool additive, AsyncOperation op)> loads = new List<(string, bool, AsyncOperation)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        static readonly Dictionary<string, GameObject> assets = new Dictionary<string, GameObject>();
+        static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
         /// <summary>Scenes whose root class is not named as the scene.</summary>
         public static readonly Dictionary<string, string> sceneClasses = new Dictionary<string, string>
         {
             { "Loading", "LoadingScene" },
+        };
+
+        /// <summary>Folders of art the game loads by path: each asset there is a blank one of that type.</summary>
+        public static readonly Dictionary<string, Type> artFolders = new Dictionary<string, Type>
+        {
+            { "MonkeySkins", typeof(Texture2D) },
         };
 
         /// <summary>Raised for the main camera of each scene that is loaded (not added).</summary>
@@ -430,11 +436,13 @@ namespace UnityEngine
         }
 
         /// <summary>A prefab asset: built once by name, never awake, used through Instantiate.</summary>
-        internal static GameObject LoadAsset(string path)
+        internal static Object LoadAsset(string path)
         {
-            if (!assets.TryGetValue(path, out GameObject asset))
+            if (!assets.TryGetValue(path, out Object asset))
             {
                 string name = path.Substring(path.LastIndexOf('/') + 1);
+                if (path.Contains('/') && artFolders.TryGetValue(path.Substring(0, path.IndexOf('/')), out Type art))
+                    return assets[path] = Blank(art, name);
                 string file = Path.Combine(resourcesPath, path + ".json");
                 JsonElement? data = File.Exists(file) ? JsonDocument.Parse(File.ReadAllText(file)).RootElement : null;
                 asset = Build(name, name, data, true);
@@ -464,7 +472,7 @@ namespace UnityEngine
             {
                 try { gameAssembly = Assembly.Load("Game"); } catch (IOException) { return null; }
             }
-            Type t = gameAssembly.GetType(name) ?? typeof(Engine).Assembly.GetType(name);
+            Type t = gameAssembly.GetType(name) ?? typeof(Engine).Assembly.GetType(name) ?? typeof(Engine).Assembly.GetType("UnityEngine." + name);
             return t != null && typeof(Component).IsAssignableFrom(t) ? t : null;
         }
 
@@ -506,6 +514,8 @@ namespace UnityEngine
             if (type == typeof(bool)) return v.GetBoolean();
             if (type.IsEnum) return v.ValueKind == JsonValueKind.String ? Enum.Parse(type, v.GetString()) : Enum.ToObject(type, v.GetInt32());
             if (type.IsPrimitive) return System.Convert.ChangeType(v.GetDouble(), type, System.Globalization.CultureInfo.InvariantCulture);
+            if (typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
+                return Blank(type, v.GetString());
             if (typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type))
             {
                 GameObject found = FindChild(go, v.GetString());
@@ -531,8 +541,18 @@ namespace UnityEngine
             return obj;
         }
 
+        /// <summary>A blank asset of that type (missing art), named as asked.</summary>
+        static Object Blank(Type type, string name)
+        {
+            Object blank = (Object)Activator.CreateInstance(type, true);
+            blank.name = name;
+            if (blank is Texture t) t.width = t.height = 1024;
+            return blank;
+        }
+
         static GameObject FindChild(GameObject go, string name)
         {
+            if (go.name == name) return go;
             foreach (Transform child in go.transform.children)
             {
                 if (child.gameObject.name == name) return child.gameObject;
@@ -555,6 +575,12 @@ namespace UnityEngine
                 foreach (FieldInfo f in SerializedFields(c.GetType()))
                 {
                     Type type = f.FieldType;
+                    if (f.GetValue(c) == null && type.IsClass && type.IsSerializable && !type.IsArray && !type.IsGenericType && type != typeof(string) && !typeof(Object).IsAssignableFrom(type))
+                    {
+                        object inline = Activator.CreateInstance(type, true);
+                        f.SetValue(c, inline);
+                        InlinePlaceholders(go, inline, f.Name);
+                    }
                     if (f.GetValue(c) != null || type.IsAbstract || !(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))) continue;
                     GameObject child = FindChild(go, f.Name);
                     if (child == null)
@@ -568,6 +594,20 @@ namespace UnityEngine
                 }
             }
             foreach (Transform child in go.transform.children.ToArray()) Placeholders(child.gameObject, depth + 1);
+        }
+
+        /// <summary>The GameObject and Component fields of a class serialized inside a component get children named "outer.inner".</summary>
+        static void InlinePlaceholders(GameObject go, object inline, string outer)
+        {
+            foreach (FieldInfo f in SerializedFields(inline.GetType()))
+            {
+                Type type = f.FieldType;
+                if (f.GetValue(inline) != null || type.IsAbstract || !(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))) continue;
+                GameObject child = new GameObject(outer + "." + f.Name) { activeSelfValue = true };
+                child.isAsset = go.isAsset;
+                child.transform.parent = go.transform;
+                f.SetValue(inline, type == typeof(GameObject) ? child : (object)(child.GetComponent(type) ?? child.AddComponent(type)));
+            }
         }
 
         internal static List<GameObject> FindWithTag(string tag)
