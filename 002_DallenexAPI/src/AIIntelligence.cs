@@ -1,7 +1,7 @@
 /// <summary>
-/// Values are implicit, 0 to 3, so reordering changes any stored or compared number.
+/// Values are implicit, 0 to 4, so reordering changes any stored or compared number.
 /// </summary>
 public enum AIIntelligence
 {
-    EASY, MEDIUM, HARD, TRAINING
+    EASY, MEDIUM, HARD, TRAINING, RANDOM
 }

@@ -5,5 +5,6 @@ public enum GameMode
 {
     LOCAL,
     SERVER,
-    TRAINING
+    TRAINING,
+    SINGLE
 }

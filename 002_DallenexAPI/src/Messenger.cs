@@ -9,6 +9,24 @@ public static class Messenger
 {
 	internal static readonly Dictionary<GameMessageType, Delegate> eventTable = new Dictionary<GameMessageType, Delegate>();
 
+	public static void addListener(GameMessageType eventType, OnMessageDelegate handler)
+	{
+		Delegate d;
+		eventTable.TryGetValue(eventType, out d);
+		eventTable[eventType] = Delegate.Combine(d, handler);
+	}
+
+	public static void removeListener(GameMessageType eventType, OnMessageDelegate handler)
+	{
+		Delegate d;
+		if (eventTable.TryGetValue(eventType, out d))
+		{
+			d = Delegate.Remove(d, handler);
+			if (d == null) eventTable.Remove(eventType);
+			else eventTable[eventType] = d;
+		}
+	}
+
 	public static void postMessage(GameMessageType eventType)
 	{
 		Delegate d;

@@ -8,5 +8,9 @@ public enum TileSideType
     SELECTABLE,
     SELECTED,
     FLASH_1,
-    FLASH_2
+    FLASH_2,
+    CHAOS,
+    CLEAR,
+    SELECTABLE_PRIMED,
+    SELECTABLE_PRIMED_HIGH
 }

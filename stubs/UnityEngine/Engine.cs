@@ -25,6 +25,7 @@ namespace UnityEngine
         public static readonly Dictionary<string, string> sceneClasses = new Dictionary<string, string>
         {
             { "Loading", "LoadingScene" },
+            { "Game", "GameScene" },
         };
 
         /// <summary>Raised for the main camera of each scene that is loaded (not added).</summary>

@@ -1,0 +1,363 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Controller of the "Game" scene: builds the board and the fighters for GameModeSettings.mode and
+/// runs GameState from LOADING through INTRO and PLAY to COMPLETE (or QUIT). Each turn the player
+/// picks a tile while the scoreboard timer runs, every fighter jumps, the rows move down, each
+/// fighter takes the bonus it lands on, held bonuses act and count down. In SERVER mode the game
+/// server (BMSmartFoxManager) deals the players, tiles and moves through the OnServer* methods.
+/// </summary>
+public class GameScene : MonoBehaviour
+{
+	public static int TURN_TIME = 10;
+	public static int MINE_DAMAGE = 10;
+
+	private static GameScene instance;
+
+	public GameState state = GameState.LOADING;
+	public PlayerManager playerManager = new PlayerManager();
+	public GameMenuSelector menuSelector;
+
+	private Arena arena;
+	private Scoreboard scoreboard;
+	private BMonkey[] presetMonkeys;
+
+	private Tile selectedTile;
+	private bool isTimeUp;
+	private bool isActionComplete;
+	private string[] serverPlayerData;
+	private int[] serverTileIds;
+	private string[] serverMoves;
+	private int[] serverRowIds;
+
+	public static GameScene GetInstance()
+	{
+		return instance;
+	}
+
+	void Awake()
+	{
+		instance = this;
+		arena = (Instantiate(Resources.Load("Arena")) as GameObject).GetComponent<Arena>();
+		scoreboard = (Instantiate(Resources.Load("Scoreboard")) as GameObject).GetComponent<Scoreboard>();
+		presetMonkeys = new BMonkey[5];
+		for (int i = 0; i < presetMonkeys.Length; i++)
+		{
+			presetMonkeys[i] = (Resources.Load("Monkeys/BMonkey" + i) as GameObject).GetComponent<BMonkey>();
+		}
+
+		arena.onSelectTile += OnSelectTile;
+		scoreboard.onTimerComplete += OnTimerComplete;
+		menuSelector.onSelectMenuItem += OnSelectMenuItem;
+		Messenger.addListener(GameMessageType.OnActionComplete, OnActionComplete);
+		Messenger.addListener(GameMessageType.OnGamePaused, OnGamePaused);
+	}
+
+	void OnDestroy()
+	{
+		Messenger.removeListener(GameMessageType.OnActionComplete, OnActionComplete);
+		Messenger.removeListener(GameMessageType.OnGamePaused, OnGamePaused);
+		if (instance == this) instance = null;
+	}
+
+	void Start()
+	{
+		StartCoroutine(RunGame());
+	}
+
+	void Update()
+	{
+		scoreboard.CustomUpdate();
+		if (state == GameState.PLAY && Input.GetKeyUp(KeyCode.Escape))
+		{
+			OpenQuitPrompt();
+		}
+	}
+
+	IEnumerator RunGame()
+	{
+		// Arena.Start draws the tiles first.
+		yield return null;
+
+		switch (GameModeSettings.mode)
+		{
+		case GameMode.TRAINING:
+			playerManager.CreateTrainingPlayers(arena, presetMonkeys);
+			arena.SetInitTrainingTiles();
+			break;
+		case GameMode.SERVER:
+			while (serverPlayerData == null) yield return null;
+			playerManager.CreateServerPlayers(arena, serverPlayerData, presetMonkeys);
+			arena.SetInitServerTiles(serverTileIds);
+			break;
+		default:
+			playerManager.CreateLocalPlayers(arena, GameModeSettings.currentAILevel.intelligence, presetMonkeys);
+			arena.SetInitLocalTiles();
+			break;
+		}
+
+		state = GameState.INTRO;
+		for (int row = 0; row < 3; row++)
+		{
+			arena.MoveInitTiles(row);
+			yield return new WaitForSeconds(0.3f);
+		}
+		playerManager.UpdatePlayerPositions(arena);
+		scoreboard.SetPlayers(playerManager.playerList);
+		GameObject[] loadingIcons = new GameObject[playerManager.playerList.Count];
+		for (int i = 0; i < loadingIcons.Length; i++)
+		{
+			loadingIcons[i] = scoreboard.playerDispList[i].loadingIcon;
+		}
+		playerManager.EnableIntroCameras();
+		yield return StartCoroutine(playerManager.ProcessCharacters(loadingIcons));
+		playerManager.DestroyIntroCameras();
+		playerManager.UpdateNameLabels();
+
+		state = GameState.PLAY;
+		while (state == GameState.PLAY && !IsGameOver())
+		{
+			yield return StartCoroutine(PlayTurn());
+		}
+
+		if (state == GameState.PLAY)
+		{
+			state = GameState.COMPLETE;
+			EndGame();
+		}
+	}
+
+	public bool IsGameOver()
+	{
+		return playerManager.playerList.Count <= 1 || GamePlayer.me.health <= 0;
+	}
+
+	IEnumerator PlayTurn()
+	{
+		GamePlayer me = GamePlayer.me;
+		selectedTile = null;
+		bool canMove = me.HasBonus(BonusType.SLEEP) == false;
+		if (canMove)
+		{
+			List<Tile> tiles = arena.HighlightSelectableTiles(me.x, me.y, me.GetMoveRange(), true);
+			ShowBonusHint(tiles);
+		}
+
+		isTimeUp = false;
+		scoreboard.StartTimer(TURN_TIME);
+		while (!isTimeUp) yield return null;
+		arena.DisableAllTiles(false);
+
+		Move move = Move.zero;
+		if (canMove && selectedTile != null)
+		{
+			move = new Move(selectedTile.GetPos().x - me.x, selectedTile.GetPos().y - me.y);
+		}
+
+		switch (GameModeSettings.mode)
+		{
+		case GameMode.TRAINING:
+			playerManager.ApplyTrainingMoves(move);
+			arena.PrepareToMoveTilesDownLocal();
+			break;
+		case GameMode.SERVER:
+			serverMoves = null;
+			BMSmartFoxManager.GetInstance().SendMove(move);
+			while (serverMoves == null) yield return null;
+			playerManager.ApplyServerMoves(serverMoves);
+			arena.PrepareToMoveTilesDown(serverRowIds);
+			break;
+		default:
+			playerManager.ApplyLocalMoves(move);
+			arena.PrepareToMoveTilesDownLocal();
+			break;
+		}
+		playerManager.ValidateMoves();
+
+		// The jump clip moves the rows down (OnMoveTiles); MoveTilesDown does nothing if it already has.
+		isActionComplete = false;
+		playerManager.ActivateMoves(arena);
+		while (!isActionComplete) yield return null;
+		arena.MoveTilesDown();
+
+		foreach (GamePlayer player in new List<GamePlayer>(playerManager.playerList))
+		{
+			if (player.health > 0) yield return StartCoroutine(TakeBonus(player));
+		}
+
+		playerManager.ResetMaceChecks();
+		playerManager.ResetPoisonChecks();
+		foreach (GamePlayer player in new List<GamePlayer>(playerManager.playerList))
+		{
+			if (player.HasBonus(BonusType.MACE) && !player.isCheckedMace) yield return StartCoroutine(Mace.Strike(player));
+			if (player.health > 0) Poison.Tick(player);
+		}
+		playerManager.DecrementBonuses();
+	}
+
+	IEnumerator TakeBonus(GamePlayer player)
+	{
+		Tile tile = arena.tiles[player.x, player.y];
+		if (tile.bonus == null || tile.bonus.type == BonusType.EMPTY) yield break;
+
+		BonusType type = tile.bonus.type;
+		tile.UpdateTile(BonusManager.GetInstance().GetBonusById((int)BonusType.EMPTY));
+		player.SetLastBonus(type);
+
+		isActionComplete = false;
+		switch (type)
+		{
+		case BonusType.SHOCKWAVE: Shockwave.ApplyLocal(player); break;
+		case BonusType.CLEANSE: Cleanse.ApplyLocal(player); break;
+		case BonusType.VANISH: Vanish.ApplyLocal(player); break;
+		case BonusType.BERSERKER: Berserker.ApplyLocal(player); break;
+		case BonusType.SHIELD: Shield.ApplyLocal(player); break;
+		case BonusType.HEALTH: Health.ApplyLocal(player); break;
+		case BonusType.SHOTGUN: Shotgun.ApplyLocal(player); break;
+		case BonusType.METEOR: Meteor.ApplyLocal(player); break;
+		case BonusType.MACE: Mace.ApplyLocal(player); break;
+		case BonusType.LIGHTNING: Lightning.ApplyLocal(player); break;
+		case BonusType.EXTRA_JUMP: ExtraJump.ApplyLocal(player); break;
+		case BonusType.SLEEP: Sleep.ApplyLocal(player); break;
+		case BonusType.POISON: Poison.ApplyLocal(player); break;
+		case BonusType.SPECIAL:
+			switch (player.character.monkeyType)
+			{
+			case MonkeyType.MONKEY: BananaBombs.ApplyLocal(player); break;
+			case MonkeyType.CHIMP: GatlingGun.ApplyLocal(player); break;
+			default: Smackdown.ApplyLocal(player); break;
+			}
+			break;
+		case BonusType.MINE:
+			player.RemoveHealth(MINE_DAMAGE, -1);
+			yield return StartCoroutine(player.character.Knockback(true, true));
+			yield break;
+		default:
+			yield break;
+		}
+		while (!isActionComplete) yield return null;
+	}
+
+	/// <summary>
+	/// The first time a bonus is in reach, its hint shows, unless hints are off.
+	/// </summary>
+	void ShowBonusHint(List<Tile> tiles)
+	{
+		if (PlayerPrefs.GetInt("hintsOn", 1) == 0) return;
+		foreach (Tile tile in tiles)
+		{
+			if (tile.bonus != null && tile.bonus.type != BonusType.EMPTY && PlayerPrefs.GetInt("shownHint" + tile.bonus.id, 0) == 0)
+			{
+				WindowManager2.GetInstance("Alerts").OpenWindowOverlay("BonusInfoMenu", new BonusInfoMenuParams { bonusInfo = tile.bonus });
+				return;
+			}
+		}
+	}
+
+	void EndGame()
+	{
+		GamePlayer me = GamePlayer.me;
+		int pos = me.finalPosition;
+		if (me.health > 0)
+		{
+			playerManager.SortPlayersByHealth();
+			pos = playerManager.playerList.Count - playerManager.playerList.IndexOf(me);
+		}
+
+		switch (GameModeSettings.mode)
+		{
+		case GameMode.TRAINING:
+			PlayerPrefs.SetInt("trainingComplete", 1);
+			WindowManager2.GetInstance().OpenWindow("TrainingCompleteMenu");
+			break;
+		case GameMode.SERVER:
+			WindowManager2.GetInstance().OpenWindow("GameOverMenu", new GameOverMenuParams { gameMode = GameMode.SERVER, pos = pos });
+			break;
+		default:
+			if (Jungle.GetInstance().isLite)
+			{
+				WindowManager2.GetInstance().OpenWindow("GameOverLiteMenu", new GameOverLiteMenuParams { gameMode = GameMode.LOCAL, pos = pos });
+			}
+			else
+			{
+				int level = System.Array.IndexOf(Jungle.GetInstance().aiLevels, GameModeSettings.currentAILevel);
+				int coins = pos == 1 ? GameSettings.instance.definition.singleRewards[level].amount1 : 0;
+				WindowManager2.GetInstance().OpenWindow("GameOverMenu", new GameOverMenuParams { gameMode = GameMode.LOCAL, pos = pos, coins = coins });
+			}
+			break;
+		}
+	}
+
+	void OnSelectTile(Tile tile)
+	{
+		selectedTile = tile;
+	}
+
+	void OnTimerComplete()
+	{
+		isTimeUp = true;
+	}
+
+	void OnActionComplete()
+	{
+		isActionComplete = true;
+	}
+
+	void OnGamePaused()
+	{
+		WindowManager2.GetInstance("Alerts").OpenWindowOverlay("AlertPausedGameMenu", new AlertPausedGameMenuParams());
+	}
+
+	void OnSelectMenuItem(string itemId)
+	{
+		switch (itemId)
+		{
+		case "Quit":
+			OpenQuitPrompt();
+			break;
+		case "Help":
+			WindowManager2.GetInstance("Alerts").OpenWindowOverlay("GameHelpMenu");
+			break;
+		case "Zoom":
+			arena.ToggleOverheadCam();
+			break;
+		}
+	}
+
+	void OpenQuitPrompt()
+	{
+		WindowManager2.GetInstance("Alerts").OpenWindowOverlay("AlertQuitGameMenu", new AlertQuitGameMenuParams { yesFunc = Quit });
+	}
+
+	void Quit()
+	{
+		state = GameState.QUIT;
+		Time.timeScale = 1;
+		if (GameModeSettings.mode == GameMode.SERVER)
+		{
+			BMSmartFoxManager.GetInstance().Disconnect();
+		}
+		SceneLoader.GetInstance().LoadScene("Cave");
+	}
+
+	/// <summary>
+	/// SERVER mode: the players ("userId,username,presName,x,y,health,won,lost,char!data,guest,points")
+	/// and the first rows of tile ids.
+	/// </summary>
+	public void OnServerGameStart(string[] playerData, int[] tileIds)
+	{
+		serverPlayerData = playerData;
+		serverTileIds = tileIds;
+	}
+
+	/// <summary>
+	/// SERVER mode: every player's move ("userId,x,y") and the ids of the next top row.
+	/// </summary>
+	public void OnServerMoves(string[] moveData, int[] rowIds)
+	{
+		serverRowIds = rowIds;
+		serverMoves = moveData;
+	}
+}
