@@ -25,6 +25,7 @@ namespace UnityEngine
         public static readonly Dictionary<string, string> sceneClasses = new Dictionary<string, string>
         {
             { "Loading", "LoadingScene" },
+            { "Game", "GameScene" },
         };
 
         /// <summary>Folders of art the game loads by path: each asset there is a blank one of that type.</summary>
