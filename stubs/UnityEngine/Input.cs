@@ -44,6 +44,7 @@ namespace UnityEngine
         }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == tapFrame; }
