@@ -42,10 +42,11 @@ public class GameScene : MonoBehaviour
 		instance = this;
 		arena = (Instantiate(Resources.Load("Arena")) as GameObject).GetComponent<Arena>();
 		scoreboard = (Instantiate(Resources.Load("Scoreboard")) as GameObject).GetComponent<Scoreboard>();
-		presetMonkeys = new BMonkey[5];
-		for (int i = 0; i < presetMonkeys.Length; i++)
+		string[] idList = new string[] { "A", "B", "C", "D", "E" };
+		presetMonkeys = new BMonkey[idList.Length];
+		for (int i = 0; i < idList.Length; i++)
 		{
-			presetMonkeys[i] = (Resources.Load("Monkeys/BMonkey" + i) as GameObject).GetComponent<BMonkey>();
+			presetMonkeys[i] = (Resources.Load("BMonkey" + idList[i]) as GameObject).GetComponent<BMonkey>();
 		}
 
 		arena.onSelectTile += OnSelectTile;

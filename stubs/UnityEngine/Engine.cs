@@ -366,8 +366,17 @@ namespace UnityEngine
         {
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly && Serializable(f.FieldType))
                         yield return f;
+        }
+
+        /// <summary>What Unity's serializer keeps: plain values, strings, engine objects, serializable classes and structs, and one-dimensional arrays and lists of them.</summary>
+        static bool Serializable(Type type)
+        {
+            if (type.IsArray) return type.GetArrayRank() == 1 && Serializable(type.GetElementType());
+            if (type.IsGenericType) return type.GetGenericTypeDefinition() == typeof(List<>) && Serializable(type.GetGenericArguments()[0]);
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || typeof(Object).IsAssignableFrom(type)
+                || (type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type) && !type.IsInterface);
         }
 
         static void CopyFields(Component from, Component to, Dictionary<object, object> map)
