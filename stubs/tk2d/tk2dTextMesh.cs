@@ -3,6 +3,7 @@
 using System;
 using UnityEngine;
 
+[RequireComponent(typeof(MeshRenderer))]
 public class tk2dTextMesh : MonoBehaviour
 {
 	public string text { get; set; } = string.Empty;
@@ -12,7 +13,7 @@ public class tk2dTextMesh : MonoBehaviour
 	public Vector3 scale { get; set; } = Vector3.one;
 	public TextAnchor anchor { get; set; }
 	public int maxChars { get; set; } = 16;
-	public tk2dFontData font { get; set; }
+	public tk2dFontData font { get; set; } = new tk2dFontData();
 	public bool kerning { get; set; }
 
 	public void Commit()
