@@ -5,12 +5,30 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Every test starts with empty PlayerPrefs in a file of its own.</summary>
+/// <summary>
+/// Every test starts with empty PlayerPrefs in a file of its own and a fresh scene (objects kept
+/// across scenes stay, as in a running game); each scene's camera takes input, as the host's does.
+/// </summary>
 public abstract class GameTest
 {
+    static GameTest()
+    {
+        // The backend stand-in listens on a port of the tests' own, free on this machine.
+        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        Environment.SetEnvironmentVariable("BACKEND_PORT", ((System.Net.IPEndPoint)probe.LocalEndpoint).Port.ToString());
+        probe.Stop();
+        Engine.sceneCameraCreated += camera => camera.gameObject.AddComponent<CameraInputHandler>();
+    }
+
     protected GameTest()
     {
         PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+        Time.timeScale = 1;
+        Engine.LoadScene("Test", false);
+        Engine.Step();
+        // As at every start, the settings come first (here the ones shipped with the game).
+        if (GameSettings.instance == null) SettingsTests.LoadShippedSettings();
     }
 
     /// <summary>What the code prints to standard output while it runs.</summary>

@@ -19,8 +19,6 @@ public class InputTests : GameTest
 	[Fact]
 	public void TapOnToggleSelectsItAndClearsTheOthers()
 	{
-		GameObject cam = new GameObject("cam");
-		cam.AddComponent<CameraInputHandler>();
 		List<InputElement.InputAction> heard = new List<InputElement.InputAction>();
 		DefaultToggleButton[] buttons = new DefaultToggleButton[2];
 		for (int i = 0; i < 2; i++)
@@ -46,14 +44,12 @@ public class InputTests : GameTest
 		Assert.Equal(new[] { InputElement.InputAction.DOWN, InputElement.InputAction.SELECT_MOUSEDOWN, InputElement.InputAction.PRESS,
 			InputElement.InputAction.UP, InputElement.InputAction.CLICK, InputElement.InputAction.TAP, InputElement.InputAction.SELECT,
 			InputElement.InputAction.CONFIRM, InputElement.InputAction.RELEASE }, heard);
-		Object.Destroy(cam);
 	}
 
 	[Fact]
 	public void TapOnElementWithDisabledColliderReachesNothing()
 	{
-		GameObject cam = new GameObject("cam");
-		CameraInputHandler handler = cam.AddComponent<CameraInputHandler>();
+		CameraInputHandler handler = Camera.main.GetComponent<CameraInputHandler>();
 		InputElement element = new GameObject("button").AddComponent<InputElement>();
 		element.collider.enabled = false;
 		int hits = 0, screenWide = 0;
@@ -63,7 +59,6 @@ public class InputTests : GameTest
 		Engine.Run(0.2f);
 		Assert.Equal(0, hits);
 		Assert.Equal(9, screenWide);
-		Object.Destroy(cam);
 	}
 
 	[Fact]

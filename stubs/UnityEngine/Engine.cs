@@ -579,7 +579,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Each serialized Component or GameObject field of the game's components that is still null
-        /// gets a blank placeholder: a child named as the field, carrying that type.
+        /// gets the child named as the field, or the component of that type on the same object, or
+        /// else a blank placeholder: a child named as the field, carrying that type.
         /// </summary>
         static void Placeholders(GameObject go, int depth)
         {
@@ -598,6 +599,8 @@ namespace UnityEngine
                     }
                     if (f.GetValue(c) != null || type.IsAbstract || !(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))) continue;
                     GameObject child = FindChild(go, f.Name);
+                    // A component of that type beside this one is the one meant (a button's own InputElement).
+                    if (child == null && type != typeof(Transform) && go.GetComponent(type) != null) child = go;
                     if (child == null)
                     {
                         child = new GameObject(f.Name) { activeSelfValue = true };

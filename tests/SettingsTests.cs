@@ -39,7 +39,10 @@ public class SettingsTests : GameTest
         Assert.Equal(1, GameSettings.instance.definition.playerPrefsVersion);
         Assert.Equal(200, (int)GameSettings.instance.definition.startCoins);
 
-        PlayerPrefs.SetString("RawSettingsJSON", "{\"playerPrefsVersion\":7,\"startCoins\":50,\"rankLevels\":[{\"id\":1}],\"itemCosts\":[]}");
+        JSONWrapper saved = new JSONWrapper((Resources.Load("GameSettings", typeof(TextAsset)) as TextAsset).text);
+        saved.Put("playerPrefsVersion", 7);
+        saved.Put("startCoins", 50);
+        PlayerPrefs.SetString("RawSettingsJSON", saved.ToString());
         LoadShippedSettings();
         Assert.Equal(7, GameSettings.instance.definition.playerPrefsVersion);
         Assert.Equal(50, (int)GameSettings.instance.definition.startCoins);

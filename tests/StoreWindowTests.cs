@@ -75,6 +75,7 @@ public class StoreWindowTests : GameTest
     [Fact]
     public void SoundOffIsKeptForTheNextStart()
     {
+        GlobalSoundManager.GetInstance().ToggleSound(true);
         Open("Default", "OptionsSmallMenu");
         Tap("soundOffButton");
         Assert.Equal(0, PlayerPrefs.GetInt("isSoundOn", 1));

@@ -1,18 +1,10 @@
 using UnityEngine;
 using Xunit;
 
-// Needs Jungle (WindowManager2.GoToMainMenu), GameSettings, EtceteraAndroid and Alerts to compile.
 public class WindowTests : GameTest
 {
-	static GameObject cam;
-
 	static WindowManager2 Open(string manager, string scene, Window2Params parameters)
 	{
-		if (cam == null)
-		{
-			cam = new GameObject("Main Camera");
-			cam.AddComponent<CameraInputHandler>();
-		}
 		WindowManager2 wm = WindowManager2.GetInstance(manager);
 		wm.OpenWindowOverlay(scene, parameters);
 		Engine.Run(0.5f);
