@@ -579,8 +579,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Each serialized Component or GameObject field of the game's components that is still null
-        /// gets the child named as the field, or the component of that type on the same object, or
-        /// else a blank placeholder: a child named as the field, carrying that type.
+        /// gets the child named as the field, or the component of that type on the same object or a
+        /// parent, or else a blank placeholder: a child named as the field, carrying that type.
         /// </summary>
         static void Placeholders(GameObject go, int depth)
         {
@@ -599,8 +599,10 @@ namespace UnityEngine
                     }
                     if (f.GetValue(c) != null || type.IsAbstract || !(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))) continue;
                     GameObject child = FindChild(go, f.Name);
-                    // A component of that type beside this one is the one meant (a button's own InputElement).
-                    if (child == null && type != typeof(Transform) && go.GetComponent(type) != null) child = go;
+                    // A component of that type on this object or above it is the one meant (a button's
+                    // own InputElement, a selector's window).
+                    for (Transform up = go.transform; child == null && up != null && type != typeof(Transform); up = up.parent)
+                        if (up.gameObject.GetComponent(type) != null) child = up.gameObject;
                     if (child == null)
                     {
                         child = new GameObject(f.Name) { activeSelfValue = true };
