@@ -89,6 +89,7 @@ public class GameScene : MonoBehaviour
 			arena.SetInitTrainingTiles();
 			break;
 		case GameMode.SERVER:
+			BMSmartFoxManager.GetInstance().StartGame();
 			while (serverPlayerData == null) yield return null;
 			playerManager.CreateServerPlayers(arena, serverPlayerData, presetMonkeys);
 			arena.SetInitServerTiles(serverTileIds);
@@ -274,6 +275,11 @@ public class GameScene : MonoBehaviour
 			WindowManager2.GetInstance().OpenWindow("TrainingCompleteMenu");
 			break;
 		case GameMode.SERVER:
+			if (GameModeSettings.serverMode == GameServerMode.CUSTOM)
+			{
+				BMSmartFoxManager.GetInstance().SendResult(GetPlacings());
+				break;
+			}
 			WindowManager2.GetInstance().OpenWindow("GameOverMenu", new GameOverMenuParams { gameMode = GameMode.SERVER, pos = pos });
 			break;
 		default:
@@ -289,6 +295,25 @@ public class GameScene : MonoBehaviour
 			}
 			break;
 		}
+	}
+
+	/// <summary>
+	/// Every player's "name,pos": the living by health, the dead by the order they fell.
+	/// </summary>
+	string[] GetPlacings()
+	{
+		playerManager.SortPlayersByHealth();
+		List<string> placings = new List<string>();
+		int count = playerManager.playerList.Count;
+		for (int i = 0; i < count; i++)
+		{
+			placings.Add(playerManager.playerList[i].presName + "," + (count - i));
+		}
+		foreach (GamePlayer player in playerManager.deadPlayerList)
+		{
+			placings.Add(player.presName + "," + player.finalPosition);
+		}
+		return placings.ToArray();
 	}
 
 	void OnSelectTile(Tile tile)
@@ -360,5 +385,19 @@ public class GameScene : MonoBehaviour
 	{
 		serverRowIds = rowIds;
 		serverMoves = moveData;
+	}
+
+	/// <summary>
+	/// SERVER mode, custom game: the round's results ("name,pos,wins") on the custom game-over screen.
+	/// </summary>
+	public void OnServerResults(string[] results)
+	{
+		GameOverCustomMenuParams param = new GameOverCustomMenuParams { results = new List<GameOverCustomPlayer>() };
+		foreach (string result in results)
+		{
+			string[] data = result.Split(',');
+			param.results.Add(new GameOverCustomPlayer { name = data[0], pos = int.Parse(data[1]), wins = int.Parse(data[2]) });
+		}
+		WindowManager2.GetInstance().OpenWindow("GameOverCustomMenu", param);
 	}
 }
