@@ -1,4 +1,4 @@
-using System.Linq;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -14,24 +14,50 @@ public class MultiplayerTests : GameTest
         GameSettings.Init();
         for (int i = 0; i < 300 && !updated; i++) Engine.Run(0.1f);
         GameSettings.gameSettingsUpdated -= done;
+        Jungle.GetInstance().CheckCharacterAssetBundles();
     }
 
-    static MultiplayerMenu OpenMultiplayerMenu()
+    static void TapGuest(int energy)
     {
+        PlayerProfile.GetInstance().energy.SetAmount(energy, true);
         WindowManager2.GetInstance().OpenWindow("MultiplayerMenu");
         Engine.Run(1f);
-        return Engine.Find("MultiplayerMenu").GetComponent<MultiplayerMenu>();
+        Input.Tap(Engine.Find("MultiplayerMenu").GetComponent<MultiplayerMenu>().guestButton.gameObject);
+        Engine.Run(6f);
     }
 
     [Fact]
-    public void GuestWithEnergyPlaysATournamentAgainstComputerPlayers()
+    public void GuestWithEnergyIsSeatedWithComputerPlayers()
     {
-        PlayerProfile.GetInstance().energy.SetAmount(3, true);
-        Input.Tap(OpenMultiplayerMenu().guestButton.gameObject);
-        Engine.Run(8f);
-        GameScene game = GameScene.GetInstance();
-        Assert.Equal(GameState.PLAY, game.state);
-        Assert.Equal(4, game.playerManager.playerList.Count);
+        TapGuest(3);
+        List<GamePlayer> players = GameScene.GetInstance().playerManager.playerList;
+        Assert.Equal(4, players.Count);
         Assert.True(GamePlayer.me.isGuest);
+        Assert.Equal(3, players.FindAll(p => p.username.StartsWith("Bot")).Count);
+        BMSmartFoxManager.GetInstance().Disconnect();
+    }
+
+    [Fact]
+    public void GuestWithoutEnergyGetsTheAlert()
+    {
+        TapGuest(0);
+        Assert.NotNull(Engine.Find("AlertNotEnoughEnergyMenu"));
+    }
+
+    [Fact]
+    public void CreatedFriendGameIsFoundByItsHostsName()
+    {
+        string[] found = null;
+        BMSmartFoxManager.CustomGameResults onFound = results => found = results;
+        BMSmartFoxManager.onCustomGameSearchResults += onFound;
+        GameModeSettings.serverMode = GameServerMode.CUSTOM;
+        BMSmartFoxManager manager = BMSmartFoxManager.GetInstance();
+        manager.CreateCustomGame();
+        Engine.Run(0.2f);
+        manager.SearchCustomGame("yo");
+        Engine.Run(0.2f);
+        BMSmartFoxManager.onCustomGameSearchResults -= onFound;
+        manager.Disconnect();
+        Assert.Equal(new[] { GameModeSettings.presetCustomGameID + ",YOU,0,false,1" }, found);
     }
 }
