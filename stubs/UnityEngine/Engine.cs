@@ -491,7 +491,8 @@ namespace UnityEngine
             return t != null && typeof(Component).IsAssignableFrom(t) ? t : null;
         }
 
-        // The data file: { "components": [ { "type": "X", "fields": { ... } } ], "children": [ { "name": "c", ... } ] }
+        // The data file: { "components": [ { "type": "X", "fields": { ... } } ], "children": [ { "name": "c", ... } ] };
+        // a GameObject or Component field names a child, or a prefab as {"asset": "path"}.
         static void Apply(GameObject go, JsonElement data)
         {
             if (data.TryGetProperty("children", out JsonElement children))
@@ -531,9 +532,15 @@ namespace UnityEngine
             if (type.IsPrimitive) return System.Convert.ChangeType(v.GetDouble(), type, System.Globalization.CultureInfo.InvariantCulture);
             if (typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
                 return Blank(type, v.GetString());
+            if ((typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type)) && v.ValueKind == JsonValueKind.Object)
+            {
+                // {"asset": "path"}: a prefab from Resources, as a field that holds a prefab has it.
+                GameObject prefab = (GameObject)LoadAsset(v.GetProperty("asset").GetString());
+                return type == typeof(GameObject) ? prefab : (object)prefab.GetComponent(type);
+            }
             if (typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type))
             {
-                GameObject found = FindChild(go, v.GetString());
+                GameObject found = go.name == v.GetString() ? go : FindChild(go, v.GetString());
                 if (found == null) return null;
                 return type == typeof(GameObject) ? found : (object)(found.GetComponent(type) ?? found.AddComponent(type));
             }
@@ -567,7 +574,6 @@ namespace UnityEngine
 
         static GameObject FindChild(GameObject go, string name)
         {
-            if (go.name == name) return go;
             foreach (Transform child in go.transform.children)
             {
                 if (child.gameObject.name == name) return child.gameObject;
@@ -600,8 +606,8 @@ namespace UnityEngine
                     if (f.GetValue(c) != null || type.IsAbstract || !(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))) continue;
                     GameObject child = FindChild(go, f.Name);
                     // A component of that type on this object or above it is the one meant (a button's
-                    // own InputElement, a selector's window).
-                    for (Transform up = go.transform; child == null && up != null && type != typeof(Transform); up = up.parent)
+                    // own InputElement, a selector's window); one of the holder's own kind is another.
+                    for (Transform up = go.transform; child == null && up != null && type != typeof(Transform) && !type.IsInstanceOfType(c); up = up.parent)
                         if (up.gameObject.GetComponent(type) != null) child = up.gameObject;
                     if (child == null)
                     {
