@@ -7,7 +7,8 @@ public class MultiplayerTests : GameTest
     public MultiplayerTests()
     {
         Backend.Start();
-        new GameObject("camera").AddComponent<CameraInputHandler>();
+        // A guest: no one is logged in to the online service.
+        if (DallenexAPI.DallenexClientAPI.instance != null && DallenexAPI.DallenexClientAPI.instance.isLoggedIn) DallenexAPI.DallenexClientAPI.instance.Logout();
         bool updated = false;
         System.Action done = () => updated = true;
         GameSettings.gameSettingsUpdated += done;
