@@ -517,9 +517,11 @@ namespace UnityEngine
         {
             foreach (JsonProperty p in fields.EnumerateObject())
             {
-                FieldInfo f = target.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    ?? throw new InvalidDataException(target.GetType().Name + " has no field " + p.Name);
-                f.SetValue(target, Convert(p.Value, f.FieldType, go));
+                FieldInfo f = target.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                PropertyInfo property = f == null ? target.GetType().GetProperty(p.Name) : null;
+                if (f != null) f.SetValue(target, Convert(p.Value, f.FieldType, go));
+                else if (property != null) property.SetValue(target, Convert(p.Value, property.PropertyType, go));
+                else throw new InvalidDataException(target.GetType().Name + " has no field " + p.Name);
             }
         }
 

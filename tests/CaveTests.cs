@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The start, the Cave and its menus, run as the game runs them from the first scene.</summary>
+public class CaveTests : GameTest
+{
+    static void Boot()
+    {
+        Backend.Start();
+        // What a new process would have fresh: the first scene adds its build flags.
+        GameSettings.additionalProperties.Clear();
+        PlayerPrefs.SetInt("trainingComplete", 1);
+        Engine.LoadScene("InitLoadScene", false);
+        for (int i = 0; i < 100 && !(WindowManager2.GetInstance().currentWindow is MainMenu); i++) Engine.Run(0.2f);
+        Engine.Run(1f);
+        // The server's welcome alert, if it shows, is closed first.
+        GameObject ok = Engine.Find("okButton");
+        if (ok != null) Tap("okButton");
+    }
+
+    static void Tap(string name)
+    {
+        Input.Tap(Engine.Find(name));
+        Engine.Run(1f);
+    }
+
+    [Fact]
+    public void StartReachesTheMainMenuInTheCave()
+    {
+        Boot();
+        Assert.IsType<MainMenu>(WindowManager2.GetInstance().currentWindow);
+        Assert.Equal(5, Cave.GetInstance().monkeyList.Length);
+        Assert.Equal("Cave", SceneLoader.GetInstance().queueScene);
+    }
+
+    [Fact]
+    public void UnlockingAMonkeyNeedsTheCoins()
+    {
+        Boot();
+        Tap("rightSelectButton");
+        Assert.Equal(1, BMGameSettings.GetInstance().currentSelectedMonkey);
+        Currency coins = PlayerProfile.GetInstance().coins;
+        coins.SetAmount(10, true);
+        Tap("unlockButton");
+        Tap("coinButton");
+        Assert.NotNull(Engine.Find("AlertNotEnoughCoinsMenu"));
+        Assert.False(PlayerProfile.GetInstance().monkeys[1].isUnlocked);
+
+        WindowManager2.GetInstance("Alerts").CloseWindow();
+        Engine.Run(1f);
+        coins.SetAmount(1500, true);
+        Tap("coinButton");
+        Assert.True(PlayerProfile.GetInstance().monkeys[1].isUnlocked);
+        Assert.Equal(500, coins.GetAmount());
+    }
+
+    [Fact]
+    public void BoughtOutfitIsWornAndKept()
+    {
+        Boot();
+        PlayerProfile.GetInstance().coins.SetAmount(300, true);
+        Tap("customiseButton");
+        Tap("inputButton");
+        Tap("buyButton1");
+        Tap("yesButton");
+        Engine.Run(1f);
+        OutfitItem explorer = (OutfitItem)Jungle.GetInstance().wardrobe.GetCustomiseableItemById(107);
+        Assert.False(explorer.isLocked);
+        Assert.Contains(107, PlayerProfile.GetInstance().availableCustomisableItemIds);
+        Assert.Equal(50, PlayerProfile.GetInstance().coins.GetAmount());
+        Assert.Equal(4, Cave.GetInstance().GetCurrentMonkey().mainOutfit.GetAllWearableItems().Count);
+        Assert.Equal("103`101`102`104", new MonkeyProfile(0, 3, 10).outfit.GetData());
+    }
+
+    [Fact]
+    public void AchievementsViewGoesBackToTheMainMenu()
+    {
+        Boot();
+        Tap("achievementsButton");
+        Assert.IsType<AchievementsMenu>(WindowManager2.GetInstance().currentWindow);
+        Tap("backButton");
+        Engine.Run(1f);
+        Assert.IsType<MainMenu>(WindowManager2.GetInstance().currentWindow);
+    }
+}
