@@ -8,8 +8,9 @@ public class CaveTests : GameTest
     static void Boot()
     {
         Backend.Start();
-        // What a new process would have fresh: the first scene adds its build flags.
+        // What a new process has fresh: no build flags yet, and the Cave as the scene to go to.
         GameSettings.additionalProperties.Clear();
+        SceneLoader.GetInstance().queueScene = "Cave";
         PlayerPrefs.SetInt("trainingComplete", 1);
         Engine.LoadScene("InitLoadScene", false);
         for (int i = 0; i < 100 && !(WindowManager2.GetInstance().currentWindow is MainMenu); i++) Engine.Run(0.2f);
