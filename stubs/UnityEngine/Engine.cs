@@ -491,9 +491,10 @@ namespace UnityEngine
             return t != null && typeof(Component).IsAssignableFrom(t) ? t : null;
         }
 
-        // The data file: { "components": [ { "type": "X", "fields": { ... } } ], "children": [ { "name": "c", ... } ] }
+        // The data file: { "components": [ { "type": "X", "fields": { ... } } ], "children": [ { "name": "c", "tag": "t", ... } ] }
         static void Apply(GameObject go, JsonElement data)
         {
+            if (data.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
             if (data.TryGetProperty("children", out JsonElement children))
                 foreach (JsonElement child in children.EnumerateArray())
                 {
@@ -597,7 +598,8 @@ namespace UnityEngine
                         InlinePlaceholders(go, inline, f.Name);
                     }
                     if (f.GetValue(c) != null || type.IsAbstract || !(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))) continue;
-                    GameObject child = FindChild(go, f.Name);
+                    // A placeholder is a child: a field named as its own object doesn't point at that object.
+                    GameObject child = go.name == f.Name ? null : FindChild(go, f.Name);
                     if (child == null)
                     {
                         child = new GameObject(f.Name) { activeSelfValue = true };
