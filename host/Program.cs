@@ -1,6 +1,6 @@
 // The start: builds the first scene (the one holding InitLoadScene) or the scene named, starts the
 // loopback stand-ins, runs frames and feeds the game the commands read from standard input:
-//   tap NAME, key KEYCODE, type TEXT, wait SECONDS, quit
+//   tap NAME (NAME#N: the N-th active object of that name, 0 first), key KEYCODE, type TEXT, wait SECONDS, quit
 using System;
 using UnityEngine;
 
@@ -29,7 +29,9 @@ static class Program
             switch (command)
             {
                 case "tap":
-                    GameObject target = Engine.Find(argument);
+                    int hash = argument.LastIndexOf('#');
+                    int index;
+                    GameObject target = hash > 0 && int.TryParse(argument.Substring(hash + 1), out index) ? Engine.Find(argument.Substring(0, hash), index) : Engine.Find(argument);
                     if (target == null) { Console.WriteLine("no active object named " + argument); break; }
                     Input.Tap(target);
                     Engine.Run(0.1f);

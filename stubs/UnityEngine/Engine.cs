@@ -492,6 +492,7 @@ namespace UnityEngine
         }
 
         // The data file: { "components": [ { "type": "X", "fields": { ... } } ], "children": [ { "name": "c", "tag": "t", ... } ] }
+        // A Component or GameObject field names a child (or the object itself), or "Resources/PATH" for another prefab.
         static void Apply(GameObject go, JsonElement data)
         {
             if (data.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
@@ -534,7 +535,9 @@ namespace UnityEngine
                 return Blank(type, v.GetString());
             if (typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type))
             {
-                GameObject found = FindChild(go, v.GetString());
+                // "Resources/PATH" names a prefab of its own (as Resources.Load builds it), not a child.
+                string name = v.GetString();
+                GameObject found = name.StartsWith("Resources/") ? (GameObject)LoadAsset(name.Substring(10)) : FindChild(go, name);
                 if (found == null) return null;
                 return type == typeof(GameObject) ? found : (object)(found.GetComponent(type) ?? found.AddComponent(type));
             }
@@ -646,15 +649,12 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Every live object named so, searched from the scene roots.</summary>
-        public static GameObject Find(string name)
+        /// <summary>The live object named so (the index-th of that name, 0 first), searched from the scene roots.</summary>
+        public static GameObject Find(string name, int index = 0)
         {
             foreach (GameObject root in roots.ToArray())
-            {
-                if (root.name == name && root.activeInHierarchy) return root;
                 foreach (Transform t in root.GetComponentsInChildren<Transform>())
-                    if (t.gameObject.name == name && t.gameObject.activeInHierarchy) return t.gameObject;
-            }
+                    if (t.gameObject.name == name && t.gameObject.activeInHierarchy && index-- == 0) return t.gameObject;
             return null;
         }
     }

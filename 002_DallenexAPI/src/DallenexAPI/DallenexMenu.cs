@@ -38,6 +38,8 @@ namespace DallenexAPI {
 			GameObject selector = UnityEngine.Object.Instantiate(menuSelectorPrefab) as GameObject;
 			selector.transform.parent = parent.transform;
 			menuSelector = selector.GetComponent<MenuSelector>();
+			// The overlay starts closed: its column takes keys only once a view hands it focus.
+			menuSelector.Pause(true);
 		}
 
 		public void AddButton(InputElement button, Type viewType, GeekSpriteReference icon, ButtonType type) {
