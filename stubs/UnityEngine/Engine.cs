@@ -491,10 +491,11 @@ namespace UnityEngine
             return t != null && typeof(Component).IsAssignableFrom(t) ? t : null;
         }
 
-        // The data file: { "components": [ { "type": "X", "fields": { ... } } ], "children": [ { "name": "c", ... } ] };
-        // a GameObject or Component field names a child, or a prefab as {"asset": "path"}.
+        // The data file: { "components": [ { "type": "X", "fields": { ... } } ], "children": [ { "name": "c", "tag": "t", ... } ] }
+        // A Component or GameObject field names a child (or the object itself), or "Resources/PATH" for a prefab.
         static void Apply(GameObject go, JsonElement data)
         {
+            if (data.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
             if (data.TryGetProperty("children", out JsonElement children))
                 foreach (JsonElement child in children.EnumerateArray())
                 {
@@ -534,15 +535,11 @@ namespace UnityEngine
             if (type.IsPrimitive) return System.Convert.ChangeType(v.GetDouble(), type, System.Globalization.CultureInfo.InvariantCulture);
             if (typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
                 return Blank(type, v.GetString());
-            if ((typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type)) && v.ValueKind == JsonValueKind.Object)
-            {
-                // {"asset": "path"}: a prefab from Resources, as a field that holds a prefab has it.
-                GameObject prefab = (GameObject)LoadAsset(v.GetProperty("asset").GetString());
-                return type == typeof(GameObject) ? prefab : (object)prefab.GetComponent(type);
-            }
             if (typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type))
             {
-                GameObject found = go.name == v.GetString() ? go : FindChild(go, v.GetString());
+                // "Resources/PATH" names a prefab of its own (as Resources.Load builds it), not a child.
+                string name = v.GetString();
+                GameObject found = name.StartsWith("Resources/") ? (GameObject)LoadAsset(name.Substring(10)) : go.name == name ? go : FindChild(go, name);
                 if (found == null) return null;
                 return type == typeof(GameObject) ? found : (object)(found.GetComponent(type) ?? found.AddComponent(type));
             }
@@ -657,15 +654,12 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Every live object named so, searched from the scene roots.</summary>
-        public static GameObject Find(string name)
+        /// <summary>The live object named so (the index-th of that name, 0 first), searched from the scene roots.</summary>
+        public static GameObject Find(string name, int index = 0)
         {
             foreach (GameObject root in roots.ToArray())
-            {
-                if (root.name == name && root.activeInHierarchy) return root;
                 foreach (Transform t in root.GetComponentsInChildren<Transform>())
-                    if (t.gameObject.name == name && t.gameObject.activeInHierarchy) return t.gameObject;
-            }
+                    if (t.gameObject.name == name && t.gameObject.activeInHierarchy && index-- == 0) return t.gameObject;
             return null;
         }
     }

@@ -1,8 +1,9 @@
 // Stand-in for 2D Toolkit's text mesh: it keeps its settings, and Commit shows the text as the
-// screen would, by printing "NAME: text".
+// screen would, by printing "NAME: text"; its mesh (on the MeshFilter and MeshRenderer it requires, as in tk2d) stays blank.
 using System;
 using UnityEngine;
 
+[RequireComponent(typeof(MeshFilter))]
 [RequireComponent(typeof(MeshRenderer))]
 public class tk2dTextMesh : MonoBehaviour
 {
@@ -18,6 +19,9 @@ public class tk2dTextMesh : MonoBehaviour
 
 	public void Commit()
 	{
+		// The text's mesh is made on the first commit, as tk2d does (blank: no glyphs here).
+		MeshFilter filter = GetComponent<MeshFilter>();
+		if (filter.sharedMesh == null) filter.sharedMesh = new Mesh();
 		Console.WriteLine(name + ": " + text);
 	}
 }
