@@ -84,4 +84,49 @@ public class CaveTests : GameTest
         Engine.Run(1f);
         Assert.IsType<MainMenu>(WindowManager2.GetInstance().currentWindow);
     }
+
+    [Fact]
+    public void SceneSwitchGoesThroughLoadingWithTimeRunning()
+    {
+        Boot();
+        Time.timeScale = 0;
+        SceneLoader.GetInstance().LoadScene("Cave");
+        Engine.Step();
+        Assert.NotNull(Engine.Find("Loading"));
+        Engine.Run(2f);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Null(Engine.Find("Loading"));
+        Assert.IsType<MainMenu>(WindowManager2.GetInstance().currentWindow);
+    }
+
+    [Fact]
+    public void LiteBuildOpensTheLiteMainMenu()
+    {
+        Jungle.GetInstance().isLite = true;
+        try
+        {
+            Boot();
+            Assert.IsType<MainLiteMenu>(WindowManager2.GetInstance().currentWindow);
+        }
+        finally
+        {
+            Jungle.GetInstance().isLite = false;
+        }
+    }
+
+    [Fact]
+    public void FailedOutfitUpdateKeepsItsFlag()
+    {
+        Boot();
+        foreach (MonkeyType type in System.Enum.GetValues(typeof(MonkeyType)))
+            Assert.NotEmpty(Jungle.GetInstance().wardrobe.GetOutfits(type));
+        BMonkeySettings chimp = GameSettings.instance.definition.allMonkeySettings[1];
+        chimp.isNew = true;
+        chimp.url = "http://127.0.0.1:1/[platform]/chimp";
+        Jungle.GetInstance().StartLoadCharacterAssetBundles();
+        Engine.Run(2f);
+        Assert.True(chimp.isNew);
+        Assert.False(Jungle.GetInstance().isNewCharacterDataAvailable);
+        chimp.isNew = false;
+    }
 }
