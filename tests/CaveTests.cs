@@ -129,4 +129,16 @@ public class CaveTests : GameTest
         Assert.False(Jungle.GetInstance().isNewCharacterDataAvailable);
         chimp.isNew = false;
     }
+
+    [Fact]
+    public void MainMenuKeysMoveTheHighlightAndSelect()
+    {
+        Boot();
+        PlayerProfile.GetInstance().energy.SetAmount(5, true);
+        Input.PressKey(KeyCode.DownArrow);
+        Engine.Run(0.5f);
+        Input.PressKey(KeyCode.Return);
+        Engine.Run(1f);
+        Assert.IsType<MultiplayerMenu>(WindowManager2.GetInstance().currentWindow);
+    }
 }

@@ -29,6 +29,8 @@ public abstract class GameTest
         Engine.Step();
         // As at every start, the settings come first (here the ones shipped with the game).
         if (GameSettings.instance == null) SettingsTests.LoadShippedSettings();
+        // Nobody is logged in to the online service.
+        if (DallenexAPI.DallenexClientAPI.instance != null && DallenexAPI.DallenexClientAPI.instance.isLoggedIn) DallenexAPI.DallenexClientAPI.instance.Logout();
     }
 
     /// <summary>What the code prints to standard output while it runs.</summary>

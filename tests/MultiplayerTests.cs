@@ -7,8 +7,6 @@ public class MultiplayerTests : GameTest
     public MultiplayerTests()
     {
         Backend.Start();
-        // A guest: no one is logged in to the online service.
-        if (DallenexAPI.DallenexClientAPI.instance != null && DallenexAPI.DallenexClientAPI.instance.isLoggedIn) DallenexAPI.DallenexClientAPI.instance.Logout();
         bool updated = false;
         System.Action done = () => updated = true;
         GameSettings.gameSettingsUpdated += done;

@@ -27,10 +27,10 @@ public class RewardFlowTests : GameTest
     public void EarnedAchievementShowsItsToastAndIsKept()
     {
         SettingsTests.LoadShippedSettings();
-        AchievementManager.GetInstance().RecordAchievement(AchievementType.FIRST_WIN);
+        AchievementManager.GetInstance().RecordAchievement(AchievementType.TRIPLE_KILL);
         Engine.Run(0.5f);
         Assert.NotNull(Engine.Find("AchievementAlertMenu"));
         AchievementManager next = new GameObject("next start").AddComponent<AchievementManager>();
-        Assert.True(next.GetAchievement(AchievementType.FIRST_WIN).IsComplete());
+        Assert.True(next.GetAchievement(AchievementType.TRIPLE_KILL).IsComplete());
     }
 }
