@@ -6,13 +6,7 @@ public class MultiplayerTests : GameTest
 {
     public MultiplayerTests()
     {
-        Backend.Start();
-        bool updated = false;
-        System.Action done = () => updated = true;
-        GameSettings.gameSettingsUpdated += done;
-        GameSettings.Init();
-        for (int i = 0; i < 300 && !updated; i++) Engine.Run(0.1f);
-        GameSettings.gameSettingsUpdated -= done;
+        SettingsTests.LoadSettings(Backend.url + "settings");
         Jungle.GetInstance().CheckCharacterAssetBundles();
     }
 
