@@ -183,6 +183,7 @@ public class GameScene : MonoBehaviour
 		playerManager.ActivateMoves(arena);
 		while (!isActionComplete) yield return null;
 		arena.MoveTilesDown();
+		yield return StartCoroutine(BattleOffs());
 
 		foreach (GamePlayer player in new List<GamePlayer>(playerManager.playerList))
 		{
@@ -197,6 +198,52 @@ public class GameScene : MonoBehaviour
 			if (player.health > 0) Poison.Tick(player);
 		}
 		playerManager.DecrementBonuses();
+	}
+
+	/// <summary>
+	/// Fighters who landed on the same tile battle it off: they stand round it and roll the die (in
+	/// a server game the server's roll), and the highest roll pushes the others off the tile, then
+	/// walks back to its centre. The push lands on the clip's contact event (OnPushedOffTile).
+	/// </summary>
+	IEnumerator BattleOffs()
+	{
+		Dictionary<int, List<GamePlayer>> byTile = new Dictionary<int, List<GamePlayer>>();
+		foreach (GamePlayer player in playerManager.playerList)
+		{
+			if (player.health <= 0) continue;
+			int key = player.x * 100 + player.y;
+			if (!byTile.ContainsKey(key)) byTile[key] = new List<GamePlayer>();
+			byTile[key].Add(player);
+		}
+		foreach (List<GamePlayer> group in byTile.Values)
+		{
+			if (group.Count < 2) continue;
+			GamePlayer winner = group[0];
+			for (int i = 0; i < group.Count; i++)
+			{
+				GamePlayer player = group[i];
+				player.isBattlingOff = true;
+				player.MoveToBattleOffPos(i);
+				if (GameModeSettings.mode != GameMode.SERVER) player.battleOffRoll = Random.Range(0, 6);
+				yield return StartCoroutine(player.character.RollDie(player.battleOffRoll));
+				if (player.battleOffRoll > winner.battleOffRoll) winner = player;
+			}
+			foreach (GamePlayer loser in group)
+			{
+				if (loser == winner) continue;
+				// Facing the winner the loser is shoved; beside it, punched to that side.
+				int turn = ((loser.dir - winner.dir) % 360 + 360) % 360;
+				if (turn == 180) yield return StartCoroutine(winner.character.Shove(loser));
+				else if (turn == 90) yield return StartCoroutine(winner.character.PunchRight(loser));
+				else yield return StartCoroutine(winner.character.PunchLeft(loser));
+			}
+			foreach (GamePlayer player in group)
+			{
+				player.character.HideDie();
+				player.isBattlingOff = false;
+			}
+			yield return StartCoroutine(winner.character.WalkToCentreOfTile());
+		}
 	}
 
 	IEnumerator TakeBonus(GamePlayer player)
