@@ -48,7 +48,6 @@ public class BattleSceneTests : GameTest
     public void TappedTileIsTheMove()
     {
         Play(GameMode.TRAINING);
-        Camera.main.gameObject.AddComponent<CameraInputHandler>();
         GamePlayer me = GamePlayer.me;
         int x = me.x + 1, y = me.y;
         Input.Tap(Arena.GetInstance().tiles[x, y].inputElement.gameObject);

@@ -1,13 +1,13 @@
 using UnityEngine;
 using Xunit;
 
-// Needs the Game scene's content (scoreboard, monkeys' labels) to run a battle, as BattleSceneTests.
 public class MultiplayerBattleTests : GameTest
 {
     [Fact]
     public void ServerGameRunsFromTheDealToTheGameOverScreen()
     {
-        new MultiplayerTests();
+        SettingsTests.LoadSettings(Backend.url + "settings");
+        Jungle.GetInstance().CheckCharacterAssetBundles();
         GameModeSettings.mode = GameMode.SERVER;
         GameModeSettings.serverMode = GameServerMode.TOURNAMENT;
         Engine.LoadScene("Game", false);
