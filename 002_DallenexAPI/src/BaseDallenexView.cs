@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A view of the overlay: knows the client and the overlay, and is alive between Opened and Closed.
+/// A view of the overlay: knows the client and the overlay, and is alive between Opened and Closed;
+/// each showing is a new copy of its prefab, so a closed view is destroyed.
 /// </summary>
 public class BaseDallenexView : MonoBehaviour, DallenexAPI.IDallenexOverlayView {
 	protected DallenexAPI.DallenexClientAPI client;
@@ -19,6 +20,7 @@ public class BaseDallenexView : MonoBehaviour, DallenexAPI.IDallenexOverlayView 
 
 	public virtual void Closed() {
 		isAlive = false;
+		Destroy(GetParent());
 	}
 
 	public virtual GameObject GetParent() {

@@ -30,7 +30,7 @@ public static class CrashLogger {
       www.form.Add("crash_logs", Json.Serialize(crashes));
       www.form.Add("cmd", "common.crashReport");
       www.Send(result => {
-        if(null != result.error ){
+        if(null == result.error ){
           CrashReport.RemoveAll();
         }
       });

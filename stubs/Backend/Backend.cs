@@ -41,6 +41,7 @@ public static class Backend
         Settings.Register();
         CrashReports.Register();
         DallenexServer.Register();
+        DravaRelServer.Register();
         listener = new HttpListener();
         listener.Prefixes.Add(url);
         try { listener.Start(); }

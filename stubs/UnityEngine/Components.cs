@@ -13,7 +13,7 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60f;
         public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
+        public int cullingMask = -1;
         public CameraClearFlags clearFlags { get; set; }
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public RenderTexture targetTexture { get; set; }

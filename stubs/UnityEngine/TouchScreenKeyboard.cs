@@ -1,4 +1,5 @@
-// Stand-in for Unity's TouchScreenKeyboard: there is no on-screen keyboard, so it is never done.
+// Stand-in for Unity's TouchScreenKeyboard: there is no on-screen keyboard, so Open gives none (null);
+// text typed at the host arrives as from a hardware keyboard, through Input.inputString.
 using System;
 
 namespace UnityEngine
@@ -13,7 +14,7 @@ namespace UnityEngine
 
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
         {
-            return new TouchScreenKeyboard(text, keyboardType);
+            return null;
         }
 
         internal TouchScreenKeyboardType type;
