@@ -6,21 +6,21 @@ public class EconomyTests : GameTest
     [Fact]
     public void CurrencyIsSavedAndReadBack()
     {
-        Currency coins = new Currency(100) { dataId = 1 };
+        Currency coins = new Currency(100) { dataId = 98 };
         Assert.Equal(100, coins.GetAmount());
         Assert.True(coins.SpendAmount(30));
         Assert.False(coins.SpendAmount(500));
         coins.AddAmount(5);
-        Assert.DoesNotContain("75", PlayerPrefs.GetString("data1_2", string.Empty));
+        Assert.DoesNotContain("75", PlayerPrefs.GetString("data98_2", string.Empty));
 
-        Currency again = new Currency(100) { dataId = 1 };
+        Currency again = new Currency(100) { dataId = 98 };
         Assert.Equal(75, again.GetAmount());
     }
 
     [Fact]
     public void CurrencyReportsEachChange()
     {
-        Currency gems = new Currency(10) { dataId = 2 };
+        Currency gems = new Currency(10) { dataId = 99 };
         gems.GetAmount();
         int seenOld = -1, seenNew = -1, increment = 0;
         gems.onUpdateAmount += (c, oldAmount, newAmount, instant) => { seenOld = oldAmount; seenNew = newAmount; };
