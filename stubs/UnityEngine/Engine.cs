@@ -283,7 +283,8 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 if (go.activeInHierarchy) Deactivate(go);
-                DestroyTree(go);
+                DestroyTree(go, false);
+                DestroyTree(go, true);
                 if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
                 roots.Remove(go);
             }
@@ -301,15 +302,16 @@ namespace UnityEngine
             else obj.destroyed = true;
         }
 
-        static void DestroyTree(GameObject go)
+        // As in Unity, the whole tree gets OnDestroy before any of it is gone (a window unhooks from its buttons).
+        static void DestroyTree(GameObject go, bool gone)
         {
-            foreach (Transform child in go.transform.children.ToArray()) DestroyTree(child.gameObject);
+            foreach (Transform child in go.transform.children.ToArray()) DestroyTree(child.gameObject, gone);
             foreach (Component c in go.components.ToArray())
             {
-                if (c is MonoBehaviour m && m.awoken) { StopCoroutines(m, null); Send(m, "OnDestroy"); }
-                c.destroyed = true;
+                if (gone) c.destroyed = true;
+                else if (c is MonoBehaviour m && m.awoken) { StopCoroutines(m, null); Send(m, "OnDestroy"); }
             }
-            go.destroyed = true;
+            if (gone) go.destroyed = true;
         }
 
         // ---------------------------------------------------------------- Instantiate
