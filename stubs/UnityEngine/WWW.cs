@@ -19,15 +19,12 @@ namespace UnityEngine
         readonly string requestUrl;
         readonly byte[] postData;
         readonly Dictionary<string, string> postHeaders;
+        bool isBundle;
         volatile bool done;
         byte[] data;
         string failure;
 
-        public WWW(string url)
-        {
-            requestUrl = url;
-            Task.Run(Fetch);
-        }
+        public WWW(string url) : this(url, false) { }
 
         /// <summary>A POST of postData to the URL; a "Content-Type" among the headers sets the body's type.</summary>
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
@@ -58,6 +55,8 @@ namespace UnityEngine
                     data = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                     if (!response.IsSuccessStatusCode)
                         failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+                    else if (isBundle)
+                        failure = "The data downloaded is not an asset bundle";
                 }
             }
             catch (Exception e)
@@ -70,10 +69,20 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A request for the URL; the version is ignored, as nothing is cached here.</summary>
+        /// <summary>
+        /// A request for an asset bundle; the version is ignored, as nothing is cached here. No data
+        /// is a bundle here, so a download that arrives fails as Unity fails it.
+        /// </summary>
         public static WWW LoadFromCacheOrDownload(string url, int version)
         {
-            return new WWW(url);
+            return new WWW(url, true);
+        }
+
+        WWW(string url, bool isBundle)
+        {
+            requestUrl = url;
+            this.isBundle = isBundle;
+            Task.Run(Fetch);
         }
 
         public string url { get { return requestUrl; } }
