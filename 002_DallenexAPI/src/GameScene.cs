@@ -294,7 +294,8 @@ public class GameScene : MonoBehaviour
 	/// </summary>
 	void ShowBonusHint(List<Tile> tiles)
 	{
-		if (PlayerPrefs.GetInt("hintsOn", 1) == 0) return;
+		// One hint at a time: an unanswered one stays up rather than another opening over it.
+		if (PlayerPrefs.GetInt("hintsOn", 1) == 0 || WindowManager2.GetInstance("Alerts").currentWindow is BonusInfoMenu) return;
 		foreach (Tile tile in tiles)
 		{
 			if (tile.bonus != null && tile.bonus.type != BonusType.EMPTY && PlayerPrefs.GetInt("shownHint" + tile.bonus.id, 0) == 0)
