@@ -1,0 +1,50 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Windows driven by keys alone, through their selectors' points.</summary>
+public class NavigationTests : GameTest
+{
+	static void Keys(params KeyCode[] keys)
+	{
+		foreach (KeyCode key in keys)
+		{
+			Input.PressKey(key);
+			Engine.Run(0.3f);
+		}
+	}
+
+	[Fact]
+	public void QuitPromptAnswersNoByArrowAndReturn()
+	{
+		bool yes = false, no = false;
+		WindowManager2 wm = WindowManager2.GetInstance("Alerts");
+		wm.OpenWindowOverlay("AlertQuitGameMenu", new AlertQuitGameMenuParams { yesFunc = () => yes = true, noFunc = () => no = true });
+		Engine.Run(0.5f);
+		Keys(KeyCode.RightArrow, KeyCode.Return);
+		Assert.True(no);
+		Assert.False(yes);
+		Assert.Null(Engine.Find("AlertQuitGameMenu"));
+	}
+
+	[Fact]
+	public void MainMenuOpensOptionsAndTurnsSoundOffByKeys()
+	{
+		Backend.Start();
+		GameSettings.additionalProperties.Clear();
+		SceneLoader.GetInstance().queueScene = "Cave";
+		PlayerPrefs.SetInt("trainingComplete", 1);
+		Engine.LoadScene("InitLoadScene", false);
+		for (int i = 0; i < 100 && !(WindowManager2.GetInstance().currentWindow is MainMenu); i++) Engine.Run(0.2f);
+		Engine.Run(1f);
+		// The server's welcome alert is tapped away: Return there would reach the main menu too.
+		if (Engine.Find("okButton") != null) { Input.Tap(Engine.Find("okButton")); Engine.Run(1f); }
+		// From Single Player down the column to Options.
+		Keys(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return);
+		Engine.Run(1f);
+		Assert.IsType<OptionsSmallMenu>(WindowManager2.GetInstance().currentWindow);
+		Keys(KeyCode.RightArrow, KeyCode.Return);
+		Assert.Equal(0, PlayerPrefs.GetInt("isSoundOn", 1));
+		Keys(KeyCode.LeftArrow, KeyCode.Return);
+		Assert.Equal(1, PlayerPrefs.GetInt("isSoundOn", 0));
+	}
+}
