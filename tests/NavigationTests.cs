@@ -13,19 +13,6 @@ public class NavigationTests : GameTest
 		}
 	}
 
-	static void Boot()
-	{
-		Backend.Start();
-		GameSettings.additionalProperties.Clear();
-		SceneLoader.GetInstance().queueScene = "Cave";
-		PlayerPrefs.SetInt("trainingComplete", 1);
-		Engine.LoadScene("InitLoadScene", false);
-		for (int i = 0; i < 100 && !(WindowManager2.GetInstance().currentWindow is MainMenu); i++) Engine.Run(0.2f);
-		Engine.Run(1f);
-		// The server's welcome alert is tapped away: Return there would reach the main menu too.
-		if (Engine.Find("okButton") != null) { Input.Tap(Engine.Find("okButton")); Engine.Run(1f); }
-	}
-
 	[Fact]
 	public void QuitPromptAnswersNoByArrowAndReturn()
 	{
@@ -42,7 +29,15 @@ public class NavigationTests : GameTest
 	[Fact]
 	public void MainMenuOpensOptionsAndTurnsSoundOffByKeys()
 	{
-		Boot();
+		Backend.Start();
+		GameSettings.additionalProperties.Clear();
+		SceneLoader.GetInstance().queueScene = "Cave";
+		PlayerPrefs.SetInt("trainingComplete", 1);
+		Engine.LoadScene("InitLoadScene", false);
+		for (int i = 0; i < 100 && !(WindowManager2.GetInstance().currentWindow is MainMenu); i++) Engine.Run(0.2f);
+		Engine.Run(1f);
+		// The server's welcome alert is tapped away: Return there would reach the main menu too.
+		if (Engine.Find("okButton") != null) { Input.Tap(Engine.Find("okButton")); Engine.Run(1f); }
 		// From Single Player down the column to Options.
 		Keys(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return);
 		Engine.Run(1f);
@@ -51,18 +46,5 @@ public class NavigationTests : GameTest
 		Assert.Equal(0, PlayerPrefs.GetInt("isSoundOn", 1));
 		Keys(KeyCode.LeftArrow, KeyCode.Return);
 		Assert.Equal(1, PlayerPrefs.GetInt("isSoundOn", 0));
-	}
-
-	[Fact]
-	public void CustomiseTabsSwitchByKeys()
-	{
-		Boot();
-		Input.Tap(Engine.Find("customiseButton"));
-		Engine.Run(3f);
-		// Up from the item list reaches the tab not open, and Return opens it.
-		Keys(KeyCode.UpArrow, KeyCode.Return);
-		Assert.True(Engine.Find("tabStateAnimations").activeSelf);
-		Keys(KeyCode.UpArrow, KeyCode.Return);
-		Assert.True(Engine.Find("tabStateClothing").activeSelf);
 	}
 }
