@@ -13,7 +13,7 @@ public class AlertsTests : GameTest
     [Fact]
     public void ServerAlertShowsOnceAndItsButtonRunsTheRemoteAction()
     {
-        SettingsTests.LoadShippedSettings();
+        LoadShippedSettings();
         AlertGroupDefinition group = new AlertGroupDefinition();
         Assert.True(GameSettings.instance.definition.GetAlert(ref group, "MainMenu"));
         Recorder handler = new Recorder();

@@ -28,10 +28,26 @@ public abstract class GameTest
         Engine.LoadScene("Test", false);
         Engine.Step();
         // As at every start, the settings come first (here the ones shipped with the game).
-        if (GameSettings.instance == null) SettingsTests.LoadShippedSettings();
+        if (GameSettings.instance == null) LoadShippedSettings();
         // Nobody is logged in to the online service.
         if (DallenexAPI.DallenexClientAPI.instance != null && DallenexAPI.DallenexClientAPI.instance.isLoggedIn) DallenexAPI.DallenexClientAPI.instance.Logout();
     }
+
+    /// <summary>Starts the settings from that address and runs frames until they are updated.</summary>
+    protected static void LoadSettings(string url)
+    {
+        Backend.Start();
+        GameSettings.url = url;
+        bool updated = false;
+        System.Action done = () => updated = true;
+        GameSettings.gameSettingsUpdated += done;
+        GameSettings.Init();
+        for (int i = 0; i < 300 && !updated; i++) Engine.Run(0.1f);
+        GameSettings.gameSettingsUpdated -= done;
+        Assert.True(updated);
+    }
+
+    protected static void LoadShippedSettings() { LoadSettings("http://127.0.0.1:1/settings"); }
 
     /// <summary>What the code prints to standard output while it runs.</summary>
     protected static string Output(Action action)

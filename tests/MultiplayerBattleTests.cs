@@ -6,7 +6,7 @@ public class MultiplayerBattleTests : GameTest
     [Fact]
     public void ServerGameRunsFromTheDealToTheGameOverScreen()
     {
-        SettingsTests.LoadSettings(Backend.url + "settings");
+        LoadSettings(Backend.url + "settings");
         Jungle.GetInstance().CheckCharacterAssetBundles();
         GameModeSettings.mode = GameMode.SERVER;
         GameModeSettings.serverMode = GameServerMode.TOURNAMENT;

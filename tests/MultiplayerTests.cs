@@ -6,7 +6,7 @@ public class MultiplayerTests : GameTest
 {
     public MultiplayerTests()
     {
-        SettingsTests.LoadSettings(Backend.url + "settings");
+        LoadSettings(Backend.url + "settings");
         Jungle.GetInstance().CheckCharacterAssetBundles();
     }
 

@@ -8,7 +8,7 @@ public class RewardFlowTests : GameTest
     [Fact]
     public void DailyBonusAndRemoteActionCreditTheWalletAndShowTheirAlert()
     {
-        SettingsTests.LoadShippedSettings();
+        LoadShippedSettings();
         Jungle.GetInstance();
         Currency coins = PlayerProfile.GetInstance().coins;
         int before = coins.GetAmount();
@@ -26,7 +26,7 @@ public class RewardFlowTests : GameTest
     [Fact]
     public void EarnedAchievementShowsItsToastAndIsKept()
     {
-        SettingsTests.LoadShippedSettings();
+        LoadShippedSettings();
         AchievementManager.GetInstance().RecordAchievement(AchievementType.TRIPLE_KILL);
         Engine.Run(0.5f);
         Assert.NotNull(Engine.Find("AchievementAlertMenu"));

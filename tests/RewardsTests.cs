@@ -23,7 +23,7 @@ public class RewardsTests : GameTest
     [Fact]
     public void DailyBonusFollowsTheRunOfDays()
     {
-        SettingsTests.LoadShippedSettings();
+        LoadShippedSettings();
         Assert.Empty(Check(-1, 0));
         DailyBonus second = Assert.Single(Check(today - 1, 1));
         Assert.Equal(("coins", 100, 2), (second.type, second.amount, second.seqDays));

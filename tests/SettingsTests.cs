@@ -4,22 +4,6 @@ using Xunit;
 
 public class SettingsTests : GameTest
 {
-    /// <summary>Starts the settings from that address and runs frames until they are updated.</summary>
-    public static void LoadSettings(string url)
-    {
-        Backend.Start();
-        GameSettings.url = url;
-        bool updated = false;
-        System.Action done = () => updated = true;
-        GameSettings.gameSettingsUpdated += done;
-        GameSettings.Init();
-        for (int i = 0; i < 300 && !updated; i++) Engine.Run(0.1f);
-        GameSettings.gameSettingsUpdated -= done;
-        Assert.True(updated);
-    }
-
-    public static void LoadShippedSettings() { LoadSettings("http://127.0.0.1:1/settings"); }
-
     [Fact]
     public void SettingsComeFromTheServiceAndAreSaved()
     {
