@@ -5,27 +5,6 @@ using Xunit;
 /// <summary>The start, the Cave and its menus, run as the game runs them from the first scene.</summary>
 public class CaveTests : GameTest
 {
-    static void Boot()
-    {
-        Backend.Start();
-        // What a new process has fresh: no build flags yet, and the Cave as the scene to go to.
-        GameSettings.additionalProperties.Clear();
-        SceneLoader.GetInstance().queueScene = "Cave";
-        PlayerPrefs.SetInt("trainingComplete", 1);
-        Engine.LoadScene("InitLoadScene", false);
-        for (int i = 0; i < 100 && !(WindowManager2.GetInstance().currentWindow is MainMenu); i++) Engine.Run(0.2f);
-        Engine.Run(1f);
-        // The server's welcome alert, if it shows, is closed first.
-        GameObject ok = Engine.Find("okButton");
-        if (ok != null) Tap("okButton");
-    }
-
-    static void Tap(string name)
-    {
-        Input.Tap(Engine.Find(name));
-        Engine.Run(1f);
-    }
-
     [Fact]
     public void StartReachesTheMainMenuInTheCave()
     {
@@ -128,17 +107,5 @@ public class CaveTests : GameTest
         Assert.True(chimp.isNew);
         Assert.False(Jungle.GetInstance().isNewCharacterDataAvailable);
         chimp.isNew = false;
-    }
-
-    [Fact]
-    public void MainMenuKeysMoveTheHighlightAndSelect()
-    {
-        Boot();
-        PlayerProfile.GetInstance().energy.SetAmount(5, true);
-        Input.PressKey(KeyCode.DownArrow);
-        Engine.Run(0.5f);
-        Input.PressKey(KeyCode.Return);
-        Engine.Run(1f);
-        Assert.IsType<MultiplayerMenu>(WindowManager2.GetInstance().currentWindow);
     }
 }

@@ -13,7 +13,7 @@ public class FlowTests : GameTest
             Engine.Run(1);
         });
         Assert.Contains("PLEASE UPDATE", shown);
-        Input.Tap(Engine.Find("okButton"));
+        Input.Tap(Engine.Find("OldVersionMenu").GetComponent<OldVersionMenu>().okButton.gameObject);
         Engine.Run(0.2f);
         Assert.Null(Engine.Find("OldVersionMenu"));
         Assert.NotNull(Engine.Find("Loading"));

@@ -49,6 +49,28 @@ public abstract class GameTest
 
     protected static void LoadShippedSettings() { LoadSettings("http://127.0.0.1:1/settings"); }
 
+    /// <summary>Starts the game from its first scene, as after training, up to the main menu in the Cave.</summary>
+    protected static void Boot()
+    {
+        Backend.Start();
+        // What a new process has fresh: no build flags yet, and the Cave as the scene to go to.
+        GameSettings.additionalProperties.Clear();
+        SceneLoader.GetInstance().queueScene = "Cave";
+        PlayerPrefs.SetInt("trainingComplete", 1);
+        Engine.LoadScene("InitLoadScene", false);
+        for (int i = 0; i < 100 && !(WindowManager2.GetInstance().currentWindow is MainMenu); i++) Engine.Run(0.2f);
+        Engine.Run(1f);
+        // The server's welcome alert, if it shows, is closed first.
+        GameObject ok = Engine.Find("okButton");
+        if (ok != null) Tap("okButton");
+    }
+
+    /// <summary>A tap on the active object of that name, then frames for that long; what the game printed.</summary>
+    protected static string Tap(string name, float seconds = 1f)
+    {
+        return Output(() => { Input.Tap(Engine.Find(name)); Engine.Run(seconds); });
+    }
+
     /// <summary>What the code prints to standard output while it runs.</summary>
     protected static string Output(Action action)
     {

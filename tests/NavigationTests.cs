@@ -29,15 +29,7 @@ public class NavigationTests : GameTest
 	[Fact]
 	public void MainMenuOpensOptionsAndTurnsSoundOffByKeys()
 	{
-		Backend.Start();
-		GameSettings.additionalProperties.Clear();
-		SceneLoader.GetInstance().queueScene = "Cave";
-		PlayerPrefs.SetInt("trainingComplete", 1);
-		Engine.LoadScene("InitLoadScene", false);
-		for (int i = 0; i < 100 && !(WindowManager2.GetInstance().currentWindow is MainMenu); i++) Engine.Run(0.2f);
-		Engine.Run(1f);
-		// The server's welcome alert is tapped away: Return there would reach the main menu too.
-		if (Engine.Find("okButton") != null) { Input.Tap(Engine.Find("okButton")); Engine.Run(1f); }
+		Boot();
 		// From Single Player down the column to Options.
 		Keys(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return);
 		Engine.Run(1f);

@@ -20,37 +20,26 @@ public class OverlayTests : GameTest
         // What a new process has fresh: no overlay yet (the start makes it and adds its buttons).
         if (DallenexOverlay.instance != null) UnityEngine.Object.Destroy(DallenexOverlay.instance.gameObject);
         typeof(DallenexOverlay).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        GameSettings.additionalProperties.Clear();
-        SceneLoader.GetInstance().queueScene = "Cave";
-        PlayerPrefs.SetInt("trainingComplete", 1);
-        Engine.LoadScene("InitLoadScene", false);
-        for (int i = 0; i < 100 && !(WindowManager2.GetInstance().currentWindow is MainMenu); i++) Engine.Run(0.2f);
-        Engine.Run(1f);
-        if (Engine.Find("okButton") != null) Tap("okButton");
-        Tap("dallenexButton");
+        Boot();
+        Tap("dallenexButton", 1.5f);
         return DallenexOverlay.instance;
-    }
-
-    static string Tap(string name)
-    {
-        return Output(() => { Input.Tap(Engine.Find(name)); Engine.Run(1.5f); });
     }
 
     static void Type(string field, string text)
     {
-        Tap(field);
+        Tap(field, 1.5f);
         Input.TypeText(text);
         Engine.Run(0.2f);
     }
 
     static string Register(string name)
     {
-        Tap("registerButton");
+        Tap("registerButton", 1.5f);
         Type("username", name);
         Type("email", name + "@example.com");
         Type("password", "secret");
         Type("age", "20");
-        return Tap("submitButton");
+        return Tap("submitButton", 1.5f);
     }
 
     [Fact]
@@ -60,7 +49,7 @@ public class OverlayTests : GameTest
         Assert.True(DallenexOverlay.IsOpen());
         Assert.IsType<DallenexOverlayWelcomeView>(overlay.GetCurrentView());
         Assert.Equal("Login or register", Engine.Find("introText").GetComponent<tk2dTextMesh>().text);
-        Tap("closeButton");
+        Tap("closeButton", 1.5f);
         Engine.Run(3f);
         Assert.False(DallenexOverlay.IsOpen());
         Assert.Null(overlay.GetCurrentView());
@@ -71,15 +60,15 @@ public class OverlayTests : GameTest
     public void RegisterRefusesEmptyFieldsThenRegistersShowsStatsAndLogsOut()
     {
         DallenexOverlay overlay = Open();
-        Tap("registerButton");
-        Assert.Contains("text: Enter a username", Tap("submitButton"));
+        Tap("registerButton", 1.5f);
+        Assert.Contains("text: Enter a username", Tap("submitButton", 1.5f));
         Register("ann");
         Assert.True(DallenexClientAPI.instance.isLoggedIn);
         Assert.IsType<DallenexOverlayBattleMonkeysView>(overlay.GetCurrentView());
         Assert.Equal("ann", Engine.Find("username").GetComponent<tk2dTextMesh>().text);
 
-        Assert.Contains("usernameText: ann", Tap("DallenexOverlayAccountView"));
-        Tap("logoutButton");
+        Assert.Contains("usernameText: ann", Tap("DallenexOverlayAccountView", 1.5f));
+        Tap("logoutButton", 1.5f);
         Assert.False(DallenexClientAPI.instance.isLoggedIn);
         Assert.IsType<DallenexOverlayWelcomeView>(overlay.GetCurrentView());
     }
@@ -89,21 +78,21 @@ public class OverlayTests : GameTest
     {
         DallenexOverlay overlay = Open();
         Register("bob");
-        Tap("DallenexOverlayAccountView");
-        Tap("logoutButton");
-        Tap("loginButton");
+        Tap("DallenexOverlayAccountView", 1.5f);
+        Tap("logoutButton", 1.5f);
+        Tap("loginButton", 1.5f);
         Type("username", "bob");
         Type("password", "wrong");
-        Assert.Contains("text: Incorrect username or password", Tap("submitButton"));
+        Assert.Contains("text: Incorrect username or password", Tap("submitButton", 1.5f));
         Assert.False(DallenexClientAPI.instance.isLoggedIn);
         Type("password", "\b\b\b\b\bsecret");
-        Tap("submitButton");
+        Tap("submitButton", 1.5f);
         Assert.True(DallenexClientAPI.instance.isLoggedIn);
         Assert.IsType<DallenexOverlayBattleMonkeysView>(overlay.GetCurrentView());
 
         foreach (string board in new[] { "DallenexOverlayLeaderboardView", "DallenexOverlayDamageLeaderboardView" })
         {
-            string shown = Tap(board);
+            string shown = Tap(board, 1.5f);
             Assert.Contains("usernameText: bob", shown);
             Assert.Single(overlay.transform.GetComponentsInChildren<DallenexOverlayLeaderboardView>());
         }
@@ -114,14 +103,14 @@ public class OverlayTests : GameTest
     {
         Open();
         Register("cat");
-        Tap("DallenexOverlayAccountView");
-        Tap("logoutButton");
-        Tap("loginButton");
-        Tap("forgottenPasswordButton");
+        Tap("DallenexOverlayAccountView", 1.5f);
+        Tap("logoutButton", 1.5f);
+        Tap("loginButton", 1.5f);
+        Tap("forgottenPasswordButton", 1.5f);
         Type("email", "nobody@example.com");
-        Assert.Contains("text: No account has that email", Tap("submitButton"));
+        Assert.Contains("text: No account has that email", Tap("submitButton", 1.5f));
         Type("email", new string('\b', 18) + "cat@example.com");
-        Assert.Contains("text: Email sent!", Tap("submitButton"));
+        Assert.Contains("text: Email sent!", Tap("submitButton", 1.5f));
     }
 
     [Fact]
@@ -134,7 +123,7 @@ public class OverlayTests : GameTest
         Assert.True(Engine.Find("connectButton") != null);
         overlay.ShowView<DallenexOverlayFacebookLeaderboardView>();
         Engine.Run(1f);
-        Assert.Contains("Facebook sign-in is not available", Tap("facebookButton"));
+        Assert.Contains("Facebook sign-in is not available", Tap("facebookButton", 1.5f));
         Assert.Equal("FacebookConnectButton", Engine.Find("facebookButton").GetComponent<GeekSprite>().sprite.spriteName);
     }
 

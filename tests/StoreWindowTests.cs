@@ -4,12 +4,6 @@ using Xunit;
 /// <summary>The stores, purchases, restore, not-enough alerts and options, run as the game runs them.</summary>
 public class StoreWindowTests : GameTest
 {
-    static void Tap(string name)
-    {
-        Input.Tap(Engine.Find(name));
-        Engine.Run(0.5f);
-    }
-
     static void Open(string manager, string window, Window2Params p = null)
     {
         StoreManager.instance.Init(IAPManager.GetIAPList());
@@ -22,7 +16,7 @@ public class StoreWindowTests : GameTest
     {
         int gems = PlayerProfile.GetInstance().gems.GetAmount();
         Open("Default", "GetGemsMenu");
-        string log = Output(() => Tap("SmallGems"));
+        string log = Tap("SmallGems", 0.5f);
         Assert.Contains("cancelled", log);
         Assert.Equal(gems, PlayerProfile.GetInstance().gems.GetAmount());
     }
@@ -32,7 +26,7 @@ public class StoreWindowTests : GameTest
     {
         int energy = PlayerProfile.GetInstance().energy.GetAmount();
         Open("Default", "GetEnergyMenu");
-        string log = Output(() => Tap("SmallEnergy"));
+        string log = Tap("SmallEnergy", 0.5f);
         Assert.Contains("cancelled", log);
         Assert.Equal(energy, PlayerProfile.GetInstance().energy.GetAmount());
     }
@@ -58,7 +52,7 @@ public class StoreWindowTests : GameTest
     public void RestoreDialogClosesWhenTheStoreAnswers()
     {
         Open("Default", "OptionsSmallMenu");
-        Tap("restoreButton");
+        Tap("restoreButton", 0.5f);
         Assert.Null(WindowManager2.GetInstance("Alerts").currentWindow);
         Assert.Equal("OptionsSmallMenu", WindowManager2.GetInstance().currentWindow.name);
     }
@@ -67,7 +61,7 @@ public class StoreWindowTests : GameTest
     public void FreeEnergyWithoutVideoShowsTheNoVideosAlert()
     {
         Open("Alerts", "AlertNotEnoughEnergyMenu", new AlertNotEnoughEnergyMenuParams());
-        Tap("freeEnergyButton");
+        Tap("freeEnergyButton", 0.5f);
         Engine.Run(1);
         Assert.Equal("AlertNoVideosAvailableMenu", WindowManager2.GetInstance("Alerts").currentWindow.name);
     }
@@ -77,7 +71,7 @@ public class StoreWindowTests : GameTest
     {
         GlobalSoundManager.GetInstance().ToggleSound(true);
         Open("Default", "OptionsSmallMenu");
-        Tap("soundOffButton");
+        Tap("soundOffButton", 0.5f);
         Assert.Equal(0, PlayerPrefs.GetInt("isSoundOn", 1));
     }
 }

@@ -11,19 +11,13 @@ public class WindowTests : GameTest
 		return wm;
 	}
 
-	static void Tap(string name)
-	{
-		Input.Tap(Engine.Find(name));
-		Engine.Run(0.3f);
-	}
-
 	[Fact]
 	public void QuitPromptYesRunsItsCallbackAndCloses()
 	{
 		bool yes = false;
 		WindowManager2 wm = Open("Alerts", "AlertQuitGameMenu", new AlertQuitGameMenuParams { yesFunc = () => yes = true });
 		Assert.Equal(WindowState.OPEN, wm.currentWindow.state);
-		Tap("yesButton");
+		Tap("yesButton", 0.3f);
 		Assert.True(yes);
 		Assert.Null(Engine.Find("AlertQuitGameMenu"));
 		Assert.Equal(WindowManagerState.EMPTY, wm.GetState());
@@ -48,7 +42,7 @@ public class WindowTests : GameTest
 		bool resumed = false;
 		Time.timeScale = 0f;
 		Open("Alerts", "AlertPausedGameMenu", new AlertPausedGameMenuParams { yesFunc = () => resumed = true });
-		Tap("continueButton");
+		Tap("continueButton", 0.3f);
 		Assert.True(resumed);
 		Assert.Null(Engine.Find("AlertPausedGameMenu"));
 	}
@@ -65,7 +59,7 @@ public class WindowTests : GameTest
 		});
 		Assert.Contains("versionLabel: V", printed);
 		Assert.Null(Engine.Find("PausedMenu"));
-		Tap("backButton");
+		Tap("backButton", 0.3f);
 		Engine.Run(1f);
 		Assert.Equal("PausedMenu", wm.currentWindow.name);
 		Assert.Null(Engine.Find("AboutMenu"));
@@ -80,7 +74,7 @@ public class WindowTests : GameTest
 		{
 			Time.timeScale = 0f;
 			Open("Alerts", scene, null);
-			Tap("continueButton");
+			Tap("continueButton", 0.3f);
 			Assert.Equal(1f, Time.timeScale);
 			Assert.Null(Engine.Find(scene));
 		}
