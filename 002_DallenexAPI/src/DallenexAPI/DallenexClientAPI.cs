@@ -96,7 +96,7 @@ namespace DallenexAPI {
 			HandleRequest(new LoginRequest(username, password), callback);
 		}
 
-		public void Register(string username, string password, string email, bool optIn, int age, RequestCallback<RegisterRequest, RegisterRequestResult> callback) {
+		public void Register(string username, string password, string email, bool optIn, int age, RequestCallback<RegisterRequest, LoginRequestResult> callback) {
 			HandleRequest(new RegisterRequest(username, password, email, optIn, age), callback);
 		}
 

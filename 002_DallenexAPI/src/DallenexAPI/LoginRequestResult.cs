@@ -1,6 +1,7 @@
 namespace DallenexAPI {
 	/// <summary>
-	/// The logged-in user and the session the client sends with later requests.
+	/// The logged-in user and the session the client sends with later requests, as a login or a
+	/// registration answers.
 	/// </summary>
 	public class LoginRequestResult : IRequestResult {
 		public JSONWrapper user;

@@ -1,5 +1,5 @@
 namespace DallenexAPI {
-	public class RegisterRequest : Request<RegisterRequest, RegisterRequestResult> {
+	public class RegisterRequest : Request<RegisterRequest, LoginRequestResult> {
 		protected string username;
 		protected string password;
 		protected string email;
