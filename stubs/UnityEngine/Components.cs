@@ -1,5 +1,6 @@
 // Stand-ins for Unity's built-in components: Camera, Renderer, Collider, Animation, AudioSource and
-// AudioListener. No rendering, physics, audio or animation curves: they keep their settings.
+// AudioListener. No rendering, physics, audio or animation curves: they keep their settings; an
+// Animation plays the clips that the clip data lists, with their events.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -70,32 +71,96 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
     }
 
-    /// <summary>Clips are art and are blank here: they have no length, so nothing stays playing.</summary>
+    /// <summary>
+    /// Plays one clip at a time for its length (times its state's speed, in scaled game time); Play
+    /// stops the clip that was playing, and a clip that ends or is stopped goes back to its start. At
+    /// each event's time the event's method is called on this object's scripts, as Unity does (one
+    /// that returns an IEnumerator runs as a coroutine). A blank clip doesn't play.
+    /// </summary>
     public sealed class Animation : Behaviour
     {
+        static readonly List<Animation> playing = new List<Animation>();
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        AnimationState current;
+
+        /// <summary>The default clip, which Play() plays (prefab data names it).</summary>
+        public AnimationClip clip;
 
         public AnimationState this[string name]
         {
             get
             {
-                if (!states.TryGetValue(name, out AnimationState s)) states[name] = s = new AnimationState();
+                if (!states.TryGetValue(name, out AnimationState s)) states[name] = s = new AnimationState(new AnimationClip { name = name });
                 return s;
             }
         }
 
-        public bool Play() { return false; }
-        public bool Play(string animation) { return false; }
-        public bool IsPlaying(string name) { return false; }
+        public bool Play() { return clip != null && Play(clip.name); }
+
+        public bool Play(string animation)
+        {
+            AnimationState s = this[animation];
+            if (current != null && current != s) current.time = 0;
+            current = s.length > 0 ? s : null;
+            if (current != null && !playing.Contains(this)) playing.Add(this);
+            return current != null;
+        }
+
+        public bool IsPlaying(string name) { return current != null && current == this[name]; }
         public void Blend(string animation, float targetWeight, float fadeLength) { }
-        public void Stop(string name) { }
+
+        public void Stop(string name)
+        {
+            this[name].time = 0;
+            if (IsPlaying(name)) current = null;
+        }
+
+        /// <summary>Each frame: every playing clip moves on by the frame's time and fires the events it passes.</summary>
+        internal static void Advance()
+        {
+            foreach (Animation a in playing.ToArray())
+            {
+                if (!a.IsAlive() || a.current == null) playing.Remove(a);
+                else if (a.enabled && a.gameObject.activeInHierarchy) a.Advance(a.current);
+            }
+        }
+
+        void Advance(AnimationState s)
+        {
+            float from = s.time;
+            s.time += Time.deltaTime * s.speed;
+            bool ended = s.time >= s.length;
+            foreach ((float time, string method) e in s.clip.events)
+            {
+                if (e.time < from || (e.time >= s.time && !ended)) continue;
+                Fire(e.method);
+                if (current != s) return;
+            }
+            if (ended) Stop(s.clip.name);
+        }
+
+        void Fire(string method)
+        {
+            bool received = false;
+            foreach (Component c in gameObject.components.ToArray())
+            {
+                if (!(c is MonoBehaviour m) || !m.IsAlive() || Engine.FindMethod(m.GetType(), method) == null) continue;
+                received = true;
+                if (Engine.Send(m, method) is System.Collections.IEnumerator routine) m.StartCoroutine(routine);
+            }
+            if (!received) Debug.LogError("AnimationEvent '" + method + "' on clip '" + current.clip.name + "' has no receiver!");
+        }
     }
 
     public sealed class AnimationState
     {
+        internal readonly AnimationClip clip;
+
+        internal AnimationState(AnimationClip clip) { this.clip = clip; }
+
         public float time { get; set; }
         public float speed { get; set; } = 1f;
-        public float length { get { return 0f; } }
+        public float length { get { return clip.length; } }
     }
 
     public sealed class AudioSource : Behaviour

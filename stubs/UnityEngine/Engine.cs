@@ -1,5 +1,5 @@
 // Stand-in for the Unity player itself: the frame loop (Awake, OnEnable, Start, Update, LateUpdate,
-// OnGUI, OnDisable, OnDestroy), coroutines, destruction at the end of the frame, Instantiate,
+// OnGUI, OnDisable, OnDestroy), coroutines, animations, destruction at the end of the frame, Instantiate,
 // scenes built by name and prefabs built from the data files under Resources/.
 using System;
 using System.Collections;
@@ -66,6 +66,7 @@ namespace UnityEngine
             Broadcast("Update");
             ResumeCoroutines();
             RunInvokes();
+            Animation.Advance();
             Broadcast("LateUpdate");
             Broadcast("OnGUI");
             FlushDestroyed();
