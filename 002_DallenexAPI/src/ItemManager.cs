@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The weapons a monkey holds in battle: each is copied from the prefab that Jungle names and put
-/// in the monkey's holder for it (or on its body part), and removed when the move is over.
+/// in the monkey's holder for it (or on its body part), and removed when the move is over. It sits on
+/// a child of the monkey, so the monkey's clip events (OnCreateMace, ...) reach it through BMonkey alone.
 /// </summary>
 public class ItemManager : MonoBehaviour
 {
@@ -13,9 +14,10 @@ public class ItemManager : MonoBehaviour
 
 	private GameObject shield;
 
+	private BMonkey monkey { get { return transform.parent.GetComponent<BMonkey>(); } }
+
 	private GameObject Create(GlobalObjectData data, Transform holder)
 	{
-		BMonkey monkey = GetComponent<BMonkey>();
 		GameObject go = Instantiate(data.prefab) as GameObject;
 		go.transform.parent = holder != null ? holder : monkey.GetBodyPart(data.parent);
 		go.transform.localPosition = Vector3.zero;
@@ -25,7 +27,7 @@ public class ItemManager : MonoBehaviour
 
 	public void CreateBlowPipe()
 	{
-		blowPipe = Create(Jungle.GetInstance().blowPipe, GetComponent<BMonkey>().blowpipeHolder);
+		blowPipe = Create(Jungle.GetInstance().blowPipe, monkey.blowpipeHolder);
 	}
 
 	public void DestroyBlowPipe()
@@ -36,14 +38,14 @@ public class ItemManager : MonoBehaviour
 	/// <summary>A dart at the pipe's mouth, left free in the world to fly.</summary>
 	public GameObject CreateDart()
 	{
-		GameObject dart = Create(Jungle.GetInstance().blowDart, GetComponent<BMonkey>().dartPos);
+		GameObject dart = Create(Jungle.GetInstance().blowDart, monkey.dartPos);
 		dart.transform.parent = null;
 		return dart;
 	}
 
 	public void CreateShield()
 	{
-		shield = Create(Jungle.GetInstance().shield, GetComponent<BMonkey>().shieldHolder);
+		shield = Create(Jungle.GetInstance().shield, monkey.shieldHolder);
 	}
 
 	public void RemoveShield()
@@ -63,7 +65,7 @@ public class ItemManager : MonoBehaviour
 
 	public void OnCreateMace()
 	{
-		mace = Create(Jungle.GetInstance().mace, GetComponent<BMonkey>().maceHolder);
+		mace = Create(Jungle.GetInstance().mace, monkey.maceHolder);
 	}
 
 	public void OnRemoveMace()
@@ -73,7 +75,7 @@ public class ItemManager : MonoBehaviour
 
 	public void OnCreateShotgun()
 	{
-		shotgun = Create(Jungle.GetInstance().shotgun, GetComponent<BMonkey>().shotgunHolder);
+		shotgun = Create(Jungle.GetInstance().shotgun, monkey.shotgunHolder);
 	}
 
 	public void OnRemoveShotgun()
