@@ -178,11 +178,10 @@ public class GameScene : MonoBehaviour
 		}
 		playerManager.ValidateMoves();
 
-		// The jump clip moves the rows down (OnMoveTiles); MoveTilesDown does nothing if it already has.
+		// The jump clip moves the rows down mid-jump (OnMoveTiles).
 		isActionComplete = false;
 		playerManager.ActivateMoves(arena);
 		while (!isActionComplete) yield return null;
-		arena.MoveTilesDown();
 		yield return StartCoroutine(BattleOffs());
 
 		foreach (GamePlayer player in new List<GamePlayer>(playerManager.playerList))
