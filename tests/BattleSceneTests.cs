@@ -3,7 +3,7 @@ using Xunit;
 
 public class BattleSceneTests : GameTest
 {
-    static GameScene Play(GameMode mode)
+    internal static GameScene Play(GameMode mode)
     {
         GameModeSettings.currentAILevel = Jungle.GetInstance().aiLevels[0];
         GameSettings.Init();
@@ -21,7 +21,8 @@ public class BattleSceneTests : GameTest
         {
             if (!p.isMe) p.RemoveHealth(1000, -1);
         }
-        Engine.Run(GameScene.TURN_TIME + 2f);
+        // The turn ends once the jump and the bonus the player lands on have played.
+        Engine.Run(GameScene.TURN_TIME + 6f);
         Assert.Equal(GameState.COMPLETE, game.state);
     }
 
