@@ -10,6 +10,7 @@ public class AlertButtonDefinition : IJSONEntity
 	public void PopulateFromJSON(JSONWrapper json)
 	{
 		json.Get("text", ref text);
+		text = ReflectiveStrings.GetValue(text);
 		JSONWrapper a = null;
 		if (json.Get("action", ref a))
 		{

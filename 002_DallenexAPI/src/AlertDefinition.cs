@@ -19,6 +19,9 @@ public class AlertDefinition : IJSONEntity
 		json.Get("handler", ref handler);
 		json.Get("title", ref title);
 		json.Get("body", ref body);
+		// Tokens such as [Coins] give the player's values as they are when the alert is read.
+		title = ReflectiveStrings.GetValue(title);
+		body = ReflectiveStrings.GetValue(body);
 		json.Get<AlertButtonDefinition>("buttons", ref buttons);
 		maxCount = json.GetInt("maxCount", GameSettings.instance.definition.defaultAlertMaxCount);
 	}
