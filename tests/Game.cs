@@ -53,8 +53,9 @@ public abstract class GameTest
     protected static void Boot()
     {
         Backend.Start();
-        // What a new process has fresh: no build flags yet, and the Cave as the scene to go to.
+        // What a new process has fresh: no build flags yet, the saved monkey selected, and the Cave as the scene to go to.
         GameSettings.additionalProperties.Clear();
+        BMGameSettings.GetInstance().currentSelectedMonkey = PlayerPrefs.GetInt("currentMonkey", 0);
         SceneLoader.GetInstance().queueScene = "Cave";
         PlayerPrefs.SetInt("trainingComplete", 1);
         Engine.LoadScene("InitLoadScene", false);

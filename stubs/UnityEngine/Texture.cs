@@ -41,8 +41,10 @@ namespace UnityEngine
             return new RenderTexture { width = width, height = height };
         }
 
+        /// <summary>There is no pool to keep it in: the texture is freed, and compares equal to null from then on.</summary>
         public static void ReleaseTemporary(RenderTexture temp)
         {
+            temp.destroyed = true;
         }
 
         public void DiscardContents()
