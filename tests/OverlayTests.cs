@@ -148,13 +148,13 @@ public class OverlayTests : GameTest
     }
 
     [Fact]
-    public void CrashReportsArePostedAndThenCleared()
+    public void CrashOfTheLastRunIsPostedByTheNextStartAndCleared()
     {
-        GameSettings.instance.definition.data.Put("crashLogURL", Backend.url + "crash");
-        typeof(CrashReport).GetMethod("Add", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { "boom" });
-        CrashLogger.ReportCrashes();
-        for (int i = 0; i < 100 && CrashReport.reports.Length > 0; i++) Engine.Run(0.1f);
+        // What the engine keeps when an exception ends a run.
+        string crash = "boom " + Guid.NewGuid();
+        typeof(CrashReport).GetMethod("Add", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { crash });
+        Boot();
         Assert.Empty(CrashReport.reports);
-        Assert.Contains("boom", File.ReadAllText(Path.Combine(Backend.dataFolder, "crashes.log")));
+        Assert.Contains(crash, File.ReadAllText(Path.Combine(Backend.dataFolder, "crashes.log")));
     }
 }

@@ -83,6 +83,8 @@ public class InitLoadScene : MonoBehaviour
         Debug.Log("[BM].OnGameSettingsUpdated");
 
         Rawplot.Init();
+        // Reports of runs that crashed go to crashLogURL, which the settings give.
+        CrashLogger.ReportCrashes();
 
         // The delegate reads the current monkey each time it is invoked, not at registration.
         ReflectiveStrings.Add("[Monkey]", delegate

@@ -39,6 +39,8 @@ public static class Backend
     {
         if (listener != null) return;
         Settings.Register();
+        // What ships with the game names the port as %BACKEND_PORT%.
+        Environment.SetEnvironmentVariable("BACKEND_PORT", port.ToString());
         CrashReports.Register();
         DallenexServer.Register();
         DravaRelServer.Register();

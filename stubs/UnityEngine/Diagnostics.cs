@@ -1,6 +1,10 @@
-// Stand-in for Unity's StackTraceUtility and CrashReport.
+// Stand-in for Unity's StackTraceUtility and CrashReport (the reports of runs that ended on an exception).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -16,10 +20,13 @@ namespace UnityEngine
         }
     }
 
-    // No crash is ever recorded by the stubs themselves; Add records one.
+    /// <summary>
+    /// The reports of runs that ended on an exception, kept as the player keeps them on a device: in a
+    /// file beside the PlayerPrefs file (NAME.crashes.json for NAME.json), so the next start sees them.
+    /// </summary>
     public sealed class CrashReport
     {
-        static readonly List<CrashReport> all = new List<CrashReport>();
+        static readonly object gate = new object();
 
         public readonly DateTime time;
         public readonly string text;
@@ -30,19 +37,35 @@ namespace UnityEngine
             this.text = text;
         }
 
+        static string file { get { return Path.ChangeExtension(PlayerPrefs.path, ".crashes.json"); } }
+
         public static CrashReport[] reports
         {
-            get { lock (all) return all.ToArray(); }
+            get
+            {
+                lock (gate)
+                {
+                    if (!File.Exists(file)) return new CrashReport[0];
+                    return JsonSerializer.Deserialize<List<Dictionary<string, string>>>(File.ReadAllText(file))
+                        .Select(r => new CrashReport(DateTime.Parse(r["time"], CultureInfo.InvariantCulture), r["text"])).ToArray();
+                }
+            }
         }
 
         public static void RemoveAll()
         {
-            lock (all) all.Clear();
+            lock (gate) File.Delete(file);
         }
 
+        /// <summary>Keeps a report of the exception that ends the run.</summary>
         internal static void Add(string text)
         {
-            lock (all) all.Add(new CrashReport(DateTime.Now, text));
+            lock (gate)
+            {
+                List<Dictionary<string, string>> all = reports.Select(r => new Dictionary<string, string> { ["time"] = r.time.ToString("o"), ["text"] = r.text }).ToList();
+                all.Add(new Dictionary<string, string> { ["time"] = DateTime.Now.ToString("o"), ["text"] = text });
+                File.WriteAllText(file, JsonSerializer.Serialize(all));
+            }
         }
     }
 }

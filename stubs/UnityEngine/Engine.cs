@@ -45,6 +45,9 @@ namespace UnityEngine
         /// <summary>The folder of the scenes' data files (Scenes/NAME.json, as the prefabs' under Resources/).</summary>
         public static string scenesPath = Path.Combine(AppContext.BaseDirectory, "Scenes");
 
+        // As the player keeps a crash report, a run that ends on an exception leaves one for the next start.
+        static Engine() { AppDomain.CurrentDomain.UnhandledException += (sender, e) => CrashReport.Add(e.ExceptionObject.ToString()); }
+
         internal static void AddRoot(GameObject go) { if (!roots.Contains(go)) roots.Add(go); }
         internal static void RemoveRoot(GameObject go) { roots.Remove(go); }
 

@@ -1,5 +1,6 @@
 // Stand-in for Unity's TextAsset: the text of a data file under Resources/, loaded with
-// Resources.Load(path, typeof(TextAsset)).
+// Resources.Load(path, typeof(TextAsset)). %NAME% in it stands for the machine's environment variable
+// NAME, so the shipped settings name the backend's port (BACKEND_PORT).
 using System.IO;
 
 namespace UnityEngine
@@ -19,7 +20,7 @@ namespace UnityEngine
         internal static TextAsset Load(string path)
         {
             string file = Path.Combine(Engine.resourcesPath, path + ".json");
-            return File.Exists(file) ? new TextAsset(Path.GetFileName(path), File.ReadAllText(file)) : null;
+            return File.Exists(file) ? new TextAsset(Path.GetFileName(path), System.Environment.ExpandEnvironmentVariables(File.ReadAllText(file))) : null;
         }
     }
 }
