@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -94,18 +96,39 @@ public class CaveTests : GameTest
     }
 
     [Fact]
-    public void FailedOutfitUpdateKeepsItsFlag()
+    public void OutfitUpdateThatFailsKeepsItsFlagAndDownloadNowBringsTheServersPack()
     {
-        Boot();
-        foreach (MonkeyType type in System.Enum.GetValues(typeof(MonkeyType)))
-            Assert.NotEmpty(Jungle.GetInstance().wardrobe.GetOutfits(type));
-        BMonkeySettings chimp = GameSettings.instance.definition.allMonkeySettings[1];
-        chimp.isNew = true;
-        chimp.url = "http://127.0.0.1:1/[platform]/chimp";
-        Jungle.GetInstance().StartLoadCharacterAssetBundles();
-        Engine.Run(2f);
-        Assert.True(chimp.isNew);
-        Assert.False(Jungle.GetInstance().isNewCharacterDataAvailable);
-        chimp.isNew = false;
+        // The served settings flag the chimp's outfits as new, at an address where the server holds nothing yet.
+        string file = "chimp-" + System.Guid.NewGuid().ToString("N") + ".json";
+        JsonNode settings = JsonNode.Parse(((TextAsset)Resources.Load("GameSettings", typeof(TextAsset))).text);
+        settings["monkeys"][1]["isNew"] = true;
+        settings["monkeys"][1]["url"] = Backend.url + "outfits/[platform]/" + file;
+        Backend.Route("outfit-update-settings", (request, body) => (200, settings.ToJsonString()));
+        GameSettings.url = Backend.url + "outfit-update-settings";
+        try
+        {
+            Boot();
+            BMonkeySettings chimp = GameSettings.instance.definition.allMonkeySettings[1];
+            Assert.Contains("   error:404 Not Found", Tap("yesButton", 3f));
+            Assert.True(chimp.isNew);
+            Tap("okButton");
+
+            PlayerProfile.GetInstance().monkeys[1].isUnlocked = true;
+            Tap("rightSelectButton");
+            Tap("customiseButton", 2f);
+            // The server now holds the chimp's pack with a new outfit.
+            JsonNode pack = JsonNode.Parse(File.ReadAllText(Path.Combine(Engine.resourcesPath, "Outfits", "BMonkeyB-Core.json")));
+            pack["components"][0]["fields"]["outfits"].AsArray().Add(JsonNode.Parse("{\"id\": 211, \"name\": \"Safari\", \"clothingItems\": [201, 202], \"addonItems\": [], \"isLocked\": true}"));
+            Directory.CreateDirectory(Path.Combine(Backend.dataFolder, "outfits", "Standalone"));
+            File.WriteAllText(Path.Combine(Backend.dataFolder, "outfits", "Standalone", file), pack.ToJsonString());
+            Assert.Contains("titleLocked: SAFARI", Tap("downloadNowButton", 3f));
+            Assert.False(chimp.isNew);
+        }
+        finally
+        {
+            LoadShippedSettings();
+            // The profile outlives a test.
+            PlayerProfile.GetInstance().monkeys[1].isUnlocked = false;
+        }
     }
 }

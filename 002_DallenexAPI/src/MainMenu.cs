@@ -586,6 +586,14 @@ public class MainMenu : Window2 {
     }
 
 	public void CheckForNewUpdates() {
+		// New outfits that the settings flag are downloaded once the player agrees.
+		if (Jungle.GetInstance().isNewCharacterDataAvailable) {
+			WindowManager2.GetInstance("Alerts").OpenWindowOverlay("AlertMenu", new AlertMenuParams() {
+				buttonConfig = AlertMenuButtonConfig.YESNO,
+				text = "New outfits are here! Download them now?",
+				yesFunc = this.ConfirmDownloadUpdates
+			});
+		}
 	}
 	
 	private void ConfirmDownloadUpdates() {

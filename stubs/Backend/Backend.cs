@@ -1,6 +1,7 @@
 // Stand-in for the game's backend servers: one HTTP server on 127.0.0.1 (port BACKEND_PORT, 8642 by
 // default) that the host starts. Each service adds its routes in Start; a route takes the request's
-// path, query and body and answers with a status and a body.
+// path, query and body and answers with a status and a body. A route "NAME/" also answers the paths
+// under NAME/ that have no route of their own.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,10 +39,11 @@ public static class Backend
     public static void Start()
     {
         if (listener != null) return;
-        Settings.Register();
         // What ships with the game names the port as %BACKEND_PORT%.
         Environment.SetEnvironmentVariable("BACKEND_PORT", port.ToString());
+        Settings.Register();
         CrashReports.Register();
+        OutfitBundles.Register();
         DallenexServer.Register();
         DravaRelServer.Register();
         listener = new HttpListener();
@@ -69,7 +71,8 @@ public static class Backend
         {
             string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
             Handler handler;
-            lock (routes) routes.TryGetValue(context.Request.Url.AbsolutePath.TrimStart('/'), out handler);
+            string path = context.Request.Url.AbsolutePath.TrimStart('/');
+            lock (routes) if (!routes.TryGetValue(path, out handler)) routes.TryGetValue(path.Substring(0, path.IndexOf('/') + 1), out handler);
             answer = handler == null ? (404, "not found") : handler(context.Request, body);
         }
         catch (Exception e)

@@ -77,7 +77,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Runs frames for that many seconds of game time (30 frames a second), as fast as it can,
-        /// but in real time while a coroutine waits for a web request, so the network keeps pace.
+        /// but in real time while a web request is under way, so the network keeps pace.
         /// </summary>
         public static void Run(float seconds)
         {
@@ -85,7 +85,7 @@ namespace UnityEngine
             for (int i = 0; i < frames && !quitRequested; i++)
             {
                 Step();
-                if (coroutines.Exists(c => c.waitingOn is WWW w && !w.isDone)) System.Threading.Thread.Sleep((int)(Time.frameLength * 1000));
+                if (WWW.pending > 0) System.Threading.Thread.Sleep((int)(Time.frameLength * 1000));
             }
         }
 
@@ -222,7 +222,6 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.ready = Until(y);
-                co.waitingOn = y;
                 return;
             }
             Finish(co);
@@ -470,6 +469,9 @@ namespace UnityEngine
             }
             return asset;
         }
+
+        /// <summary>An asset built from data in the form of the files under Resources/ (an asset bundle's main asset).</summary>
+        internal static GameObject BuildAsset(string name, JsonElement data) { return Build(name, name, data, true); }
 
         static GameObject Build(string name, string className, JsonElement? data, bool isAsset)
         {

@@ -40,7 +40,6 @@ namespace UnityEngine
         internal string methodName;
         internal bool done;
         internal System.Func<bool> ready;
-        internal object waitingOn;
     }
 
     public sealed class WaitForSeconds

@@ -1,8 +1,11 @@
 // Stand-in for the Unity engine's UnityEngine.WWW: a real HTTP GET (or POST) through HttpClient, run on the thread pool.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net.Http;
 using System.Text;
+using System.Text.Json;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -10,16 +13,22 @@ namespace UnityEngine
     /// <summary>
     /// The request starts when the object is made and runs on the thread pool; isDone turns true when
     /// it ends. error is null on success, else the failure's message or the status ("404 Not Found").
-    /// Nothing here is an asset bundle, so assetBundle is always null.
+    /// An asset bundle is the data of one asset in the form of the data files under Resources/; its
+    /// main asset is built from it, as Resources.Load builds a prefab.
     /// </summary>
     public sealed class WWW
     {
         static readonly HttpClient client = new HttpClient();
 
+        /// <summary>How many requests are under way; the frames keep pace with them (Engine.Run).</summary>
+        internal static int pending;
+
         readonly string requestUrl;
         readonly byte[] postData;
         readonly Dictionary<string, string> postHeaders;
         bool isBundle;
+        JsonElement bundleData;
+        AssetBundle bundle;
         volatile bool done;
         byte[] data;
         string failure;
@@ -32,6 +41,7 @@ namespace UnityEngine
             requestUrl = url;
             this.postData = postData;
             postHeaders = headers;
+            Interlocked.Increment(ref pending);
             Task.Run(Fetch);
         }
 
@@ -55,7 +65,7 @@ namespace UnityEngine
                     data = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                     if (!response.IsSuccessStatusCode)
                         failure = (int)response.StatusCode + " " + response.ReasonPhrase;
-                    else if (isBundle)
+                    else if (isBundle && !IsBundle())
                         failure = "The data downloaded is not an asset bundle";
                 }
             }
@@ -65,13 +75,21 @@ namespace UnityEngine
             }
             finally
             {
+                Interlocked.Decrement(ref pending);
                 done = true;
             }
         }
 
+        bool IsBundle()
+        {
+            try { bundleData = JsonDocument.Parse(data).RootElement; }
+            catch (JsonException) { return false; }
+            return bundleData.ValueKind == JsonValueKind.Object && bundleData.TryGetProperty("components", out _);
+        }
+
         /// <summary>
-        /// A request for an asset bundle; the version is ignored, as nothing is cached here. No data
-        /// is a bundle here, so a download that arrives fails as Unity fails it.
+        /// A request for an asset bundle; the version is ignored, as nothing is cached here. Data that
+        /// is not in the form of an asset fails as Unity fails it.
         /// </summary>
         public static WWW LoadFromCacheOrDownload(string url, int version)
         {
@@ -82,6 +100,7 @@ namespace UnityEngine
         {
             requestUrl = url;
             this.isBundle = isBundle;
+            Interlocked.Increment(ref pending);
             Task.Run(Fetch);
         }
 
@@ -106,6 +125,15 @@ namespace UnityEngine
             }
         }
 
-        public AssetBundle assetBundle { get { return null; } }
+        /// <summary>The bundle downloaded, its main asset named as the file in the URL.</summary>
+        public AssetBundle assetBundle
+        {
+            get
+            {
+                if (bundle == null && isBundle && done && failure == null)
+                    bundle = new AssetBundle(Engine.BuildAsset(Path.GetFileNameWithoutExtension(new Uri(requestUrl).AbsolutePath), bundleData));
+                return bundle;
+            }
+        }
     }
 }
