@@ -45,6 +45,9 @@ namespace UnityEngine
         /// <summary>The folder of the scenes' data files (Scenes/NAME.json, as the prefabs' under Resources/).</summary>
         public static string scenesPath = Path.Combine(AppContext.BaseDirectory, "Scenes");
 
+        // As the player keeps a crash report, a run that ends on an exception leaves one for the next start.
+        static Engine() { AppDomain.CurrentDomain.UnhandledException += (sender, e) => CrashReport.Add(e.ExceptionObject.ToString()); }
+
         internal static void AddRoot(GameObject go) { if (!roots.Contains(go)) roots.Add(go); }
         internal static void RemoveRoot(GameObject go) { roots.Remove(go); }
 
@@ -75,7 +78,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Runs frames for that many seconds of game time (30 frames a second), as fast as it can,
-        /// but in real time while a coroutine waits for a web request, so the network keeps pace.
+        /// but in real time while a web request is under way, so the network keeps pace.
         /// </summary>
         public static void Run(float seconds)
         {
@@ -83,7 +86,7 @@ namespace UnityEngine
             for (int i = 0; i < frames && !quitRequested; i++)
             {
                 Step();
-                if (coroutines.Exists(c => c.waitingOn is WWW w && !w.isDone)) System.Threading.Thread.Sleep((int)(Time.frameLength * 1000));
+                if (WWW.pending > 0) System.Threading.Thread.Sleep((int)(Time.frameLength * 1000));
             }
         }
 
@@ -220,7 +223,6 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.ready = Until(y);
-                co.waitingOn = y;
                 return;
             }
             Finish(co);
@@ -468,6 +470,9 @@ namespace UnityEngine
             }
             return asset;
         }
+
+        /// <summary>An asset built from data in the form of the files under Resources/ (an asset bundle's main asset).</summary>
+        internal static GameObject BuildAsset(string name, JsonElement data) { return Build(name, name, data, true); }
 
         static GameObject Build(string name, string className, JsonElement? data, bool isAsset)
         {
