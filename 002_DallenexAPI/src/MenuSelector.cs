@@ -45,14 +45,42 @@ public class MenuSelector : MonoBehaviour
 	// The stick moves the highlight once each time it leaves the centre.
 	private DirectionChange heldDirection;
 
+	// The framework is modal: of the live selectors, the last to wake or resume that is neither
+	// paused nor hidden takes the keys, so one under a window or overlay waits until that closes.
+	private static readonly List<MenuSelector> live = new List<MenuSelector>();
+	// The window this selector belongs to, if any: its first highlight waits until it has opened.
+	private Window2 window;
+
 	protected virtual void Awake()
 	{
 		points = new List<MenuSelectorPoint>(GetComponentsInChildren<MenuSelectorPoint>());
 		activeLayer = LayerMask.NameToLayer("UI");
 		isEnabled = true;
+		live.Add(this);
+		for (Transform t = transform; t != null && window == null; t = t.parent)
+		{
+			window = t.GetComponent<Window2>();
+		}
 	}
 
-	/// <summary>Highlights the first active item.</summary>
+	void OnDestroy()
+	{
+		live.Remove(this);
+	}
+
+	private bool HasKeys()
+	{
+		for (int i = live.Count - 1; i >= 0; i--)
+		{
+			if (live[i].isEnabled && live[i].enabled && live[i].gameObject.activeInHierarchy)
+			{
+				return live[i] == this;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>Highlights the first active item, once the window has opened.</summary>
 	protected virtual void DoDelayedStart()
 	{
 		hasDoneDelayedStart = true;
@@ -68,12 +96,16 @@ public class MenuSelector : MonoBehaviour
 
 	void Update()
 	{
-		if (!isEnabled)
+		if (!HasKeys())
 		{
 			return;
 		}
 		if (!hasDoneDelayedStart)
 		{
+			if (window != null && window.state != WindowState.OPEN)
+			{
+				return;
+			}
 			DoDelayedStart();
 			if (!isEnabled)
 			{
@@ -168,6 +200,8 @@ public class MenuSelector : MonoBehaviour
 	public void Resume()
 	{
 		isEnabled = true;
+		live.Remove(this);
+		live.Add(this);
 		heldDirection = DirectionChange.NONE;
 		ShowPointers(true);
 	}
