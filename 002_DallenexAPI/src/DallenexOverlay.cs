@@ -234,8 +234,12 @@ public class DallenexOverlay : MonoBehaviour {
 		}
 	}
 	
+	/// <summary>
+	/// Open until the panel has slid away, so the Escape that closes it is not also seen by the
+	/// menu beneath in the same frame.
+	/// </summary>
 	public static bool IsOpen() {
-		return instance.isOpen;
+		return instance.isOpen || instance.isDoingClose;
 	}
 
 	public void ShowLoader(string text) {
