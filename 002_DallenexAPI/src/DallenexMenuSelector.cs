@@ -15,6 +15,13 @@ public class DallenexMenuSelector : MenuSelector
 		this.activeLayer = 30;
 	}
 
+	protected override void DoDelayedStart()
+	{
+		base.DoDelayedStart();
+		// The searches below start from the point first highlighted.
+		this.currentIndex = this.points.IndexOf(this.currentPoint);
+	}
+
 	private void GoToContent()
 	{
 		base.Pause(true);

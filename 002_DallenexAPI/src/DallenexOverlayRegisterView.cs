@@ -73,7 +73,7 @@ public class DallenexOverlayRegisterView : BaseDallenexView {
 		// Selecting this item does nothing; only the opt-in button changes the setting.
 		case "OptInField":
 			break;
-		case "Register":
+		case "RegisterButton":
 			SubmitForm();
 			break;
 		}

@@ -1,14 +1,22 @@
 using UnityEngine;
 
 /// <summary>
-/// Raises submit when Return is pressed while the form is active.
+/// Raises submit when Return is typed in one of the text fields beside it.
 /// </summary>
 public class DallenexUIForm : MonoBehaviour {
 	public delegate void FormSubmit();
 
 	public event FormSubmit submit;
 
-	void Update() {
-		if (Input.GetKeyDown(KeyCode.Return) && submit != null) submit();
+	void OnEnable() {
+		foreach (DallenexUITextField field in transform.parent.GetComponentsInChildren<DallenexUITextField>()) field.submit += Submit;
+	}
+
+	void OnDisable() {
+		foreach (DallenexUITextField field in transform.parent.GetComponentsInChildren<DallenexUITextField>()) field.submit -= Submit;
+	}
+
+	void Submit() {
+		if (submit != null) submit();
 	}
 }

@@ -109,6 +109,10 @@ public class DallenexUITextField : MonoBehaviour {
 		if(isEditing) {
 			return;
 		}
+		// As a tap does, starting one field stops the others beside it.
+		foreach (DallenexUITextField other in transform.parent.GetComponentsInChildren<DallenexUITextField>()) {
+			if (other != this) other.StopInput();
+		}
 		isEditing = true;
 		// The placeholder is cleared when editing starts.
 		if(inputText == defaultText) {

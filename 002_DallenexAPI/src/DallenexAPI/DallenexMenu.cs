@@ -40,6 +40,8 @@ namespace DallenexAPI {
 			menuSelector = selector.GetComponent<MenuSelector>();
 			// The overlay starts closed: its column takes keys only once a view hands it focus.
 			menuSelector.Pause(true);
+			// Each point is named as the view its button shows.
+			menuSelector.onSelectMenuItem += id => { if (isEnabled) overlay.ShowView<BaseDallenexView>(id); };
 		}
 
 		public void AddButton(InputElement button, Type viewType, GeekSpriteReference icon, ButtonType type) {
@@ -69,7 +71,7 @@ namespace DallenexAPI {
 
 		public void Update() {}
 
-		/// <summary>Shows the buttons for the login state, one under another.</summary>
+		/// <summary>Shows the buttons for the login state, one under another, each with its selector point.</summary>
 		public void UpdatePositions() {
 			float y = 0f;
 			foreach (Button button in buttons) {
@@ -78,8 +80,11 @@ namespace DallenexAPI {
 					|| (button.type == ButtonType.ShowOnLogout && !client.isLoggedIn)
 					|| (button.type == ButtonType.ShowOnlyOnSelf && client.isLoggedIn && !client.userManager.localUser.isGuest());
 				button.element.gameObject.SetActive(shown);
+				ModalityMenuFramework.MenuSelectorPoint point = menuSelector.GetPointById(button.viewType.Name);
+				if (point != null) point.gameObject.SetActive(shown);
 				if (shown) {
 					button.element.transform.localPosition = new Vector3(0f, y, 0f);
+					if (point != null) point.transform.position = button.element.transform.position;
 					y -= 0.3f;
 				}
 			}
