@@ -1,4 +1,5 @@
-// Stand-in for Unity's Screen: a fixed-size window, 1024x768 unless set from inside the stubs.
+// Stand-in for Unity's Screen: a window of the size SCREEN_SIZE names (WIDTHxHEIGHT, 1024x768 by default),
+// read as the game asks, so a start at another size (or a change while running) lays the UI out anew.
 using System;
 
 namespace UnityEngine
@@ -9,8 +10,15 @@ namespace UnityEngine
         {
         }
 
-        public static int width { get; internal set; } = 1024;
-        public static int height { get; internal set; } = 768;
+        public static int width { get { return Size(0, 1024); } }
+        public static int height { get { return Size(1, 768); } }
         public static bool fullScreen { get; set; }
+
+        static int Size(int part, int fallback)
+        {
+            string[] size = (Environment.GetEnvironmentVariable("SCREEN_SIZE") ?? string.Empty).Split('x');
+            int value;
+            return size.Length == 2 && int.TryParse(size[part], out value) && value > 0 ? value : fallback;
+        }
     }
 }
