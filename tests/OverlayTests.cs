@@ -15,7 +15,7 @@ public class OverlayTests : GameTest
         Backend.Start();
     }
 
-    static DallenexOverlay Open()
+    internal static DallenexOverlay Open()
     {
         // What a new process has fresh: no overlay yet (the start makes it and adds its buttons).
         if (DallenexOverlay.instance != null) UnityEngine.Object.Destroy(DallenexOverlay.instance.gameObject);
