@@ -3,8 +3,8 @@ using UnityEngine;
 public class DallenexMenuSelector : MenuSelector
 {
 	/// <summary>
-	/// Within this class, currentIndex changes only in the UP/DOWN search below. It starts at 0,
-	/// the first point in the list.
+	/// Within this class, currentIndex is set to the first highlighted point and then changes only
+	/// in the UP/DOWN search below.
 	/// </summary>
 	protected int currentIndex;
 
