@@ -53,11 +53,9 @@ public abstract class GameTest
     protected static void Boot()
     {
         Backend.Start();
-        // What a new process has fresh: no build flags yet, the Cave as the scene to go to, and the
-        // monkey chosen in the saved prefs.
+        // What a new process has fresh: no build flags yet, and the Cave as the scene to go to.
         GameSettings.additionalProperties.Clear();
         SceneLoader.GetInstance().queueScene = "Cave";
-        BMGameSettings.GetInstance().currentSelectedMonkey = PlayerPrefs.GetInt("currentMonkey", 0);
         PlayerPrefs.SetInt("trainingComplete", 1);
         Engine.LoadScene("InitLoadScene", false);
         for (int i = 0; i < 100 && !(WindowManager2.GetInstance().currentWindow is MainMenu); i++) Engine.Run(0.2f);

@@ -22,13 +22,14 @@ public class TopWindowTests : GameTest
 	}
 
 	[Fact]
-	public void KeysInTheUnlockDialogActInTheDialogOnly()
+	public void ReturnOnAnAlertOverTheMainMenuActsInTheAlertOnly()
 	{
+		bool ok = false;
 		Boot();
-		Tap("rightSelectButton");
-		Tap("unlockButton");
-		Keys(KeyCode.RightArrow, KeyCode.Return);
-		Assert.NotNull(Engine.Find("AlertNotEnoughGemsMenu"));
+		WindowManager2.GetInstance("Alerts").OpenWindowOverlay("AlertMenu", new AlertMenuParams { text = "hello", buttonConfig = AlertMenuButtonConfig.OK, okFunc = () => ok = true });
+		Engine.Run(0.5f);
+		Keys(KeyCode.Return);
+		Assert.True(ok);
 		Assert.IsType<MainMenu>(WindowManager2.GetInstance().currentWindow);
 	}
 
