@@ -3,8 +3,8 @@ using UnityEngine;
 public class DallenexMenuSelector : MenuSelector
 {
 	/// <summary>
-	/// Within this class, currentIndex changes only in the UP/DOWN search below. It starts at 0,
-	/// the first point in the list.
+	/// Within this class, currentIndex is set to the first highlighted point and then changes only
+	/// in the UP/DOWN search below.
 	/// </summary>
 	protected int currentIndex;
 
@@ -13,6 +13,13 @@ public class DallenexMenuSelector : MenuSelector
 		this.tweenDist = 0.08f;
 		base.Awake();
 		this.activeLayer = 30;
+	}
+
+	protected override void DoDelayedStart()
+	{
+		base.DoDelayedStart();
+		// The searches below start from the point first highlighted.
+		this.currentIndex = this.points.IndexOf(this.currentPoint);
 	}
 
 	private void GoToContent()
