@@ -7,17 +7,6 @@ using Xunit;
 
 public class DallenexTests : GameTest
 {
-    class Player : User
-    {
-        public int rating;
-        public override string ConvertToJSON() { return "{\"rating\":" + rating + "}"; }
-    }
-
-    class Players : IUserProvider
-    {
-        public User CreateUser() { return new Player(); }
-    }
-
     public DallenexTests()
     {
         Environment.SetEnvironmentVariable("BACKEND_DATA", Path.Combine(Path.GetTempPath(), "backend-" + Guid.NewGuid()));
@@ -36,7 +25,7 @@ public class DallenexTests : GameTest
         bool ready = false;
         Action onInit = () => ready = true;
         DallenexClientAPI.OnClientInit += onInit;
-        DallenexClientAPI.Init(2, 2, "test", new Players());
+        DallenexClientAPI.Init(2, 2, "test", new BMUserProvider());
         WaitFor(() => ready);
         DallenexClientAPI.OnClientInit -= onInit;
         return DallenexClientAPI.instance;
@@ -51,7 +40,7 @@ public class DallenexTests : GameTest
     }
 
     [Fact]
-    public void RegisteredPlayerLogsInWithRightPasswordOnlyAndSyncedScoreIsOnLeaderboard()
+    public void RegisteredPlayerLogsInWithRightPasswordOnly()
     {
         DallenexClientAPI client = Start();
         RequestState state = null;
@@ -67,19 +56,6 @@ public class DallenexTests : GameTest
         Assert.False(client.isLoggedIn);
         Assert.Equal(RequestState.Result.SUCCESS, Login(client, "ann", "secret").result);
         Assert.Equal("ann", client.userManager.localUser.username);
-
-        ((Player)client.userManager.localUser).rating = 1500;
-        state = null;
-        client.HandleRequest<SyncUserRequest, SyncUserRequestResult>(new SyncUserRequest(), (request, result, s) => state = s);
-        WaitFor(() => state != null);
-        Assert.Equal(RequestState.Result.SUCCESS, state.result);
-
-        LeaderboardRequestResult board = null;
-        client.HandleRequest<LeaderboardRequest, LeaderboardRequestResult>(new LeaderboardRequest(0, 25), (request, result, s) => board = result);
-        WaitFor(() => board != null);
-        Assert.Equal("ann", board.scores[0].user.username);
-        Assert.Equal(1500, board.scores[0].score);
-        Assert.Equal(1, board.scores[0].rank);
     }
 
     [Fact]
@@ -98,6 +74,7 @@ public class DallenexTests : GameTest
 
         DallenexClientAPI.serverURL = "http://127.0.0.1:9/dallenex/";
         client = Start();
+        DallenexClientAPI.serverURL = Backend.url + "dallenex/";
         Assert.False(client.isOnline);
         Assert.False(client.isLoggedIn);
     }

@@ -49,6 +49,8 @@ public class BMSmartFoxManager : MonoBehaviour
 	{
 		if (GameModeSettings.serverMode == GameServerMode.TOURNAMENT)
 		{
+			// A tournament costs one energy; a friend game nothing.
+			PlayerProfile.GetInstance().energy.SpendAmount(1);
 			Send("tournament", GetPlayerParams());
 		}
 		else if (GameModeSettings.presetCustomGameID >= 0)
@@ -89,13 +91,15 @@ public class BMSmartFoxManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A custom game is over for the player: the placings seen ("name,pos"); the server answers
-	/// with the round's results.
+	/// A server game is over for the player: the placings seen ("name,pos") and its kills and
+	/// damage; the server answers with the player's result (a tournament) or the round's results.
 	/// </summary>
-	public void SendResult(string[] placings)
+	public void SendResult(string[] placings, int kills, int damage)
 	{
 		SFSObject data = SFSObject.NewInstance();
 		data.PutUtfStringArray("placings", placings);
+		data.PutInt("kills", kills);
+		data.PutInt("damage", damage);
 		Send("result", data);
 	}
 
@@ -206,8 +210,22 @@ public class BMSmartFoxManager : MonoBehaviour
 		case "start":
 			if (game != null) game.OnServerGameStart(data.GetUtfStringArray("players"), data.GetIntArray("tiles"));
 			break;
+		case "moved":
+			if (game != null) game.OnServerMoved(data.GetInt("userId"));
+			break;
 		case "moves":
-			if (game != null) game.OnServerMoves(data.GetUtfStringArray("moves"), data.GetIntArray("row"));
+			if (game != null) game.OnServerMoves(data.GetUtfStringArray("moves"), data.GetIntArray("row"), data.GetUtfStringArray("rolls"));
+			break;
+		case "result":
+			// The server keeps a member's record; the profile shows it until the next download.
+			PlayerProfile profile = PlayerProfile.GetInstance();
+			profile.rating = data.GetInt("rating");
+			profile.streak = data.GetInt("streak");
+			profile.played = data.GetInt("played");
+			profile.won = data.GetInt("won");
+			profile.kills = data.GetInt("kills");
+			profile.damageDealt = data.GetInt("damage_dealt");
+			if (game != null) game.OnServerResult(new GameOverMenuParams { coins = data.GetInt("coins"), oldRating = data.GetInt("oldRating"), newRating = profile.rating, streak = profile.streak, dallenexResultStats = data.GetUtfStringArray("stats") });
 			break;
 		case "results":
 			if (game != null) game.OnServerResults(data.GetUtfStringArray("results"));

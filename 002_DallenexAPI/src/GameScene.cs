@@ -31,6 +31,9 @@ public class GameScene : MonoBehaviour
 	private int[] serverTileIds;
 	private string[] serverMoves;
 	private int[] serverRowIds;
+	private string[] serverRolls;
+	private List<GamePlayer> movedPlayers = new List<GamePlayer>();
+	private int pos;
 
 	public static GameScene GetInstance()
 	{
@@ -167,8 +170,21 @@ public class GameScene : MonoBehaviour
 		case GameMode.SERVER:
 			serverMoves = null;
 			BMSmartFoxManager.GetInstance().SendMove(move);
-			while (serverMoves == null) yield return null;
+			// Till the turn's moves come, the scoreboard spins for those the server has no move from.
+			movedPlayers.AddRange(playerManager.deadPlayerList);
+			while (serverMoves == null)
+			{
+				scoreboard.UpdateWaitingStatus(movedPlayers);
+				yield return null;
+			}
+			scoreboard.UpdateWaitingStatus(new List<GamePlayer>(playerManager.playerByIdList));
 			playerManager.ApplyServerMoves(serverMoves);
+			foreach (string roll in serverRolls)
+			{
+				string[] data = roll.Split(',');
+				GamePlayer player = playerManager.GetPlayerByUserId(int.Parse(data[0]));
+				if (player != null) player.battleOffRoll = int.Parse(data[1]);
+			}
 			arena.PrepareToMoveTilesDown(serverRowIds);
 			break;
 		default:
@@ -226,8 +242,10 @@ public class GameScene : MonoBehaviour
 				player.MoveToBattleOffPos(i);
 				if (GameModeSettings.mode != GameMode.SERVER) player.battleOffRoll = Random.Range(0, 6);
 				yield return StartCoroutine(player.character.RollDie(player.battleOffRoll));
+				Debug.Log("GameScene.BattleOffs - " + player.presName + " rolls " + player.battleOffRoll);
 				if (player.battleOffRoll > winner.battleOffRoll) winner = player;
 			}
+			Debug.Log("GameScene.BattleOffs - " + winner.presName + " wins");
 			foreach (GamePlayer loser in group)
 			{
 				if (loser == winner) continue;
@@ -309,7 +327,7 @@ public class GameScene : MonoBehaviour
 	void EndGame()
 	{
 		GamePlayer me = GamePlayer.me;
-		int pos = me.finalPosition;
+		pos = me.finalPosition;
 		if (me.health > 0)
 		{
 			playerManager.SortPlayersByHealth();
@@ -323,17 +341,14 @@ public class GameScene : MonoBehaviour
 			WindowManager2.GetInstance().OpenWindow("TrainingCompleteMenu");
 			break;
 		case GameMode.SERVER:
-			if (GameModeSettings.serverMode == GameServerMode.CUSTOM)
-			{
-				BMSmartFoxManager.GetInstance().SendResult(GetPlacings());
-				break;
-			}
-			WindowManager2.GetInstance().OpenWindow("GameOverMenu", new GameOverMenuParams { gameMode = GameMode.SERVER, pos = pos });
+			if (Jungle.GetInstance().isLite) goto default;
+			// The server answers with the player's result (OnServerResult) or the round's (OnServerResults).
+			SendResult();
 			break;
 		default:
 			if (Jungle.GetInstance().isLite)
 			{
-				WindowManager2.GetInstance().OpenWindow("GameOverLiteMenu", new GameOverLiteMenuParams { gameMode = GameMode.LOCAL, pos = pos });
+				WindowManager2.GetInstance().OpenWindow("GameOverLiteMenu", new GameOverLiteMenuParams { gameMode = GameModeSettings.mode, pos = pos });
 			}
 			else
 			{
@@ -343,6 +358,29 @@ public class GameScene : MonoBehaviour
 			}
 			break;
 		}
+	}
+
+	/// <summary>
+	/// The player's placings, kills and damage dealt to the server. Each fighter who fell is the kill
+	/// of whoever dealt it the most damage.
+	/// </summary>
+	void SendResult()
+	{
+		GamePlayer me = GamePlayer.me;
+		int kills = 0;
+		int damage = 0;
+		foreach (GamePlayer player in playerManager.playerByIdList)
+		{
+			if (player == null || player == me) continue;
+			damage += player.GetDamageTaken(me.playerId);
+			int most = 0;
+			foreach (GamePlayer other in playerManager.playerByIdList)
+			{
+				if (other != null && other != player) most = System.Math.Max(most, player.GetDamageTaken(other.playerId));
+			}
+			if (player.health <= 0 && most > 0 && player.GetDamageTaken(me.playerId) == most) kills++;
+		}
+		BMSmartFoxManager.GetInstance().SendResult(GetPlacings(), kills, damage);
 	}
 
 	/// <summary>
@@ -427,12 +465,34 @@ public class GameScene : MonoBehaviour
 	}
 
 	/// <summary>
-	/// SERVER mode: every player's move ("userId,x,y") and the ids of the next top row.
+	/// SERVER mode: the server has this turn's move of that user.
 	/// </summary>
-	public void OnServerMoves(string[] moveData, int[] rowIds)
+	public void OnServerMoved(int userId)
+	{
+		GamePlayer player = playerManager.GetPlayerByUserId(userId);
+		if (player != null) movedPlayers.Add(player);
+	}
+
+	/// <summary>
+	/// SERVER mode: every player's move ("userId,x,y"), the ids of the next top row and each
+	/// player's battle-off roll ("userId,roll").
+	/// </summary>
+	public void OnServerMoves(string[] moveData, int[] rowIds, string[] rolls)
 	{
 		serverRowIds = rowIds;
+		serverRolls = rolls;
 		serverMoves = moveData;
+		movedPlayers.Clear();
+	}
+
+	/// <summary>
+	/// SERVER mode, tournament: the server's result for the player on the game-over screen.
+	/// </summary>
+	public void OnServerResult(GameOverMenuParams param)
+	{
+		param.gameMode = GameMode.SERVER;
+		param.pos = pos;
+		WindowManager2.GetInstance().OpenWindow("GameOverMenu", param);
 	}
 
 	/// <summary>

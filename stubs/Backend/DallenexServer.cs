@@ -1,7 +1,8 @@
 // Stand-in for the Dallenex online-service server: users kept in Backend.dataFolder (register, log in
 // with the right password only, forgotten password, sync of the user's data), leaderboards and ranks
-// computed from the synced data, ghost and PvP lists. Plain JSON over HTTP: each command is a POST of
-// form fields to /dallenex/<command>; the answer is a JSON object, with "error" {"code","desc"} on failure.
+// computed from the users' data (the game server keeps their tournament results there), ghost and PvP
+// lists. Plain JSON over HTTP: each command is a POST of form fields to /dallenex/<command>; the
+// answer is a JSON object, with "error" {"code","desc"} on failure.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -70,6 +71,23 @@ public static class DallenexServer
             answer["apiVersion"] = new JsonObject { ["major"] = ApiMajor, ["minor"] = ApiMinor };
             return (200, answer.ToJsonString());
         });
+    }
+
+    /// <summary>
+    /// The game server's hold on a member's online record (its tournament results): the change runs
+    /// on the record of the registered user of that name, which is then kept; false for no such member.
+    /// </summary>
+    public static bool ChangeRecord(string username, Action<JsonObject> change)
+    {
+        lock (gate)
+        {
+            JsonArray users = Load("dallenex-users.json");
+            JsonObject user = users.OfType<JsonObject>().FirstOrDefault(u => !Bool(u, "guest") && string.Equals(Str(u, "username"), username, StringComparison.OrdinalIgnoreCase));
+            if (user == null) return false;
+            change(user);
+            Save("dallenex-users.json", users);
+            return true;
+        }
     }
 
     static JsonObject UserRegister(NameValueCollection form, JsonArray users, JsonObject me)

@@ -1,7 +1,7 @@
 // Stand-in for the multiplayer game server (SmartFoxServer 2X with the game's zone extension), run in
 // process and reached as 127.0.0.1:9933: users log in to the zone by name, then ask for a tournament
 // or a custom (friend) game by name: create, list, search, join. Its rooms seat them with computer
-// players, deal the board and send out each turn's moves.
+// players, deal the board, send out each turn's moves and dice, and score a tournament's users.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -77,7 +77,7 @@ namespace Sfs2X
                     if (me.room != null) me.room.Move(me, p.GetInt("x"), p.GetInt("y"));
                     break;
                 case "result":
-                    if (me.room != null) me.room.Finish(me, p.GetUtfStringArray("placings"));
+                    if (me.room != null) me.room.Finish(me, p.GetUtfStringArray("placings"), p.GetInt("kills"), p.GetInt("damage"));
                     break;
             }
         }

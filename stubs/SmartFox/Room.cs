@@ -1,6 +1,8 @@
 // Stand-in for the game server: one game room. It starts when its four seats are taken or its wait is
 // over, filling the empty seats with computer players; it deals the first rows, collects a move from
-// every user each turn, picks the computer players' moves and sends them all out with the next row.
+// every user each turn (telling its users of each move it gets), picks the computer players' moves and
+// sends them all out with the next row and the turn's battle-off dice. A tournament's user who is out
+// gets its result (TournamentResult).
 using System.Collections.Generic;
 using Sfs2X.Entities.Data;
 using UnityEngine;
@@ -77,10 +79,7 @@ namespace Sfs2X
             SFSObject answer = SFSObject.NewInstance();
             answer.PutUtfStringArray("players", players);
             answer.PutIntArray("tiles", Deal(WIDTH * START_ROWS));
-            foreach (ServerPlayer p in seats)
-            {
-                if (p.client != null) GameServer.Send(p, "start", answer);
-            }
+            SendAll("start", answer);
         }
 
         public void Move(ServerPlayer p, int x, int y)
@@ -89,14 +88,22 @@ namespace Sfs2X
             p.moveX = x;
             p.moveY = y;
             p.hasMoved = true;
+            SFSObject notice = SFSObject.NewInstance();
+            notice.PutInt("userId", p.id);
+            SendAll("moved", notice);
             TryTurn();
         }
 
-        /// <summary>Once every user still in the game has moved: "userId,x,y" a player ("userId" for one who left) and the next row.</summary>
+        /// <summary>
+        /// Once every user still in the game has moved: "userId,x,y" a player ("userId" for one who
+        /// left), the next row, and a die for each player still in ("userId,roll", 0 to 5), the one it
+        /// battles off with if it shares a tile.
+        /// </summary>
         private void TryTurn()
         {
             if (seats.Exists(s => s.client != null && !s.hasLeft && !s.hasMoved)) return;
             List<string> moves = new List<string>();
+            List<string> rolls = new List<string>();
             foreach (ServerPlayer s in seats.ToArray())
             {
                 if (s.hasLeft)
@@ -121,13 +128,20 @@ namespace Sfs2X
                 s.y += s.moveY;
                 s.hasMoved = false;
                 moves.Add(s.id + "," + s.moveX + "," + s.moveY);
+                rolls.Add(s.id + "," + Random.Range(0, 6));
             }
             SFSObject answer = SFSObject.NewInstance();
             answer.PutUtfStringArray("moves", moves.ToArray());
             answer.PutIntArray("row", Deal(WIDTH));
+            answer.PutUtfStringArray("rolls", rolls.ToArray());
+            SendAll("moves", answer);
+        }
+
+        private void SendAll(string cmd, SFSObject answer)
+        {
             foreach (ServerPlayer p in seats)
             {
-                if (p.client != null) GameServer.Send(p, "moves", answer);
+                if (p.client != null) GameServer.Send(p, cmd, answer);
             }
         }
 
@@ -147,18 +161,26 @@ namespace Sfs2X
         }
 
         /// <summary>
-        /// A custom game's user is out with the placings seen ("name,pos"); when the last is, the round
-        /// is scored from the last placings and every one gets "name,pos,wins", wins counted over the
-        /// room's rounds. The room then waits for its players to join again.
+        /// A user is out with the placings seen ("name,pos") and its kills and damage. In a tournament
+        /// it gets its result at once, and the room closes when the last user is out. In a custom game,
+        /// when the last is, the round is scored from the last placings and every one gets
+        /// "name,pos,wins", wins counted over the room's rounds; the room then waits for its players to
+        /// join again.
         /// </summary>
-        public void Finish(ServerPlayer p, string[] placings)
+        public void Finish(ServerPlayer p, string[] placings, int kills, int damage)
         {
             if (!inPlay || !seats.Contains(p)) return;
             finished.Add(p);
             p.hasLeft = true;
+            if (!isCustom) GameServer.Send(p, "result", TournamentResult.For(p, seats, placings, kills, damage));
             if (seats.Exists(s => s.client != null && !s.hasLeft))
             {
                 TryTurn();
+                return;
+            }
+            if (!isCustom)
+            {
+                GameServer.Close(this);
                 return;
             }
             string[] results = new string[placings.Length];
