@@ -41,7 +41,6 @@ public class GetGemsMetroMenu : Window2
         backButton.inputAction += OnInputAction;
         
         StoreManager.OnPurchaseSuccess += HandlePurchaseSuccess;
-        menuSelector.onSelectMenuItem += OnSelectMenuItem;
     }
     
     protected override void Disable()
@@ -54,7 +53,6 @@ public class GetGemsMetroMenu : Window2
         backButton.inputAction -= OnInputAction;
         
         StoreManager.OnPurchaseSuccess -= HandlePurchaseSuccess;
-        menuSelector.onSelectMenuItem -= OnSelectMenuItem;
     }
 
     void HandlePurchaseSuccess(StorePurchase purchase)

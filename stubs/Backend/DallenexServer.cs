@@ -1,8 +1,8 @@
 // Stand-in for the Dallenex online-service server: users kept in Backend.dataFolder (register, log in
 // with the right password only, forgotten password, sync of the user's data), leaderboards and ranks
-// computed from the users' data (the game server keeps their tournament results there), ghost and PvP
-// lists. Plain JSON over HTTP: each command is a POST of form fields to /dallenex/<command>; the
-// answer is a JSON object, with "error" {"code","desc"} on failure.
+// computed from the users' data (the game server keeps their tournament results there). Plain JSON
+// over HTTP: each command is a POST of form fields to /dallenex/<command>; the answer is a JSON
+// object, with "error" {"code","desc"} on failure.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -44,13 +44,6 @@ public static class DallenexServer
         Add("leaderboard.page", false, LeaderboardPage);
         Add("leaderboard.rank", true, LeaderboardRank);
         Add("progress.rank", false, (form, users, me) => new JsonObject { ["rank"] = Rank(Among(users, form, me), "rating", Int(form["exp"])) });
-        Add("ghost.list", false, Ghosts);
-        Add("pvp.list", true, PvPList);
-        Add("facebook.sync", true, (form, users, me) => { me["facebookID"] = form["facebookID"] ?? ""; return new JsonObject { ["user"] = View(me) }; });
-        Add("facebook.connections", false, (form, users, me) => new JsonObject
-        {
-            ["connections"] = new JsonArray(Among(users, form, null).Select(u => (JsonNode)new JsonObject { ["facebookID"] = Str(u, "facebookID"), ["userID"] = Num(u, "id") }).ToArray())
-        });
     }
 
     static void Add(string command, bool needsLogin, Command run)
@@ -172,36 +165,6 @@ public static class DallenexServer
     {
         if (!boards.TryGetValue(form["board"] ?? "", out string field)) return Error(ErrorFailed, "No such leaderboard");
         return new JsonObject { ["rank"] = Rank(Among(users, form, me), field, Num(me, field)) };
-    }
-
-    static JsonObject Ghosts(NameValueCollection form, JsonArray users, JsonObject me)
-    {
-        int rating = Int(form["rating"]), range = Int(form["range"]);
-        IEnumerable<JsonObject> near = users.OfType<JsonObject>()
-            .Where(u => u != me && !Bool(u, "guest") && Math.Abs(Num(u, "rating") - rating) <= range)
-            .OrderBy(u => Math.Abs(Num(u, "rating") - rating)).Take(Int(form["count"]));
-        return new JsonObject { ["ghosts"] = new JsonArray(near.Select(u => (JsonNode)Ghost(u)).ToArray()) };
-    }
-
-    /// <summary>The matches (kept in dallenex-pvp.json as {"id","a","b"} user ids) the user plays in.</summary>
-    static JsonObject PvPList(NameValueCollection form, JsonArray users, JsonObject me)
-    {
-        int myId = Num(me, "id");
-        JsonObject ById(int id) => users.OfType<JsonObject>().FirstOrDefault(u => Num(u, "id") == id);
-        IEnumerable<JsonObject> mine = Load("dallenex-pvp.json").OfType<JsonObject>()
-            .Where(m => (Num(m, "a") == myId || Num(m, "b") == myId) && ById(Num(m, "a")) != null && ById(Num(m, "b")) != null);
-        return new JsonObject
-        {
-            ["pvpList"] = new JsonArray(mine.Select(m => (JsonNode)new JsonObject
-            {
-                ["id"] = Num(m, "id"), ["ghost_a"] = Ghost(ById(Num(m, "a"))), ["ghost_b"] = Ghost(ById(Num(m, "b")))
-            }).ToArray())
-        };
-    }
-
-    static JsonObject Ghost(JsonObject user)
-    {
-        return new JsonObject { ["id"] = Num(user, "id"), ["user"] = View(user) };
     }
 
     /// <summary>The registered users, or only those with the given Facebook ids (and the user).</summary>

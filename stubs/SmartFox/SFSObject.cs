@@ -9,7 +9,6 @@ namespace Sfs2X.Entities.Data
 
         public static SFSObject NewInstance() { return new SFSObject(); }
 
-        public bool ContainsKey(string key) { return data.ContainsKey(key); }
 
         public void PutInt(string key, int value) { data[key] = value; }
         public void PutBool(string key, bool value) { data[key] = value; }

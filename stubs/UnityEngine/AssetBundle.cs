@@ -5,11 +5,6 @@ namespace UnityEngine
 {
     public sealed class AssetBundle : Object
     {
-        internal AssetBundle()
-        {
-            name = "";
-        }
-
         internal AssetBundle(Object mainAsset)
         {
             this.mainAsset = mainAsset;

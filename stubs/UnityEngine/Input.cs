@@ -48,7 +48,6 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == tapFrame; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && Time.frameCount == tapFrame + 1; }
         public static bool GetMouseButton(int button) { return GetMouseButtonDown(button); }
 
         /// <summary>Screen position of the pointer: the middle of the screen; what lies under it is pointerTarget.</summary>

@@ -13,8 +13,6 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
-        public int GetInstanceID() { return id; }
-
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         public override int GetHashCode() { return id; }

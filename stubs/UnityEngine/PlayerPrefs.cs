@@ -39,19 +39,12 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Set(key, value); }
 
-        public static string GetString(string key) { return GetString(key, ""); }
-
         public static string GetString(string key, string defaultValue)
         {
             lock (gate) { Load(); return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         }
 
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
-
-        public static bool HasKey(string key)
-        {
-            lock (gate) { Load(); return values.ContainsKey(key); }
-        }
 
         public static void DeleteKey(string key)
         {

@@ -6,18 +6,10 @@ namespace UnityEngine
 {
     public sealed class TouchScreenKeyboard
     {
-        TouchScreenKeyboard(string text, TouchScreenKeyboardType keyboardType)
-        {
-            this.text = text;
-            type = keyboardType;
-        }
-
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
         {
             return null;
         }
-
-        internal TouchScreenKeyboardType type;
 
         public string text { get; set; }
         public bool done { get; internal set; }

@@ -112,8 +112,6 @@ namespace UnityEngine
 
         public string error { get { return done ? failure : null; } }
 
-        public byte[] bytes { get { return done && data != null ? data : Array.Empty<byte>(); } }
-
         /// <summary>The body as UTF-8, without a byte order mark.</summary>
         public string text
         {

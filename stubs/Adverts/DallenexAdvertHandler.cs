@@ -1,9 +1,8 @@
+// Stand-in for the Dallenex online service's adverts (an ad service): it has none to offer, so
+// OnAdvertLoaded is never raised. Compiled with the game, whose Advert it names.
 using UnityEngine;
 
 namespace DallenexAPI {
-	/// <summary>
-	/// Loads the service's adverts. The service has none to offer, so OnAdvertLoaded is not raised.
-	/// </summary>
 	public class DallenexAdvertHandler {
 		public delegate void AdvertLoaded(Advert advert);
 
