@@ -73,7 +73,8 @@ public class CameraInputHandler : InputElement
 
 	void Send(InputElement element, InputAction action, IInput input)
 	{
-		if (element != null && element != this)
+		// A disabled element gets no touch, as it gets no key.
+		if (element != null && element != this && element.enabled)
 		{
 			element.SendAction(action, input);
 		}
