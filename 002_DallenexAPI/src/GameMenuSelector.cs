@@ -15,6 +15,11 @@ public class GameMenuSelector : MenuSelector {
 		this.activeLayer = 14;
 	}
 	
+	// Nothing is highlighted, so Return selects nothing, until Toggle turns the bar on.
+	protected override void DoDelayedStart() {
+		hasDoneDelayedStart = true;
+	}
+	
 	public void Toggle() {
 		// While isEnabled is false, Toggle does nothing at all, and isOn keeps its value.
 		if(isEnabled) {

@@ -493,11 +493,12 @@ namespace UnityEngine
             return t != null && typeof(Component).IsAssignableFrom(t) ? t : null;
         }
 
-        // The data file: { "components": [ { "type": "X", "fields": { ... } } ], "children": [ { "name": "c", "tag": "t", ... } ] }
+        // The data file: { "components": [ { "type": "X", "fields": { ... } } ], "children": [ { "name": "c", "tag": "t", "active": false, ... } ] }
         // A Component or GameObject field names a child (or the object itself), or "Resources/PATH" for a prefab.
         static void Apply(GameObject go, JsonElement data)
         {
             if (data.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
+            if (data.TryGetProperty("active", out JsonElement active)) go.activeSelfValue = active.GetBoolean();
             if (data.TryGetProperty("children", out JsonElement children))
                 foreach (JsonElement child in children.EnumerateArray())
                 {
