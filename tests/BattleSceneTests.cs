@@ -3,7 +3,7 @@ using Xunit;
 
 public class BattleSceneTests : GameTest
 {
-    static GameScene Play(GameMode mode)
+    internal static GameScene Play(GameMode mode)
     {
         GameModeSettings.currentAILevel = Jungle.GetInstance().aiLevels[0];
         GameSettings.Init();

@@ -32,6 +32,17 @@ public class GameScene : MonoBehaviour
 	private string[] serverMoves;
 	private int[] serverRowIds;
 
+	// What the battle's achievements count: the turn, whose move is under way and with what bonus,
+	// the kills of that move, battle-offs won (or, below 0, lost) in a row, hidden turns in a row,
+	// and whether the player has been below 5% health.
+	private int turn;
+	private GamePlayer actor;
+	private BonusType actorBonus;
+	private int actorKills;
+	private int battleOffStreak;
+	private int hiddenTurns;
+	private bool wasNearDeath;
+
 	public static GameScene GetInstance()
 	{
 		return instance;
@@ -52,6 +63,12 @@ public class GameScene : MonoBehaviour
 		arena.onSelectTile += OnSelectTile;
 		scoreboard.onTimerComplete += OnTimerComplete;
 		menuSelector.onSelectMenuItem += OnSelectMenuItem;
+		// A tap on a button of the bar does its item, as the selector's Return does.
+		foreach (ModalityMenuFramework.MenuSelectorPoint point in menuSelector.GetComponentsInChildren<ModalityMenuFramework.MenuSelectorPoint>())
+		{
+			string itemId = point.id;
+			point.GetComponent<InputElement>().inputAction += (element, action, input) => { if (action == InputElement.InputAction.SELECT) OnSelectMenuItem(itemId); };
+		}
 		Messenger.addListener(GameMessageType.OnActionComplete, OnActionComplete);
 		Messenger.addListener(GameMessageType.OnGamePaused, OnGamePaused);
 	}
@@ -99,6 +116,7 @@ public class GameScene : MonoBehaviour
 			arena.SetInitLocalTiles();
 			break;
 		}
+		WatchPlayers();
 
 		state = GameState.INTRO;
 		for (int row = 0; row < 3; row++)
@@ -140,11 +158,15 @@ public class GameScene : MonoBehaviour
 	{
 		GamePlayer me = GamePlayer.me;
 		selectedTile = null;
+		turn++;
+		actor = null;
 		bool canMove = me.HasBonus(BonusType.SLEEP) == false;
 		if (canMove)
 		{
 			List<Tile> tiles = arena.HighlightSelectableTiles(me.x, me.y, me.GetMoveRange(), true);
 			ShowBonusHint(tiles);
+			// The training's first turn flashes where to jump for the lightning it deals at (3,1).
+			if (GameModeSettings.mode == GameMode.TRAINING && turn == 1) StartCoroutine(arena.tiles[3, 2].FlashTraining());
 		}
 
 		isTimeUp = false;
@@ -194,9 +216,13 @@ public class GameScene : MonoBehaviour
 		playerManager.ResetPoisonChecks();
 		foreach (GamePlayer player in new List<GamePlayer>(playerManager.playerList))
 		{
+			Act(player, BonusType.MACE);
 			if (player.HasBonus(BonusType.MACE) && !player.isCheckedMace) yield return StartCoroutine(Mace.Strike(player));
+			if (player.HasBonus(BonusType.POISON)) Act(playerManager.playerByIdList[(player.GetBonus(BonusType.POISON) as Poison).playerId], BonusType.POISON);
 			if (player.health > 0) Poison.Tick(player);
 		}
+		hiddenTurns = me.HasBonus(BonusType.VANISH) ? hiddenTurns + 1 : 0;
+		if (hiddenTurns == 10) Record(AchievementType.NINJA);
 		playerManager.DecrementBonuses();
 	}
 
@@ -228,6 +254,7 @@ public class GameScene : MonoBehaviour
 				yield return StartCoroutine(player.character.RollDie(player.battleOffRoll));
 				if (player.battleOffRoll > winner.battleOffRoll) winner = player;
 			}
+			RecordBattleOff(group, winner);
 			foreach (GamePlayer loser in group)
 			{
 				if (loser == winner) continue;
@@ -254,6 +281,7 @@ public class GameScene : MonoBehaviour
 		BonusType type = tile.bonus.type;
 		tile.UpdateTile(BonusManager.GetInstance().GetBonusById((int)BonusType.EMPTY));
 		player.SetLastBonus(type);
+		Act(player, type);
 
 		isActionComplete = false;
 		switch (type)
@@ -315,6 +343,7 @@ public class GameScene : MonoBehaviour
 			playerManager.SortPlayersByHealth();
 			pos = playerManager.playerList.Count - playerManager.playerList.IndexOf(me);
 		}
+		RecordGameOver(pos);
 
 		switch (GameModeSettings.mode)
 		{
@@ -364,6 +393,102 @@ public class GameScene : MonoBehaviour
 		return placings.ToArray();
 	}
 
+	/// <summary>
+	/// A move under way: the deaths until the next one are its kills.
+	/// </summary>
+	void Act(GamePlayer player, BonusType bonus)
+	{
+		actor = player;
+		actorBonus = bonus;
+		actorKills = 0;
+	}
+
+	/// <summary>
+	/// Queued: the game over applies what the battle recorded.
+	/// </summary>
+	void Record(AchievementType type)
+	{
+		AchievementManager.GetInstance().RecordAchievement(type, true);
+	}
+
+	void WatchPlayers()
+	{
+		foreach (GamePlayer player in playerManager.playerList) player.die += OnPlayerDie;
+		GamePlayer.me.updateHealth += health => wasNearDeath |= health > 0 && health < 5;
+	}
+
+	void OnPlayerDie(GamePlayer victim)
+	{
+		if (victim.isMe)
+		{
+			if (turn == 1) Record(AchievementType.EARLY_BATH);
+			if (actor == victim && actorBonus == BonusType.METEOR) Record(AchievementType.PWNED);
+		}
+		else if (actor != null && actor.isMe)
+		{
+			actorKills++;
+			Record(AchievementType.FIRST_KILL);
+			if (actorKills == 2) Record(AchievementType.DOUBLE_KILL);
+			if (actorKills == 3) Record(AchievementType.TRIPLE_KILL);
+			// The kill that leaves the player alone wins the battle with that weapon.
+			if (playerManager.playerList.Count == 1) RecordWeaponWin();
+		}
+	}
+
+	void RecordWeaponWin()
+	{
+		switch (actorBonus)
+		{
+		case BonusType.SHOCKWAVE: Record(AchievementType.SHOCKWAVE_WIN); break;
+		case BonusType.SHOTGUN: Record(AchievementType.SHOTGUN_WIN); break;
+		case BonusType.MACE: Record(AchievementType.MACE_WIN); break;
+		case BonusType.LIGHTNING: Record(AchievementType.LIGHTNING_WIN); break;
+		case BonusType.METEOR: Record(AchievementType.METEOR_WIN); break;
+		case BonusType.SPECIAL:
+			switch (actor.character.monkeyType)
+			{
+			case MonkeyType.MONKEY: Record(AchievementType.BANANA_BOMBS_WIN); break;
+			case MonkeyType.CHIMP: Record(AchievementType.GATLING_GUN_WIN); break;
+			default: Record(AchievementType.SMACKDOWN_WIN); break;
+			}
+			break;
+		}
+	}
+
+	/// <summary>
+	/// The player's battle-offs in a row; the winner's push is its move.
+	/// </summary>
+	void RecordBattleOff(List<GamePlayer> group, GamePlayer winner)
+	{
+		if (group.Contains(GamePlayer.me))
+		{
+			battleOffStreak = winner.isMe ? System.Math.Max(battleOffStreak, 0) + 1 : System.Math.Min(battleOffStreak, 0) - 1;
+			if (battleOffStreak == 5) Record(AchievementType.LUCKY_STREAK);
+			if (battleOffStreak == -5) Record(AchievementType.UNLUCKY_STREAK);
+		}
+		Act(winner, BonusType.EMPTY);
+	}
+
+	/// <summary>
+	/// At the game over: a win's achievements, then all that the battle queued.
+	/// </summary>
+	void RecordGameOver(int pos)
+	{
+		GamePlayer me = GamePlayer.me;
+		if (pos == 1)
+		{
+			if (me.healthAdded == 0) Record(AchievementType.SURVIVOR);
+			if (wasNearDeath) Record(AchievementType.COMEBACK_KING);
+			int higherRanked = 0;
+			foreach (GamePlayer player in playerManager.playerByIdList)
+			{
+				if (player != null && player != me && player.rank != null && me.rank != null && player.rank.id > me.rank.id) higherRanked++;
+			}
+			if (higherRanked >= 3) Record(AchievementType.UNDERDOG);
+		}
+		AchievementManager.GetInstance().ProcessRecordedAchievements();
+	}
+
 	void OnSelectTile(Tile tile)
 	{
 		selectedTile = tile;
@@ -392,6 +517,7 @@ public class GameScene : MonoBehaviour
 			OpenQuitPrompt();
 			break;
 		case "Help":
+			Time.timeScale = 0;
 			WindowManager2.GetInstance("Alerts").OpenWindowOverlay("GameHelpMenu");
 			break;
 		case "Zoom":
@@ -402,6 +528,8 @@ public class GameScene : MonoBehaviour
 
 	void OpenQuitPrompt()
 	{
+		// The battle stands still behind the prompt; Yes and No set the time going again.
+		Time.timeScale = 0;
 		WindowManager2.GetInstance("Alerts").OpenWindowOverlay("AlertQuitGameMenu", new AlertQuitGameMenuParams { yesFunc = Quit });
 	}
 

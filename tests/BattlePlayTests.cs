@@ -1,0 +1,120 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The battle as it is played: taps on tiles and on the in-game bar, the quit prompt, training's
+/// target, bonus hints and the battle's achievements.
+/// </summary>
+public class BattlePlayTests : GameTest
+{
+    [Fact]
+    public void TapOnAnUnlitTileIsNoMove()
+    {
+        BattleSceneTests.Play(GameMode.LOCAL);
+        GamePlayer me = GamePlayer.me;
+        int x = me.x, y = me.y;
+        Input.Tap(Arena.GetInstance().tiles[x < 6 ? x + 4 : x - 4, y].inputElement.gameObject);
+        Engine.Run(GameScene.TURN_TIME + 1f);
+        Assert.Equal(x, me.x);
+    }
+
+    [Fact]
+    public void QuitPromptHoldsTheTurnUntilNo()
+    {
+        BattleSceneTests.Play(GameMode.LOCAL);
+        GamePlayer me = GamePlayer.me;
+        int x = me.x < 6 ? me.x + 1 : me.x - 1;
+        Input.Tap(Arena.GetInstance().tiles[x, me.y].inputElement.gameObject);
+        Engine.Run(0.1f);
+        Tap("quitButton", GameScene.TURN_TIME + 1f);
+        Assert.NotEqual(x, me.x);
+        Tap("noButton", GameScene.TURN_TIME + 1f);
+        Assert.Equal(x, me.x);
+    }
+
+    [Fact]
+    public void BarOpensHelpAndZoomsAndBananasArePooled()
+    {
+        PlayerPrefs.SetInt("hintsOn", 0);
+        BattleSceneTests.Play(GameMode.LOCAL);
+        Tap("helpButton");
+        Assert.NotNull(Engine.Find("GameHelpMenu"));
+        Assert.Equal(0, Time.timeScale);
+        Tap("continueButton");
+        Assert.Equal(1, Time.timeScale);
+
+        Camera overhead = Arena.GetInstance().tileSelectCam;
+        Tap("zoomButton");
+        Assert.True(overhead.gameObject.activeSelf);
+        Tap("zoomButton");
+        Assert.False(overhead.gameObject.activeSelf);
+
+        // Bananas come from the scene's pool and go back to it.
+        BananaManager bananas = new GameObject("bananaHolder").AddComponent<BananaManager>();
+        bananas.holders = new[] { bananas.transform };
+        bananas.CreateBananas();
+        GameObject banana = Engine.Find("Banana(Clone)0");
+        Assert.Equal(bananas.transform, banana.transform.parent);
+        bananas.DestroyBananas();
+        Engine.Run(0.1f);
+        Assert.True(banana != null && !banana.activeSelf);
+    }
+
+    [Fact]
+    public void TrainingFlashesTheTileToJumpTo()
+    {
+        BattleSceneTests.Play(GameMode.TRAINING);
+        Tile target = Arena.GetInstance().tiles[3, 2];
+        FieldInfo side = typeof(Tile).GetField("curSideCol", BindingFlags.NonPublic | BindingFlags.Instance);
+        object first = side.GetValue(target);
+        Engine.Run(0.5f);
+        Assert.NotEqual(first, side.GetValue(target));
+        Assert.Contains(side.GetValue(target), new object[] { TileSideType.CHAOS, TileSideType.CLEAR });
+    }
+
+    [Fact]
+    public void BonusHintShowsWhatTheBonusDoes()
+    {
+        BattleSceneTests.Play(GameMode.LOCAL);
+        // The first turn whose reach holds a bonus shows its hint.
+        for (int i = 0; i < 60 && Engine.Find("BonusInfoMenu") == null; i++) Engine.Run(1f);
+        BonusInfoMenu hint = Engine.Find("BonusInfoMenu").GetComponent<BonusInfoMenu>();
+        BonusInfo bonus = System.Array.Find(BonusManager.GetInstance().bonuses, b => b.title.ToUpper() == hint.titleLabel.text);
+        Assert.Equal(bonus.description.ToUpper(), hint.descrLabel.text.Replace("\n", " "));
+        Assert.NotEqual("", bonus.description);
+    }
+
+    [Fact]
+    public void LastKillWithAShockwaveIsAShockwaveWin()
+    {
+        AchievementManager.GetInstance().Reset();
+        GameScene game = BattleSceneTests.Play(GameMode.LOCAL);
+        GamePlayer me = GamePlayer.me;
+        Arena arena = Arena.GetInstance();
+        GamePlayer last = null;
+        foreach (GamePlayer p in game.playerManager.playerList.ToArray())
+        {
+            if (p.isMe) continue;
+            if (last == null) last = p;
+            else p.RemoveHealth(1000, -1);
+        }
+        // The last opponent sleeps next to the player with 1 health; the player lands on a shockwave.
+        last.AddBonus(new Sleep(5, null));
+        last.x = me.x < 6 ? me.x + 1 : me.x - 1;
+        last.y = me.y;
+        last.health = 1;
+        arena.tiles[last.x, last.y - 1].UpdateTile(BonusManager.GetInstance().GetBonusById((int)BonusType.EMPTY));
+        arena.tiles[me.x, me.y - 1].UpdateTile(BonusManager.GetInstance().GetBonusById((int)BonusType.SHOCKWAVE));
+        // The shockwave clip's strike event, as the clip calls it, until the battle is over.
+        for (int i = 0; i < 30 * 20 && game.state != GameState.COMPLETE; i++)
+        {
+            Engine.Run(1 / 30f);
+            Shockwave.ShowStrikeEffects();
+        }
+        Engine.Run(2f);
+        Assert.True(AchievementManager.GetInstance().GetAchievement(AchievementType.FIRST_KILL).IsComplete());
+        Assert.True(AchievementManager.GetInstance().GetAchievement(AchievementType.SHOCKWAVE_WIN).IsComplete());
+        Assert.NotNull(Engine.Find("AchievementAlertMenu"));
+    }
+}
