@@ -115,6 +115,6 @@ public class BattlePlayTests : GameTest
         Engine.Run(2f);
         Assert.True(AchievementManager.GetInstance().GetAchievement(AchievementType.FIRST_KILL).IsComplete());
         Assert.True(AchievementManager.GetInstance().GetAchievement(AchievementType.SHOCKWAVE_WIN).IsComplete());
-        Assert.NotNull(Engine.Find("AchievementAlertMenu"));
+        Assert.Equal("FIRST KILL", Engine.Find("AchievementAlertMenu").GetComponent<AchievementAlertMenu>().label.text);
     }
 }

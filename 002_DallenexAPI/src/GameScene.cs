@@ -404,7 +404,7 @@ public class GameScene : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Queued: the game over applies what the battle recorded.
+	/// Queued: the game-over window applies what the battle recorded.
 	/// </summary>
 	void Record(AchievementType type)
 	{
@@ -470,7 +470,8 @@ public class GameScene : MonoBehaviour
 	}
 
 	/// <summary>
-	/// At the game over: a win's achievements, then all that the battle queued.
+	/// At the game over, a win's achievements. The game-over window applies the queue once it is
+	/// open: a toast loading while that window loads would register with the wrong manager.
 	/// </summary>
 	void RecordGameOver(int pos)
 	{
@@ -486,7 +487,6 @@ public class GameScene : MonoBehaviour
 			}
 			if (higherRanked >= 3) Record(AchievementType.UNDERDOG);
 		}
-		AchievementManager.GetInstance().ProcessRecordedAchievements();
 	}
 
 	void OnSelectTile(Tile tile)

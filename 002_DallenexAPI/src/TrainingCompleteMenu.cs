@@ -63,6 +63,8 @@ public class TrainingCompleteMenu : Window2 {
 			PlayerPrefs.Save();
 		}
 		yield return new WaitForSeconds(0.2f);
+		// The battle's queued achievements are applied here, as the other game-over windows do.
+		AchievementManager.GetInstance().ProcessRecordedAchievements();
 		// Recording the achievement makes later completions take the no-reward branch.
 		AchievementManager.GetInstance().RecordAchievement(AchievementType.TRAINING_COMPLETE);
 	}
