@@ -165,7 +165,8 @@ public class GameScene : MonoBehaviour
 		{
 			List<Tile> tiles = arena.HighlightSelectableTiles(me.x, me.y, me.GetMoveRange(), true);
 			ShowBonusHint(tiles);
-			// The training's first turn flashes where to jump for the lightning it deals at (3,1).
+			// Training's first turn flashes the tile to jump to for the lightning that
+			// Arena.SetInitTrainingTiles deals at (3,1): the rows' move brings it under (3,2).
 			if (GameModeSettings.mode == GameMode.TRAINING && turn == 1) StartCoroutine(arena.tiles[3, 2].FlashTraining());
 		}
 
@@ -216,6 +217,7 @@ public class GameScene : MonoBehaviour
 		playerManager.ResetPoisonChecks();
 		foreach (GamePlayer player in new List<GamePlayer>(playerManager.playerList))
 		{
+			// The mace's strike is its holder's move, the poison's tick the poisoner's.
 			Act(player, BonusType.MACE);
 			if (player.HasBonus(BonusType.MACE) && !player.isCheckedMace) yield return StartCoroutine(Mace.Strike(player));
 			if (player.HasBonus(BonusType.POISON)) Act(playerManager.playerByIdList[(player.GetBonus(BonusType.POISON) as Poison).playerId], BonusType.POISON);
