@@ -38,6 +38,10 @@ public class BattlePlayTests : GameTest
     {
         PlayerPrefs.SetInt("hintsOn", 0);
         BattleSceneTests.Play(GameMode.LOCAL);
+        // Until the bar is toggled on, Return picks none of its items.
+        Input.PressKey(KeyCode.Return);
+        Engine.Run(0.5f);
+        Assert.Null(Engine.Find("AlertQuitGameMenu"));
         Tap("helpButton");
         Assert.NotNull(Engine.Find("GameHelpMenu"));
         Assert.Equal(0, Time.timeScale);
