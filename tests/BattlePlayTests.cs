@@ -90,35 +90,15 @@ public class BattlePlayTests : GameTest
     }
 
     [Fact]
-    public void LastKillWithAShockwaveIsAShockwaveWin()
+    public void AShockwaveThatFellsEveryOpponentIsATripleKillAndAShockwaveWin()
     {
         AchievementManager.GetInstance().Reset();
         GameScene game = BattleSceneTests.Play(GameMode.LOCAL);
-        GamePlayer me = GamePlayer.me;
-        Arena arena = Arena.GetInstance();
-        GamePlayer last = null;
-        foreach (GamePlayer p in game.playerManager.playerList.ToArray())
-        {
-            if (p.isMe) continue;
-            if (last == null) last = p;
-            else p.RemoveHealth(1000, -1);
-        }
-        // The last opponent sleeps next to the player with 1 health; the player lands on a shockwave.
-        last.AddBonus(new Sleep(5, null));
-        last.x = me.x < 6 ? me.x + 1 : me.x - 1;
-        last.y = me.y;
-        last.health = 1;
-        arena.tiles[last.x, last.y - 1].UpdateTile(BonusManager.GetInstance().GetBonusById((int)BonusType.EMPTY));
-        arena.tiles[me.x, me.y - 1].UpdateTile(BonusManager.GetInstance().GetBonusById((int)BonusType.SHOCKWAVE));
-        // The shockwave clip's strike event, as the clip calls it, until the battle is over.
-        for (int i = 0; i < 30 * 20 && game.state != GameState.COMPLETE; i++)
-        {
-            Engine.Run(1 / 30f);
-            Shockwave.ShowStrikeEffects();
-        }
-        Engine.Run(2f);
-        Assert.True(AchievementManager.GetInstance().GetAchievement(AchievementType.FIRST_KILL).IsComplete());
-        Assert.True(AchievementManager.GetInstance().GetAchievement(AchievementType.SHOCKWAVE_WIN).IsComplete());
+        BattleSceneTests.ShockwaveAmongSleepers(game);
+        Engine.Run(GameScene.TURN_TIME + 8f);
+        Assert.Equal(GameState.COMPLETE, game.state);
+        foreach (AchievementType type in new[] { AchievementType.FIRST_KILL, AchievementType.TRIPLE_KILL, AchievementType.SHOCKWAVE_WIN })
+            Assert.True(AchievementManager.GetInstance().GetAchievement(type).IsComplete());
         Assert.Equal("FIRST KILL", Engine.Find("AchievementAlertMenu").GetComponent<AchievementAlertMenu>().label.text);
     }
 }

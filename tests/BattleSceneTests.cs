@@ -15,6 +15,29 @@ public class BattleSceneTests : GameTest
         return GameScene.GetInstance();
     }
 
+    /// <summary>
+    /// The opponents sleep around the player with 1 health each, and the row that the jump brings
+    /// under the player holds a shockwave: the player's move is their fall.
+    /// </summary>
+    internal static void ShockwaveAmongSleepers(GameScene game)
+    {
+        GamePlayer me = GamePlayer.me;
+        Arena arena = Arena.GetInstance();
+        System.Collections.Generic.Queue<(int x, int y)> around = new System.Collections.Generic.Queue<(int, int)>();
+        foreach (int dy in new[] { 0, 1, -1 })
+            foreach (int dx in new[] { -1, 1 })
+                if (me.x + dx >= 0 && me.x + dx < arena.boardWidth && me.y + dy >= 1 && me.y + dy < arena.boardHeight) around.Enqueue((me.x + dx, me.y + dy));
+        foreach (GamePlayer p in game.playerManager.playerList.ToArray())
+        {
+            if (p.isMe) continue;
+            p.AddBonus(new Sleep(5, null));
+            (p.x, p.y) = around.Dequeue();
+            p.health = 1;
+            arena.tiles[p.x, p.y - 1].UpdateTile(BonusManager.GetInstance().GetBonusById((int)BonusType.EMPTY));
+        }
+        arena.tiles[me.x, me.y - 1].UpdateTile(BonusManager.GetInstance().GetBonusById((int)BonusType.SHOCKWAVE));
+    }
+
     static void KillOthers(GameScene game)
     {
         foreach (GamePlayer p in game.playerManager.playerList.ToArray())

@@ -89,18 +89,14 @@ public class ServerGameTests : GameTest
         WindowManager2.GetInstance().OpenWindow("MultiplayerMemberMenu");
         Engine.Run(1f);
         Tap("tournamentButton", 8f);
-        GamePlayer me = GamePlayer.me;
-        foreach (GamePlayer p in GameScene.GetInstance().playerManager.playerList.ToArray())
-        {
-            if (!p.isMe) p.RemoveHealth(100, me.playerId);
-        }
-        string shown = Output(() => Engine.Run(GameScene.TURN_TIME + 3f));
-        // 1st with three kills: 100 + 30 coins, 20 + 15 points.
+        BattleSceneTests.ShockwaveAmongSleepers(GameScene.GetInstance());
+        string shown = Output(() => Engine.Run(GameScene.TURN_TIME + 8f));
+        // 1st with three kills (15 damage each): 100 + 30 coins, 20 + 15 points.
         Assert.Contains("prizeCoins: + 130", shown);
         Assert.Contains("dallenexAmountLabel: + 35", shown);
         Assert.Contains("resultLabel: 1ST", Tap("dallenexInfoButton"));
         PlayerProfile profile = PlayerProfile.GetInstance();
-        Assert.Equal(new[] { 35, 1, 1, 1, 3, 300 }, new[] { profile.rating, profile.played, profile.won, profile.streak, profile.kills, profile.damageDealt });
+        Assert.Equal(new[] { 35, 1, 1, 1, 3, 45 }, new[] { profile.rating, profile.played, profile.won, profile.streak, profile.kills, profile.damageDealt });
         // A logout keeps them: the next test's guest starts without them, as a new process does.
         profile.rating = profile.played = profile.won = profile.streak = profile.kills = profile.damageDealt = 0;
 

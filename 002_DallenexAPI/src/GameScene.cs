@@ -35,13 +35,14 @@ public class GameScene : MonoBehaviour
 	private List<GamePlayer> movedPlayers = new List<GamePlayer>();
 	private int pos;
 
-	// What the battle's achievements count: the turn, whose move is under way and with what bonus,
-	// the kills of that move, battle-offs won (or, below 0, lost) in a row, hidden turns in a row,
-	// and whether the player has been below 5% health.
+	// What the battle's achievements and result count: the turn, whose move is under way and with
+	// what bonus, the kills of that move and of the whole game, battle-offs won (or, below 0, lost)
+	// in a row, hidden turns in a row, and whether the player has been below 5% health.
 	private int turn;
 	private GamePlayer actor;
 	private BonusType actorBonus;
 	private int actorKills;
+	private int kills;
 	private int battleOffStreak;
 	private int hiddenTurns;
 	private bool wasNearDeath;
@@ -391,24 +392,15 @@ public class GameScene : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The player's placings, kills and damage dealt to the server. Each fighter who fell is the kill
-	/// of whoever dealt it the most damage.
+	/// The player's placings, kills and damage dealt to the server.
 	/// </summary>
 	void SendResult()
 	{
 		GamePlayer me = GamePlayer.me;
-		int kills = 0;
 		int damage = 0;
 		foreach (GamePlayer player in playerManager.playerByIdList)
 		{
-			if (player == null || player == me) continue;
-			damage += player.GetDamageTaken(me.playerId);
-			int most = 0;
-			foreach (GamePlayer other in playerManager.playerByIdList)
-			{
-				if (other != null && other != player) most = System.Math.Max(most, player.GetDamageTaken(other.playerId));
-			}
-			if (player.health <= 0 && most > 0 && player.GetDamageTaken(me.playerId) == most) kills++;
+			if (player != null && player != me) damage += player.GetDamageTaken(me.playerId);
 		}
 		BMSmartFoxManager.GetInstance().SendResult(GetPlacings(), kills, damage);
 	}
@@ -466,6 +458,7 @@ public class GameScene : MonoBehaviour
 		else if (actor != null && actor.isMe)
 		{
 			actorKills++;
+			kills++;
 			Record(AchievementType.FIRST_KILL);
 			if (actorKills == 2) Record(AchievementType.DOUBLE_KILL);
 			if (actorKills == 3) Record(AchievementType.TRIPLE_KILL);
