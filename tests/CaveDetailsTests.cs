@@ -15,9 +15,8 @@ public class CaveDetailsTests : GameTest
         WindowManager2.GetInstance("Alerts").CloseWindow();
         Engine.Run(1f);
 
-        // The finger goes down on a trophy and drags the view (its camera, orthographic as a UI camera is) before it lifts.
+        // The finger goes down on a trophy and drags the view before it lifts.
         CameraInputHandler view = Engine.Find("dragCamera").GetComponent<CameraInputHandler>();
-        view.camera.orthographic = true;
         Input.Tap(Engine.Find("trophy", 2));
         Engine.Step();
         view.SendAction(InputElement.InputAction.DOWN, new TouchInput(view, 0, new Vector2(512, 384)));

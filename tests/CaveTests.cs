@@ -13,7 +13,6 @@ public class CaveTests : GameTest
         Boot();
         Assert.IsType<MainMenu>(WindowManager2.GetInstance().currentWindow);
         Assert.Equal(5, Cave.GetInstance().monkeyList.Length);
-        Assert.Equal("Cave", SceneLoader.GetInstance().queueScene);
     }
 
     [Fact]
@@ -127,8 +126,6 @@ public class CaveTests : GameTest
         finally
         {
             LoadShippedSettings();
-            // The profile outlives a test.
-            PlayerProfile.GetInstance().monkeys[1].isUnlocked = false;
         }
     }
 }

@@ -31,21 +31,3 @@ public class EconomyTests : GameTest
         Assert.Equal(0, gems.GetAmount());
     }
 }
-
-public class SoundTests : GameTest
-{
-    [Fact]
-    public void SoundSwitchMutesAndIsRemembered()
-    {
-        GlobalSoundManager sound = GlobalSoundManager.GetInstance();
-        sound.ToggleSound(true);
-        Assert.False(sound.ToggleSound());
-        Assert.Equal(0f, AudioListener.volume);
-        Assert.Equal(0, PlayerPrefs.GetInt("isSoundOn", 1));
-
-        GlobalSoundManager another = new GameObject("second").AddComponent<GlobalSoundManager>();
-        Assert.False(another.isSoundOn);
-        Assert.True(sound.ToggleSound());
-        Assert.Equal(1f, AudioListener.volume);
-    }
-}

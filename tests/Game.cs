@@ -27,6 +27,8 @@ public abstract class GameTest
         Time.timeScale = 1;
         Engine.LoadScene("Test", false);
         Engine.Step();
+        // As in a new process, the player's profile is read from these PlayerPrefs when first asked for.
+        typeof(PlayerProfile).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
         // As at every start, the settings come first (here the ones shipped with the game).
         if (GameSettings.instance == null) LoadShippedSettings();
         // Nobody is logged in to the online service.

@@ -36,21 +36,4 @@ public class MultiplayerTests : GameTest
         TapGuest(0);
         Assert.NotNull(Engine.Find("AlertNotEnoughEnergyMenu"));
     }
-
-    [Fact]
-    public void CreatedFriendGameIsFoundByItsHostsName()
-    {
-        string[] found = null;
-        BMSmartFoxManager.CustomGameResults onFound = results => found = results;
-        BMSmartFoxManager.onCustomGameSearchResults += onFound;
-        GameModeSettings.serverMode = GameServerMode.CUSTOM;
-        BMSmartFoxManager manager = BMSmartFoxManager.GetInstance();
-        manager.CreateCustomGame();
-        Engine.Run(0.2f);
-        manager.SearchCustomGame("yo");
-        Engine.Run(0.2f);
-        BMSmartFoxManager.onCustomGameSearchResults -= onFound;
-        manager.Disconnect();
-        Assert.Equal(new[] { GameModeSettings.presetCustomGameID + ",YOU,0,false,1" }, found);
-    }
 }

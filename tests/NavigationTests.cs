@@ -35,8 +35,22 @@ public class NavigationTests : GameTest
 		Engine.Run(1f);
 		Assert.IsType<OptionsSmallMenu>(WindowManager2.GetInstance().currentWindow);
 		Keys(KeyCode.RightArrow, KeyCode.Return);
+		Assert.Equal(0f, AudioListener.volume);
 		Assert.Equal(0, PlayerPrefs.GetInt("isSoundOn", 1));
 		Keys(KeyCode.LeftArrow, KeyCode.Return);
+		Assert.Equal(1f, AudioListener.volume);
 		Assert.Equal(1, PlayerPrefs.GetInt("isSoundOn", 0));
+	}
+
+	[Fact]
+	public void CustomiseTabsSwitchByKeys()
+	{
+		Boot();
+		Tap("customiseButton", 3f);
+		// From the first slot's arrows right to the item list; up from there reaches the tab not open, and Return opens it.
+		Keys(KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.UpArrow, KeyCode.Return);
+		Assert.True(Engine.Find("tabStateAnimations").activeSelf);
+		Keys(KeyCode.UpArrow, KeyCode.Return);
+		Assert.True(Engine.Find("tabStateClothing").activeSelf);
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Needs Jungle, PlayerProfile, WindowManager2 and the alert windows to compile (issues 3, 5, 6, 7).
 public class RewardFlowTests : GameTest
 {
     [Fact]

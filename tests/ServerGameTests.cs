@@ -97,8 +97,6 @@ public class ServerGameTests : GameTest
         Assert.Contains("resultLabel: 1ST", Tap("dallenexInfoButton"));
         PlayerProfile profile = PlayerProfile.GetInstance();
         Assert.Equal(new[] { 35, 1, 1, 1, 3, 45 }, new[] { profile.rating, profile.played, profile.won, profile.streak, profile.kills, profile.damageDealt });
-        // A logout keeps them: the next test's guest starts without them, as a new process does.
-        profile.rating = profile.played = profile.won = profile.streak = profile.kills = profile.damageDealt = 0;
 
         LeaderboardRequestResult board = null;
         DallenexClientAPI.instance.HandleRequest<LeaderboardRequest, LeaderboardRequestResult>(new LeaderboardRequest(0, 25), (request, result, s) => board = result);

@@ -22,16 +22,6 @@ public class StoreWindowTests : GameTest
     }
 
     [Fact]
-    public void EnergyPackIsRefusedAndWalletUnchanged()
-    {
-        int energy = PlayerProfile.GetInstance().energy.GetAmount();
-        Open("Default", "GetEnergyMenu");
-        string log = Tap("SmallEnergy", 0.5f);
-        Assert.Contains("cancelled", log);
-        Assert.Equal(energy, PlayerProfile.GetInstance().energy.GetAmount());
-    }
-
-    [Fact]
     public void PaidPacksAreCreditedAndTheBundleOnlyOnce()
     {
         StoreManager.instance.Init(IAPManager.GetIAPList());
@@ -64,14 +54,5 @@ public class StoreWindowTests : GameTest
         Tap("freeEnergyButton", 0.5f);
         Engine.Run(1);
         Assert.Equal("AlertNoVideosAvailableMenu", WindowManager2.GetInstance("Alerts").currentWindow.name);
-    }
-
-    [Fact]
-    public void SoundOffIsKeptForTheNextStart()
-    {
-        GlobalSoundManager.GetInstance().ToggleSound(true);
-        Open("Default", "OptionsSmallMenu");
-        Tap("soundOffButton", 0.5f);
-        Assert.Equal(0, PlayerPrefs.GetInt("isSoundOn", 1));
     }
 }

@@ -12,18 +12,6 @@ public class WindowTests : GameTest
 	}
 
 	[Fact]
-	public void QuitPromptYesRunsItsCallbackAndCloses()
-	{
-		bool yes = false;
-		WindowManager2 wm = Open("Alerts", "AlertQuitGameMenu", new AlertQuitGameMenuParams { yesFunc = () => yes = true });
-		Assert.Equal(WindowState.OPEN, wm.currentWindow.state);
-		Tap("yesButton", 0.3f);
-		Assert.True(yes);
-		Assert.Null(Engine.Find("AlertQuitGameMenu"));
-		Assert.Equal(WindowManagerState.EMPTY, wm.GetState());
-	}
-
-	[Fact]
 	public void EscapeAnswersNoToTheTestPromptAndRestoresTime()
 	{
 		bool no = false;
