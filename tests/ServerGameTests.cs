@@ -82,6 +82,7 @@ public class ServerGameTests : GameTest
     [Fact]
     public void AMembersTournamentResultIsOnTheGameOverTheProfileAndTheWorldLeaderboard()
     {
+        AchievementManager.GetInstance().Reset();
         Boot();
         RequestState state = null;
         DallenexClientAPI.instance.Register("ann", "secret", "ann@example.com", false, 20, (request, result, s) => state = s);
@@ -95,6 +96,7 @@ public class ServerGameTests : GameTest
         Assert.Contains("prizeCoins: + 130", shown);
         Assert.Contains("dallenexAmountLabel: + 35", shown);
         Assert.Contains("resultLabel: 1ST", Tap("dallenexInfoButton"));
+        Assert.True(AchievementManager.GetInstance().GetAchievement(AchievementType.BATTLE_CHAMP).IsComplete());
         PlayerProfile profile = PlayerProfile.GetInstance();
         Assert.Equal(new[] { 35, 1, 1, 1, 3, 45 }, new[] { profile.rating, profile.played, profile.won, profile.streak, profile.kills, profile.damageDealt });
 

@@ -518,6 +518,8 @@ public class GameScene : MonoBehaviour
 				if (player != null && player != me && player.rank != null && me.rank != null && player.rank.id > me.rank.id) higherRanked++;
 			}
 			if (higherRanked >= 3) Record(AchievementType.UNDERDOG);
+			// A tournament's winner is its battle champ.
+			if (GameModeSettings.mode == GameMode.SERVER && GameModeSettings.serverMode == GameServerMode.TOURNAMENT) Record(AchievementType.BATTLE_CHAMP);
 		}
 	}
 
