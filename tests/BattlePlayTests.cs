@@ -94,11 +94,23 @@ public class BattlePlayTests : GameTest
     {
         AchievementManager.GetInstance().Reset();
         GameScene game = BattleSceneTests.Play(GameMode.LOCAL);
-        BattleSceneTests.ShockwaveAmongSleepers(game);
+        BattleSceneTests.AmongSleepers(game, BonusType.SHOCKWAVE);
         Engine.Run(GameScene.TURN_TIME + 8f);
         Assert.Equal(GameState.COMPLETE, game.state);
         foreach (AchievementType type in new[] { AchievementType.FIRST_KILL, AchievementType.TRIPLE_KILL, AchievementType.SHOCKWAVE_WIN })
             Assert.True(AchievementManager.GetInstance().GetAchievement(type).IsComplete());
         Assert.Equal("FIRST KILL", Engine.Find("AchievementAlertMenu").GetComponent<AchievementAlertMenu>().label.text);
+    }
+
+    [Fact]
+    public void AShotgunSparesTheFallenItsSecondShot()
+    {
+        GameScene game = BattleSceneTests.Play(GameMode.LOCAL);
+        BattleSceneTests.AmongSleepers(game, BonusType.SHOTGUN);
+        int falls = 0;
+        foreach (GamePlayer p in game.playerManager.playerList) p.die += fallen => falls++;
+        Engine.Run(GameScene.TURN_TIME + 10f);
+        Assert.Equal(1, falls);
+        Assert.Equal(4, Assert.Single(game.playerManager.deadPlayerList).finalPosition);
     }
 }

@@ -17,9 +17,9 @@ public class BattleSceneTests : GameTest
 
     /// <summary>
     /// The opponents sleep around the player with 1 health each, and the row that the jump brings
-    /// under the player holds a shockwave: the player's move is their fall.
+    /// under the player holds that bonus, whose strike is their fall.
     /// </summary>
-    internal static void ShockwaveAmongSleepers(GameScene game)
+    internal static void AmongSleepers(GameScene game, BonusType bonus)
     {
         GamePlayer me = GamePlayer.me;
         Arena arena = Arena.GetInstance();
@@ -35,7 +35,7 @@ public class BattleSceneTests : GameTest
             p.health = 1;
             arena.tiles[p.x, p.y - 1].UpdateTile(BonusManager.GetInstance().GetBonusById((int)BonusType.EMPTY));
         }
-        arena.tiles[me.x, me.y - 1].UpdateTile(BonusManager.GetInstance().GetBonusById((int)BonusType.SHOCKWAVE));
+        arena.tiles[me.x, me.y - 1].UpdateTile(BonusManager.GetInstance().GetBonusById((int)bonus));
     }
 
     static void KillOthers(GameScene game)

@@ -90,7 +90,7 @@ public class ServerGameTests : GameTest
         WindowManager2.GetInstance().OpenWindow("MultiplayerMemberMenu");
         Engine.Run(1f);
         Tap("tournamentButton", 8f);
-        BattleSceneTests.ShockwaveAmongSleepers(GameScene.GetInstance());
+        BattleSceneTests.AmongSleepers(GameScene.GetInstance(), BonusType.SHOCKWAVE);
         string shown = Output(() => Engine.Run(GameScene.TURN_TIME + 8f));
         // 1st with three kills (15 damage each): 100 + 30 coins, 20 + 15 points.
         Assert.Contains("prizeCoins: + 130", shown);

@@ -41,11 +41,12 @@ public static class Shotgun
 	}
 
 	/// <summary>
-	/// Called by the fire event of the shoot clip.
+	/// Called by the fire event of the shoot clip. A target that fell to the first shot is spared the
+	/// second, as every weapon spares the fallen.
 	/// </summary>
 	public static IEnumerator ApplyShot()
 	{
-		if (target == null) yield break;
+		if (target == null || target.health <= 0) yield break;
 		Bonus.Hit(player, target, DAMAGE);
 	}
 }
