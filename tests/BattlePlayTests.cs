@@ -92,7 +92,6 @@ public class BattlePlayTests : GameTest
     [Fact]
     public void AShockwaveThatFellsEveryOpponentIsATripleKillAndAShockwaveWin()
     {
-        AchievementManager.GetInstance().Reset();
         GameScene game = BattleSceneTests.Play(GameMode.LOCAL);
         BattleSceneTests.AmongSleepers(game, BonusType.SHOCKWAVE);
         Engine.Run(GameScene.TURN_TIME + 8f);

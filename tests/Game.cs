@@ -27,8 +27,11 @@ public abstract class GameTest
         Time.timeScale = 1;
         Engine.LoadScene("Test", false);
         Engine.Step();
-        // As in a new process, the player's profile is read from these PlayerPrefs when first asked for.
-        typeof(PlayerProfile).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        // As in a new process, the player's profile and achievements are read from these PlayerPrefs when first asked for.
+        const System.Reflection.BindingFlags kept = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+        typeof(PlayerProfile).GetField("instance", kept).SetValue(null, null);
+        UnityEngine.Object.DestroyImmediate(((Component)typeof(AchievementManager).GetField("instance", kept).GetValue(null))?.gameObject);
+        typeof(AchievementManager).GetField("instance", kept).SetValue(null, null);
         // As at every start, the settings come first (here the ones shipped with the game).
         if (GameSettings.instance == null) LoadShippedSettings();
         // Nobody is logged in to the online service.

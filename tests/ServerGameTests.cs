@@ -82,7 +82,6 @@ public class ServerGameTests : GameTest
     [Fact]
     public void AMembersTournamentResultIsOnTheGameOverTheProfileAndTheWorldLeaderboard()
     {
-        AchievementManager.GetInstance().Reset();
         Boot();
         RequestState state = null;
         DallenexClientAPI.instance.Register("ann", "secret", "ann@example.com", false, 20, (request, result, s) => state = s);
