@@ -4,7 +4,7 @@ using Xunit;
 /// <summary>Windows driven by keys alone, through their selectors' points.</summary>
 public class NavigationTests : GameTest
 {
-	static void Keys(params KeyCode[] keys)
+	internal static void Keys(params KeyCode[] keys)
 	{
 		foreach (KeyCode key in keys)
 		{
@@ -52,5 +52,30 @@ public class NavigationTests : GameTest
 		Assert.True(Engine.Find("tabStateAnimations").activeSelf);
 		Keys(KeyCode.UpArrow, KeyCode.Return);
 		Assert.True(Engine.Find("tabStateClothing").activeSelf);
+	}
+
+	[Fact]
+	public void ReturnClosesTheNotEnoughCoinsAlertAndTheWindowBelowTakesKeysAgain()
+	{
+		Boot();
+		Tap("rightSelectButton");
+		Tap("unlockButton");
+		Tap("coinButton");
+		Keys(KeyCode.Return);
+		Assert.Null(Engine.Find("AlertNotEnoughCoinsMenu"));
+		// Down to Cancel closes the unlock window.
+		Keys(KeyCode.DownArrow, KeyCode.Return);
+		Engine.Run(1f);
+		Assert.Null(Engine.Find("ChoosePurchaseMenu"));
+	}
+
+	[Fact]
+	public void EnteringTheDanceListByKeysHighlightsItsRowForReturn()
+	{
+		Boot();
+		Tap("customiseButton", 3f);
+		// Back, right to the Dances tab and Return; up from its list to the Clothing tab, and down into the list again.
+		Keys(KeyCode.UpArrow, KeyCode.RightArrow, KeyCode.Return, KeyCode.UpArrow, KeyCode.DownArrow);
+		Assert.Contains("titleLabel: JUNGLE DANCE", Output(() => { Keys(KeyCode.Return); Engine.Run(2f); }));
 	}
 }

@@ -140,23 +140,43 @@ public class ServerGameTests : GameTest
         BMSmartFoxManager.GetInstance().Disconnect();
     }
 
-    [Fact]
-    public void TheFriendViewFindsAGameByItsHostsNameAndJoinsItFromItsRow()
+    /// <summary>The rival's friend game, searched for by its host's name in the friend view: what the search printed.</summary>
+    static string SearchForRivalsGame(out SmartFox rival)
     {
         Boot();
-        SmartFox rival = Rival("create", new List<BaseEvent>());
+        rival = Rival("create", new List<BaseEvent>());
         WindowManager2.GetInstance().OpenWindow("MultiplayerMemberMenu");
         Engine.Run(1f);
         Tap("friendButton", 3f);
         Tap("searchField");
         Input.TypeText("riv");
         Engine.Run(0.2f);
-        Assert.Contains("usernameText: rival", Tap("searchButton"));
-        Assert.Single(Regex.Matches(Tap("scoreLabel(Clone)"), "YOU: join"));
+        return Tap("searchButton");
+    }
+
+    static void AssertJoinedRival(SmartFox rival)
+    {
         Engine.Run(12f);
         Assert.Contains(GameScene.GetInstance().playerManager.playerList, p => p.presName == "Rival");
         rival.Disconnect();
         BMSmartFoxManager.GetInstance().Disconnect();
+    }
+
+    [Fact]
+    public void TheFriendViewFindsAGameByItsHostsNameAndJoinsItFromItsRow()
+    {
+        Assert.Contains("usernameText: rival", SearchForRivalsGame(out SmartFox rival));
+        Assert.Single(Regex.Matches(Tap("scoreLabel(Clone)"), "YOU: join"));
+        AssertJoinedRival(rival);
+    }
+
+    [Fact]
+    public void AFoundGameIsJoinedFromItsRowByKeys()
+    {
+        SearchForRivalsGame(out SmartFox rival);
+        // From Create down to the search row and into the results; Return joins the game highlighted.
+        NavigationTests.Keys(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return);
+        AssertJoinedRival(rival);
     }
 
     [Fact]

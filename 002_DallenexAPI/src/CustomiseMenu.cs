@@ -309,6 +309,7 @@ public class CustomiseMenu : Window2
 		yield return new WaitForSeconds(0.2f);
 			
         menuSelector.ChangePoint("ItemList");
+        Highlight(DirectionChange.DOWN);
 	}
 	
 	private IEnumerator SelectDances()
@@ -318,6 +319,7 @@ public class CustomiseMenu : Window2
 		yield return new WaitForSeconds(0.2f);
 			
         menuSelector.ChangePoint("ItemList");
+        Highlight(DirectionChange.DOWN);
 	}
 	
 	private void SelectGetGems()
@@ -683,7 +685,7 @@ public class CustomiseMenu : Window2
 
         if(len > 0) {
             int i;
-            for(i = start; i != end; i+= direction)
+            for(i = start; i != end + direction; i+= direction)
 	        {
 	            CustomisableItemDisplay itemDisp = itemDispList[i];
 

@@ -28,6 +28,7 @@ public class CustomiseMenuSelector : MenuSelector {
 		
 		// if a direction has been set
 		if( directionChange != DirectionChange.NONE ) {
+			string fromId = currentPoint.id;
 			
 			// check which point is current
 			switch( currentPoint.id ) {
@@ -553,6 +554,11 @@ public class CustomiseMenuSelector : MenuSelector {
 						    break;
 					}
 					break;
+			}
+			
+			// entering the item list highlights its first active row (its last, coming up)
+			if( fromId != "ItemList" && currentPoint.id == "ItemList" ) {
+				customiseMenu.Highlight((global::DirectionChange)directionChange);
 			}
 			
 			// reset the directionChange once we're done with it

@@ -76,6 +76,7 @@ public class DallenexFriendBattleViewSelector : MenuSelector
 							if (this.mainView.currentTabs.Count > 0)
 							{
                                 this.ChangePoint("Results");
+                                this.mainView.Highlight(global::DirectionChange.DOWN);
 							}
 							break;
 						}
@@ -107,6 +108,7 @@ public class DallenexFriendBattleViewSelector : MenuSelector
 							if (this.mainView.currentTabs.Count > 0)
 							{
 								this.ChangePoint("Results");
+								this.mainView.Highlight(global::DirectionChange.DOWN);
 							}
 							break;
 						}
