@@ -94,7 +94,8 @@ public class BattlePlayTests : GameTest
     {
         GameScene game = BattleSceneTests.Play(GameMode.LOCAL);
         BattleSceneTests.AmongSleepers(game, BonusType.SHOCKWAVE);
-        Engine.Run(GameScene.TURN_TIME + 8f);
+        // The turn, then the winner's dance.
+        Engine.Run(GameScene.TURN_TIME + 11f);
         Assert.Equal(GameState.COMPLETE, game.state);
         foreach (AchievementType type in new[] { AchievementType.FIRST_KILL, AchievementType.TRIPLE_KILL, AchievementType.SHOCKWAVE_WIN })
             Assert.True(AchievementManager.GetInstance().GetAchievement(type).IsComplete());

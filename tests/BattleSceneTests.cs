@@ -38,14 +38,19 @@ public class BattleSceneTests : GameTest
         arena.tiles[me.x, me.y - 1].UpdateTile(BonusManager.GetInstance().GetBonusById((int)bonus));
     }
 
-    static void KillOthers(GameScene game)
+    static void FellOthers(GameScene game)
     {
         foreach (GamePlayer p in game.playerManager.playerList.ToArray())
         {
             if (!p.isMe) p.RemoveHealth(1000, -1);
         }
-        // The turn ends once the jump and the bonus the player lands on have played.
-        Engine.Run(GameScene.TURN_TIME + 6f);
+    }
+
+    static void KillOthers(GameScene game)
+    {
+        FellOthers(game);
+        // The turn ends once the jump and the bonus the player lands on have played, and the winner has danced.
+        Engine.Run(GameScene.TURN_TIME + 9f);
         Assert.Equal(GameState.COMPLETE, game.state);
     }
 
@@ -66,6 +71,22 @@ public class BattleSceneTests : GameTest
         Engine.Run(2f);
         Assert.NotNull(Engine.Find("GameOverMenu"));
         Assert.Equal(coins + GameSettings.instance.definition.singleRewards[0].amount1, PlayerProfile.GetInstance().coins.GetAmount());
+    }
+
+    [Fact]
+    public void TheWinnerDancesItsBoughtDanceForItsLengthBeforeTheGameOver()
+    {
+        Boot();
+        BMGameSettings.GetInstance().GetCurrentAvailableMonkey().UpdateCelebration(108);
+        FellOthers(Play(GameMode.LOCAL));
+        string shown = string.Empty;
+        for (int i = 0; i < 300 && !shown.Contains("Celebrate"); i++) shown += Output(() => Engine.Run(0.1f));
+        Assert.Contains("---anim:Dance", shown);
+        // The dance's clip lasts 4 s, and the camera holds 0.4 s after it.
+        Engine.Run(3.5f);
+        Assert.Null(Engine.Find("GameOverMenu"));
+        Engine.Run(1.5f);
+        Assert.NotNull(Engine.Find("GameOverMenu"));
     }
 
     [Fact]

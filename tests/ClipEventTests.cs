@@ -4,7 +4,7 @@ using Xunit;
 public class ClipEventTests : GameTest
 {
     [Fact]
-    public void MeteorTakenAfterTheJumpHitsEveryOpponent()
+    public void MeteorTakenAfterTheJumpHitsEveryFighterAndACasterItFellsIsPwned()
     {
         GameScene game = BattleSceneTests.Play(GameMode.LOCAL);
         Arena arena = Arena.GetInstance();
@@ -14,9 +14,12 @@ public class ClipEventTests : GameTest
         // The jump in place moves the rows down (OnMoveTiles), bringing the meteor under the player.
         GamePlayer me = GamePlayer.me;
         arena.tiles[me.x, me.y - 1].UpdateTile(bonuses.GetBonusById((int)BonusType.METEOR));
+        me.health = 5;
         Engine.Run(GameScene.TURN_TIME + 8f);
         System.Collections.Generic.List<GamePlayer> others = game.playerManager.playerList.FindAll(p => !p.isMe);
         Assert.NotEmpty(others);
         Assert.All(others, p => Assert.Equal(Meteor.DAMAGE, p.GetDamageTaken(me.playerId)));
+        Assert.True(me.health <= 0);
+        Assert.True(AchievementManager.GetInstance().GetAchievement(AchievementType.PWNED).IsComplete());
     }
 }

@@ -21,7 +21,7 @@ public class MultiplayerBattleTests : GameTest
         {
             if (!p.isMe) p.RemoveHealth(100, -1);
         }
-        Engine.Run(GameScene.TURN_TIME + 3f);
+        Engine.Run(GameScene.TURN_TIME + 6f);
         Assert.Equal(x, me.x);
         Assert.Equal(GameState.COMPLETE, game.state);
         Assert.NotNull(Engine.Find("GameOverMenu"));

@@ -90,7 +90,7 @@ public class ServerGameTests : GameTest
         Engine.Run(1f);
         Tap("tournamentButton", 8f);
         BattleSceneTests.AmongSleepers(GameScene.GetInstance(), BonusType.SHOCKWAVE);
-        string shown = Output(() => Engine.Run(GameScene.TURN_TIME + 8f));
+        string shown = Output(() => Engine.Run(GameScene.TURN_TIME + 11f));
         // 1st with three kills (15 damage each): 100 + 30 coins, 20 + 15 points.
         Assert.Contains("prizeCoins: + 130", shown);
         Assert.Contains("dallenexAmountLabel: + 35", shown);
@@ -180,7 +180,7 @@ public class ServerGameTests : GameTest
     }
 
     [Fact]
-    public void ALiteServerGameIsADailyGameAndEndsOnTheLiteGameOver()
+    public void LiteServerGamesAreTheDaysCountAndPlayAgainSpendsThemToo()
     {
         Jungle.GetInstance().isLite = true;
         GameModeSettings.serverMode = GameServerMode.TOURNAMENT;
@@ -188,13 +188,23 @@ public class ServerGameTests : GameTest
         {
             Boot();
             Tap("multiplayerButton", 8f);
-            Assert.Equal(GameSettings.instance.definition.multiplayerLiteCount - 1, PlayerPrefs.GetInt("mpLeft"));
-            Assert.Equal(GameState.PLAY, GameScene.GetInstance().state);
-            foreach (GamePlayer p in GameScene.GetInstance().playerManager.playerList.ToArray())
+            int count = GameSettings.instance.definition.multiplayerLiteCount;
+            for (int left = count - 1; left >= 0; left--)
             {
-                if (!p.isMe) p.RemoveHealth(100, -1);
+                if (left < count - 1) Tap("playAgainButton", 8f);
+                Assert.Equal(left, PlayerPrefs.GetInt("mpLeft"));
+                Assert.Equal(GameState.PLAY, GameScene.GetInstance().state);
+                foreach (GamePlayer p in GameScene.GetInstance().playerManager.playerList.ToArray())
+                {
+                    if (!p.isMe) p.RemoveHealth(100, -1);
+                }
+                Engine.Run(GameScene.TURN_TIME + 6f);
+                Assert.NotNull(Engine.Find("GameOverLiteMenu"));
             }
-            Engine.Run(GameScene.TURN_TIME + 3f);
+            // None left: the tired-out alert, and no game.
+            string shown = Tap("playAgainButton", 8f);
+            Assert.Contains("TIRED OUT", shown);
+            Assert.DoesNotContain(": tournament", shown);
             Assert.NotNull(Engine.Find("GameOverLiteMenu"));
         }
         finally

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -18,11 +17,9 @@ public class AnimationManager : MonoBehaviour
 	private float minIdleDelay;
 	private float maxIdleDelay;
 	private float nextIdleTime;
-	private readonly List<string> victoryAnims = new List<string>();
 
 	public void InitAnims(int monkeyType)
 	{
-		victoryAnims.Clear();
 		PlayIdle();
 	}
 
@@ -31,7 +28,7 @@ public class AnimationManager : MonoBehaviour
 	{
 		if (clip == null) return;
 		string animName = clip.name.Substring(clip.name.IndexOf('@') + 1);
-		if (!victoryAnims.Contains(animName)) victoryAnims.Add(animName);
+		animation.AddClip(clip, animName);
 		if (isPlay) PlayAnim(animName);
 	}
 

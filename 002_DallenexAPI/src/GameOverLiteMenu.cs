@@ -70,7 +70,15 @@ public class GameOverLiteMenu : Window2
 				// With zero energy, replay does nothing on this screen.
 				if (PlayerProfile.GetInstance().energy.GetAmount() > 0)
 				{
-					SceneLoader.GetInstance().LoadScene("Game");
+					// After a server game, another is one of the day's multiplayer matches.
+					if (GameModeSettings.mode == GameMode.SERVER)
+					{
+						MainLiteMenu.GoToMultiplayerGame();
+					}
+					else
+					{
+						SceneLoader.GetInstance().LoadScene("Game");
+					}
 				}
 			}
 			else if (target == mainMenuButton)

@@ -149,6 +149,8 @@ public class GameScene : MonoBehaviour
 		if (state == GameState.PLAY)
 		{
 			state = GameState.COMPLETE;
+			// The player's monkey left standing alone dances its victory before the game over.
+			if (GamePlayer.me.health > 0) yield return StartCoroutine(GamePlayer.me.character.Celebrate());
 			EndGame();
 		}
 	}

@@ -151,32 +151,7 @@ public class MainLiteMenu : Window2
             }
             else if (target == multiplayerButton)
             {
-                DateTime now = DateTime.UtcNow;
-                string date = PlayerPrefs.GetString("mpDate", string.Empty);
-                // The date is stored as the text of the current UTC date, so the first click on a
-                // new UTC day refills the daily allowance from the settings before it is read.
-                if (date != now.Date.ToString())
-                {
-                    PlayerPrefs.SetString("mpDate", now.Date.ToString());
-                    PlayerPrefs.SetInt("mpLeft", GameSettings.instance.definition.multiplayerLiteCount);
-                }
-                // The default only applies if "mpLeft" was never written. Example: with
-                // multiplayerLiteCount 3, the clicks on one day see 3, 2 and 1, and the fourth
-                // sees 0 and gets the alert.
-                int count = PlayerPrefs.GetInt("mpLeft", GameSettings.instance.definition.multiplayerLiteCount);
-                Debug.Log("mpLeft:" + count);
-                if (count > 0)
-                {
-                    // The match is spent before the scene loads, so leaving the match early does
-                    // not give it back.
-                    PlayerPrefs.SetInt("mpLeft", count - 1);
-                    GameModeSettings.mode = GameMode.SERVER;
-                    SceneLoader.GetInstance().LoadScene("Game");    
-                }
-                else
-                {
-                WindowManager2.GetInstance("Alerts").OpenWindowOverlay("AlertMenu", new AlertMenuParams() {text = "Your monkey is tired out! Come back tomorrow or upgrade now for unlimited multiplayer!"});
-                }
+                GoToMultiplayerGame();
             }
             else if (target == optionsButton)
             {
@@ -208,6 +183,40 @@ public class MainLiteMenu : Window2
             {
                 Cave.GetInstance().ChangeCamera(1);
             }
+        }
+    }
+
+    /// <summary>
+    /// One of the day's multiplayer matches, or the tired-out alert when none is left. The lite game
+    /// over's play again after a server game spends them too.
+    /// </summary>
+    public static void GoToMultiplayerGame()
+    {
+        DateTime now = DateTime.UtcNow;
+        string date = PlayerPrefs.GetString("mpDate", string.Empty);
+        // The date is stored as the text of the current UTC date, so the first click on a
+        // new UTC day refills the daily allowance from the settings before it is read.
+        if (date != now.Date.ToString())
+        {
+            PlayerPrefs.SetString("mpDate", now.Date.ToString());
+            PlayerPrefs.SetInt("mpLeft", GameSettings.instance.definition.multiplayerLiteCount);
+        }
+        // The default only applies if "mpLeft" was never written. Example: with
+        // multiplayerLiteCount 3, the clicks on one day see 3, 2 and 1, and the fourth
+        // sees 0 and gets the alert.
+        int count = PlayerPrefs.GetInt("mpLeft", GameSettings.instance.definition.multiplayerLiteCount);
+        Debug.Log("mpLeft:" + count);
+        if (count > 0)
+        {
+            // The match is spent before the scene loads, so leaving the match early does
+            // not give it back.
+            PlayerPrefs.SetInt("mpLeft", count - 1);
+            GameModeSettings.mode = GameMode.SERVER;
+            SceneLoader.GetInstance().LoadScene("Game");
+        }
+        else
+        {
+        WindowManager2.GetInstance("Alerts").OpenWindowOverlay("AlertMenu", new AlertMenuParams() {text = "Your monkey is tired out! Come back tomorrow or upgrade now for unlimited multiplayer!"});
         }
     }
 

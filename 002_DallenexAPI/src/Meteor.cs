@@ -1,8 +1,9 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A shower that hits every opponent on the board.
+/// A shower that hits every fighter on the board, the caster too.
 /// </summary>
 public static class Meteor
 {
@@ -34,7 +35,9 @@ public static class Meteor
 	public static IEnumerator ShowStrike()
 	{
 		if (player == null) yield break;
-		foreach (GamePlayer target in Bonus.GetTargets(player, -1))
+		List<GamePlayer> targets = Bonus.GetTargets(player, -1);
+		if (!player.HasBonus(BonusType.VANISH)) targets.Add(player);
+		foreach (GamePlayer target in targets)
 		{
 			Bonus.Hit(player, target, DAMAGE);
 		}

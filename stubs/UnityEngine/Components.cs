@@ -95,6 +95,9 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The clip, played under that name from now on.</summary>
+        public void AddClip(AnimationClip clip, string newName) { states[newName] = new AnimationState(clip); }
+
         public bool Play() { return clip != null && Play(clip.name); }
 
         public bool Play(string animation)
@@ -136,7 +139,11 @@ namespace UnityEngine
                 Fire(e.method);
                 if (current != s) return;
             }
-            if (ended) Stop(s.clip.name);
+            if (ended)
+            {
+                s.time = 0;
+                current = null;
+            }
         }
 
         void Fire(string method)
