@@ -77,6 +77,21 @@ public abstract class GameTest
         return Output(() => { Input.Tap(Engine.Find(name)); Engine.Run(seconds); });
     }
 
+    /// <summary>Each key pressed (a string is typed), with frames after it; what the game printed.</summary>
+    protected static string Keys(params object[] keys)
+    {
+        return Output(() =>
+        {
+            foreach (object key in keys)
+            {
+                if (key is string text) Input.TypeText(text);
+                else Input.PressKey((KeyCode)key);
+                Engine.Run(0.3f);
+            }
+            Engine.Run(1.5f);
+        });
+    }
+
     /// <summary>What the code prints to standard output while it runs.</summary>
     protected static string Output(Action action)
     {

@@ -4,15 +4,6 @@ using Xunit;
 /// <summary>Windows driven by keys alone, through their selectors' points.</summary>
 public class NavigationTests : GameTest
 {
-	internal static void Keys(params KeyCode[] keys)
-	{
-		foreach (KeyCode key in keys)
-		{
-			Input.PressKey(key);
-			Engine.Run(0.3f);
-		}
-	}
-
 	[Fact]
 	public void QuitPromptAnswersNoByArrowAndReturn()
 	{
@@ -76,6 +67,6 @@ public class NavigationTests : GameTest
 		Tap("customiseButton", 3f);
 		// Back, right to the Dances tab and Return; up from its list to the Clothing tab, and down into the list again.
 		Keys(KeyCode.UpArrow, KeyCode.RightArrow, KeyCode.Return, KeyCode.UpArrow, KeyCode.DownArrow);
-		Assert.Contains("titleLabel: JUNGLE DANCE", Output(() => { Keys(KeyCode.Return); Engine.Run(2f); }));
+		Assert.Contains("titleLabel: JUNGLE DANCE", Keys(KeyCode.Return));
 	}
 }

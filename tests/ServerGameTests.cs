@@ -175,7 +175,7 @@ public class ServerGameTests : GameTest
     {
         SearchForRivalsGame(out SmartFox rival);
         // From Create down to the search row and into the results; Return joins the game highlighted.
-        NavigationTests.Keys(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return);
+        Keys(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return);
         AssertJoinedRival(rival);
     }
 

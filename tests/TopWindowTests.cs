@@ -6,21 +6,6 @@ using Xunit;
 /// <summary>Keys reach the top window only, from its first highlight; the overlay by keys; the layout at two screen sizes.</summary>
 public class TopWindowTests : GameTest
 {
-	/// <summary>Each key pressed (a string is typed), with frames after it.</summary>
-	static string Keys(params object[] keys)
-	{
-		return Output(() =>
-		{
-			foreach (object key in keys)
-			{
-				if (key is string text) Input.TypeText(text);
-				else Input.PressKey((KeyCode)key);
-				Engine.Run(0.3f);
-			}
-			Engine.Run(1.5f);
-		});
-	}
-
 	[Fact]
 	public void ReturnOnAnAlertOverTheMainMenuActsInTheAlertOnly()
 	{
