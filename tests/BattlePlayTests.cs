@@ -81,10 +81,16 @@ public class BattlePlayTests : GameTest
     public void BonusHintShowsWhatTheBonusDoes()
     {
         BattleSceneTests.Play(GameMode.LOCAL);
-        // The first turn whose reach holds a bonus shows its hint.
-        for (int i = 0; i < 60 && Engine.Find("BonusInfoMenu") == null; i++) Engine.Run(1f);
-        BonusInfoMenu hint = Engine.Find("BonusInfoMenu").GetComponent<BonusInfoMenu>();
+        // The first turn whose reach holds a bonus shows its hint, read once it is open, as a player sees it.
+        BonusInfoMenu hint = null;
+        for (int i = 0; i < 60 && (hint == null || hint.state != WindowState.OPEN); i++)
+        {
+            Engine.Run(1f);
+            GameObject found = Engine.Find("BonusInfoMenu");
+            hint = found == null ? null : found.GetComponent<BonusInfoMenu>();
+        }
         BonusInfo bonus = System.Array.Find(BonusManager.GetInstance().bonuses, b => b.title.ToUpper() == hint.titleLabel.text);
+        Assert.NotNull(bonus);
         Assert.Equal(bonus.description.ToUpper(), hint.descrLabel.text.Replace("\n", " "));
         Assert.NotEqual("", bonus.description);
     }
