@@ -82,13 +82,8 @@ public class BattlePlayTests : GameTest
     {
         BattleSceneTests.Play(GameMode.LOCAL);
         // The first turn whose reach holds a bonus shows its hint, read once it is open, as a player sees it.
-        BonusInfoMenu hint = null;
-        for (int i = 0; i < 60 && (hint == null || hint.state != WindowState.OPEN); i++)
-        {
-            Engine.Run(1f);
-            GameObject found = Engine.Find("BonusInfoMenu");
-            hint = found == null ? null : found.GetComponent<BonusInfoMenu>();
-        }
+        for (int i = 0; i < 60 && !(WindowManager2.GetInstance("Alerts").currentWindow is BonusInfoMenu { state: WindowState.OPEN }); i++) Engine.Run(1f);
+        BonusInfoMenu hint = (BonusInfoMenu)WindowManager2.GetInstance("Alerts").currentWindow;
         BonusInfo bonus = System.Array.Find(BonusManager.GetInstance().bonuses, b => b.title.ToUpper() == hint.titleLabel.text);
         Assert.NotNull(bonus);
         Assert.Equal(bonus.description.ToUpper(), hint.descrLabel.text.Replace("\n", " "));
