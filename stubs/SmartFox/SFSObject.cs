@@ -9,7 +9,6 @@ namespace Sfs2X.Entities.Data
 
         public static SFSObject NewInstance() { return new SFSObject(); }
 
-
         public void PutInt(string key, int value) { data[key] = value; }
         public void PutBool(string key, bool value) { data[key] = value; }
         public void PutUtfString(string key, string value) { data[key] = value; }

@@ -3,7 +3,6 @@
 // name, its length and its events (method and time, in seconds of the clip); a clip it doesn't list
 // is blank (no length, no events).
 using System.Collections.Generic;
-using System.IO;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -25,8 +24,8 @@ namespace UnityEngine
             if (eventList != null) return;
             if (data == null)
             {
-                string file = Path.Combine(Engine.resourcesPath, "AnimationClips.json");
-                data = File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file)) : new Dictionary<string, JsonElement>();
+                TextAsset file = TextAsset.Load("AnimationClips");
+                data = file != null ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(file.text) : new Dictionary<string, JsonElement>();
             }
             eventList = new List<(float, string)>();
             if (!data.TryGetValue(name, out JsonElement clip)) return;
