@@ -61,12 +61,20 @@ public class NavigationTests : GameTest
 	}
 
 	[Fact]
-	public void EnteringTheDanceListByKeysHighlightsItsRowForReturn()
+	public void ADanceIsBoughtByKeysFromItsListOnlyOnce()
 	{
 		Boot();
+		Currency coins = PlayerProfile.GetInstance().coins;
+		coins.SetAmount(300, true);
 		Tap("customiseButton", 3f);
 		// Back, right to the Dances tab and Return; up from its list to the Clothing tab, and down into the list again.
 		Keys(KeyCode.UpArrow, KeyCode.RightArrow, KeyCode.Return, KeyCode.UpArrow, KeyCode.DownArrow);
 		Assert.Contains("titleLabel: JUNGLE DANCE", Keys(KeyCode.Return));
+		// Return on its buy button and Yes on the confirm buy it; the buy button is then hidden, and Return on it opens no confirm.
+		Keys(KeyCode.Return, KeyCode.LeftArrow, KeyCode.Return);
+		Assert.Equal(150, coins.GetAmount());
+		Keys(KeyCode.Return);
+		Assert.Null(Engine.Find("ConfirmPurchaseMenu"));
+		Assert.Equal(150, coins.GetAmount());
 	}
 }

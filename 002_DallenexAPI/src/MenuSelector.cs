@@ -6,7 +6,7 @@ using ModalityMenuFramework;
 /// Key and pad navigation of a screen: a highlight with two pointers that moves between the
 /// MenuSelectorPoints below it. Each frame UpdateDirection reads the arrow keys and the stick into
 /// directionChange, and subclasses turn that into ChangePoint calls; Return or the pad's first
-/// button selects the highlighted item, and the shoulder buttons go left and right.
+/// button selects the highlighted item unless it is hidden, and the shoulder buttons go left and right.
 /// </summary>
 public class MenuSelector : MonoBehaviour
 {
@@ -123,7 +123,7 @@ public class MenuSelector : MonoBehaviour
 		{
 			onChangeShoulderDirection(global::DirectionChange.RIGHT);
 		}
-		if ((Input.GetKeyUp(KeyCode.Return) || Input.GetKeyUp(KeyCode.JoystickButton0)) && currentPoint != null && onSelectMenuItem != null)
+		if ((Input.GetKeyUp(KeyCode.Return) || Input.GetKeyUp(KeyCode.JoystickButton0)) && currentPoint != null && currentPoint.IsActive() && onSelectMenuItem != null)
 		{
 			onSelectMenuItem(currentPoint.id);
 		}
