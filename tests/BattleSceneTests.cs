@@ -6,8 +6,7 @@ public class BattleSceneTests : GameTest
     internal static GameScene Play(GameMode mode)
     {
         GameModeSettings.currentAILevel = Jungle.GetInstance().aiLevels[0];
-        GameSettings.Init();
-        Engine.Run(0.5f);
+        LoadShippedSettings();
         GameModeSettings.mode = mode;
         Engine.LoadScene("Game", false);
         Engine.Run(5f);
