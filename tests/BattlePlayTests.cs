@@ -80,7 +80,12 @@ public class BattlePlayTests : GameTest
     [Fact]
     public void BonusHintShowsWhatTheBonusDoes()
     {
-        BattleSceneTests.Play(GameMode.LOCAL);
+        GameScene game = BattleSceneTests.Play(GameMode.LOCAL);
+        // No opponent's bonus can put the player to sleep before one is in reach: they sleep with nothing
+        // coming under them, and the rows bring a shield into the player's reach on the next turn.
+        BattleSceneTests.AmongSleepers(game, BonusType.EMPTY);
+        GamePlayer me = GamePlayer.me;
+        Arena.GetInstance().tiles[me.x < 2 ? me.x + 2 : me.x - 2, me.y - 1].UpdateTile(BonusManager.GetInstance().GetBonusById((int)BonusType.SHIELD));
         // The first turn whose reach holds a bonus shows its hint, read once it is open, as a player sees it.
         for (int i = 0; i < 60 && !(WindowManager2.GetInstance("Alerts").currentWindow is BonusInfoMenu { state: WindowState.OPEN }); i++) Engine.Run(1f);
         BonusInfoMenu hint = (BonusInfoMenu)WindowManager2.GetInstance("Alerts").currentWindow;
