@@ -40,6 +40,21 @@ public class TopWindowTests : GameTest
 	}
 
 	[Fact]
+	public void EscapeHeldForASecondGoesBackOneWindowOnly()
+	{
+		Boot();
+		Tap("optionsButton", 1.5f);
+		Assert.IsType<OptionsSmallMenu>(WindowManager2.GetInstance().currentWindow);
+		string printed = Output(() =>
+		{
+			for (int i = 0; i < 30; i++) { Input.PressKey(KeyCode.Escape); Engine.Step(); }
+			Engine.Run(1f);
+		});
+		Assert.DoesNotContain("Application.Quit", printed);
+		Assert.IsType<MainMenu>(WindowManager2.GetInstance().currentWindow);
+	}
+
+	[Fact]
 	public void RegistersLogsOutAndLogsInThroughTheOverlayByKeys()
 	{
 		Environment.SetEnvironmentVariable("BACKEND_DATA", Path.Combine(Path.GetTempPath(), "backend-" + Guid.NewGuid()));

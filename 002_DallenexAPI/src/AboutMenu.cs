@@ -42,9 +42,7 @@ public class AboutMenu : Window2
 	
 	void Update()
 	{
-		// GetKey stays true on every frame the key is held, so GoBack is called each of those
-		// frames.
-		if(Input.GetKey(KeyCode.Escape))
+		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			GoBack();
 		}

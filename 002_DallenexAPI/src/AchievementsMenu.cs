@@ -86,7 +86,7 @@ public class AchievementsMenu : Window2
 
     private void Update2()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             GoBack();
         }

@@ -68,7 +68,7 @@ public class AlertOptionsMenu : Window2 {
 	void Update()
 	{
 		// Escape acts like the continue button.
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			SelectBack();
 		}

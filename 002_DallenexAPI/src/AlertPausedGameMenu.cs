@@ -50,7 +50,7 @@ public class AlertPausedGameMenu : Window2 {
 	
 	void Update()
 	{
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			SelectYes();
 		}

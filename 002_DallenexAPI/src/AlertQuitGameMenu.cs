@@ -71,7 +71,7 @@ public class AlertQuitGameMenu : Window2 {
 	void Update()
 	{
 		// Escape counts as No.
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			SelectNo();
 		}

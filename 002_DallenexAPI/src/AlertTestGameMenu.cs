@@ -67,7 +67,7 @@ public class AlertTestGameMenu : Window2 {
 	void Update()
 	{
 		// Escape counts as No.
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			SelectNo();
 		}

@@ -283,7 +283,7 @@ public class CustomiseMenu : Window2
 	
 	void Update()
 	{
-		if(Input.GetKey(KeyCode.Escape))
+		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			GoBack();
 		}

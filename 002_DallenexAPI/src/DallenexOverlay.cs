@@ -279,7 +279,7 @@ public class DallenexOverlay : MonoBehaviour {
 	}
 	
 	void Update () {
-		if(Input.GetKey(KeyCode.Escape)) {
+		if(Input.GetKeyDown(KeyCode.Escape)) {
 			Close();
 		}
 		

@@ -55,9 +55,7 @@ public class GameHelpMenu : Window2
 
 	void Update()
 	{
-		// GetKey stays true on every frame the key is held, so SelectBack can run on more than one
-		// frame.
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			SelectBack();
 		}

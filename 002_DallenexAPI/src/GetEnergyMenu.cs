@@ -102,7 +102,7 @@ public class GetEnergyMenu : Window2
     
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             GoBack();
         }

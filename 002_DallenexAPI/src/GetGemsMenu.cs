@@ -100,7 +100,7 @@ public class GetGemsMenu : Window2
     
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             GoBack();
         }

@@ -62,7 +62,7 @@ public class GetGemsMetroMenu : Window2
     
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             GoBack();
         }

@@ -35,7 +35,7 @@ public class GetGemsMobileMenu : Window2
 
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             GoBack();
         }

@@ -208,9 +208,8 @@ public class MainMenu : Window2 {
     }
 
     private void Update() {
-        // GetKey is true on every frame the key is held. The key is not handled here while the
-        // Dallenex overlay is open.
-        if (Input.GetKey(KeyCode.Escape) && !DallenexOverlay.IsOpen()) {
+        // The key is not handled here while the Dallenex overlay is open.
+        if (Input.GetKeyDown(KeyCode.Escape) && !DallenexOverlay.IsOpen()) {
             GoBack();
         }
     }

@@ -104,7 +104,7 @@ public class MultiplayerMemberMenu : Window2 {
 	}
 
 	private void Update() {
-		if(Input.GetKey(KeyCode.Escape)) {
+		if(Input.GetKeyDown(KeyCode.Escape)) {
 			GoBack();
 		}
 	}

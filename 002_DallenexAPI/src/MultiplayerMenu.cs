@@ -92,7 +92,7 @@ public class MultiplayerMenu : Window2 {
 	private void Update() {
 		// Escape is ignored while the overlay is open, so it cannot leave this menu from beneath
 		// the overlay.
-		if(Input.GetKey(KeyCode.Escape) && !DallenexOverlay.IsOpen()) {
+		if(Input.GetKeyDown(KeyCode.Escape) && !DallenexOverlay.IsOpen()) {
 			GoBack();
 		}
 	}

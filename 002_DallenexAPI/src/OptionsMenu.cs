@@ -62,7 +62,7 @@ public class OptionsMenu : Window2 {
 	}
 
 	private void Update() {
-		if(Input.GetKey(KeyCode.Escape)) {
+		if(Input.GetKeyDown(KeyCode.Escape)) {
 			GoBack();
 		}
 	}

@@ -53,7 +53,7 @@ public class OptionsSmallMenu : Window2 {
 	}
 
 	private void Update() {
-		if(Input.GetKey(KeyCode.Escape)) {
+		if(Input.GetKeyDown(KeyCode.Escape)) {
 			GoBack();
 		}
   	}

@@ -84,7 +84,7 @@ public class PurchaseItemMenu : Window2 {
 
     void Update() 
     {
-        if(Input.GetKey(KeyCode.Escape)) {
+        if(Input.GetKeyDown(KeyCode.Escape)) {
             this.GoBack();
         }
     }

@@ -48,9 +48,7 @@ public class SinglePlayerChallengeMenu : Window2 {
 	}
 	
 	void Update() {
-		// GetKey stays true on every frame the key is held, but OpenPrevious only acts while the
-		// manager is EMPTY or IDLE.
-		if (Input.GetKey(KeyCode.Escape)) {
+		if (Input.GetKeyDown(KeyCode.Escape)) {
 			GoBack();
 		}
 	}

@@ -1,4 +1,5 @@
-// Stand-in for Unity's Input, fed by the host: a key press is held for one frame, typed text lasts one frame.
+// Stand-in for Unity's Input, fed by the host: a key press is held for one frame (pressed again in the next
+// frame it stays held, and is down only in its first), typed text lasts one frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,6 +8,7 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> pending = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> released = new HashSet<KeyCode>();
         static string pendingText = string.Empty;
         static int tapFrame = -10;
@@ -37,6 +39,9 @@ namespace UnityEngine
             released.UnionWith(held);
             held.Clear();
             held.UnionWith(pending);
+            down.Clear();
+            down.UnionWith(held);
+            down.ExceptWith(released);
             released.ExceptWith(held);
             pending.Clear();
             inputString = pendingText;
@@ -44,7 +49,7 @@ namespace UnityEngine
         }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return held.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == tapFrame; }
