@@ -57,6 +57,17 @@ public class OverlayTests : GameTest
     }
 
     [Fact]
+    public void OverlayOpenedAgainWhileItSlidesClosedKeepsItsView()
+    {
+        DallenexOverlay overlay = Open();
+        Tap("closeButton", 0.2f);
+        Tap("dallenexButton", 4f);
+        Assert.True(DallenexOverlay.IsOpen());
+        Assert.IsType<DallenexOverlayWelcomeView>(overlay.GetCurrentView());
+        Assert.NotNull(Engine.Find("DallenexOverlayWelcomeView(Clone)"));
+    }
+
+    [Fact]
     public void RegisterRefusesEmptyFieldsThenRegistersShowsStatsAndLogsOut()
     {
         DallenexOverlay overlay = Open();

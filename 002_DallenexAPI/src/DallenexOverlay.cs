@@ -224,6 +224,8 @@ public class DallenexOverlay : MonoBehaviour {
 	public static void Open() {
 		if(instance.isOpen) return;
 		
+		// A close still sliding is called off, so the view shown below is not closed when it ends.
+		instance.isDoingClose = false;
 		instance.isOpen = true;
 		
 		instance.advertHandler.PreloadNow();
