@@ -85,6 +85,16 @@ public class OverlayTests : GameTest
     }
 
     [Fact]
+    public void APasswordTypedPastItsLongestStaysMasked()
+    {
+        Open();
+        Tap("registerButton", 1.5f);
+        string shown = Output(() => Type("password", new string('p', 50)));
+        Assert.DoesNotContain("textMesh: p", shown);
+        Assert.Equal(45, Engine.Find("password").GetComponent<DallenexUITextField>().GetText().Length);
+    }
+
+    [Fact]
     public void LoginNeedsTheRightPasswordAndTheLeaderboardsListThePlayer()
     {
         DallenexOverlay overlay = Open();

@@ -148,7 +148,8 @@ public class DallenexUITextField : MonoBehaviour {
 
 	public void Restrict() {
 		if (inputText.Length > maxLength) {
-			textMesh.text = inputText = inputText.Substring (0, maxLength);
+			inputText = inputText.Substring (0, maxLength);
+			UpdateToInputText ();
 		}
 		textMesh.Commit ();
 	}
