@@ -73,7 +73,7 @@ public class DallenexUITextField : MonoBehaviour {
 							submit ();
 						}
 
-						continue;
+						return;
 					} else if (c == "\t"[0]) {
 						continue;
 					} else { 
