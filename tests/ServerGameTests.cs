@@ -180,6 +180,16 @@ public class ServerGameTests : GameTest
     }
 
     [Fact]
+    public void HighlightingFromBelowReachesTheOnlyFoundGame()
+    {
+        SearchForRivalsGame(out SmartFox rival);
+        ((DallenexOverlayFriendBattleView)DallenexOverlay.instance.GetCurrentView()).Highlight(DirectionChange.UP);
+        Assert.True(Engine.Find("scoreLabel(Clone)").GetComponent<CustomGameLabel>().isHighlighted);
+        rival.Disconnect();
+        BMSmartFoxManager.GetInstance().Disconnect();
+    }
+
+    [Fact]
     public void LiteServerGamesAreTheDaysCountAndPlayAgainSpendsThemToo()
     {
         Jungle.GetInstance().isLite = true;

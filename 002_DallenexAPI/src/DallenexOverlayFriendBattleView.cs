@@ -259,7 +259,7 @@ public class DallenexOverlayFriendBattleView : BaseDallenexView
 		Debug.Log("FriendBattleView.Highlight - directionChange:" + directionChange + ", currentTabs.Count:" + currentTabs.Count);
         int len = currentTabs.Count;
         int start = directionChange == DirectionChange.UP ? len - 1 : 0;
-        int end = directionChange == DirectionChange.UP ? 0 : len;
+        int end = directionChange == DirectionChange.UP ? -1 : len;
         int inc = directionChange == DirectionChange.UP ? -1 : 1;
         if (len > 0)
         {
