@@ -74,9 +74,9 @@ public class DallenexOverlayChallengeView : BaseDallenexView {
 	}
 	
 	private void HandleinputAction(InputElement element, InputElement.InputAction action, IInput input) {
-		// Only a press that counts as a click starts a challenge, so scroll drags do not launch
+		// Only a touch lifted as a click starts a challenge, so scroll drags do not launch
 		// one.
-		if(action != InputElement.InputAction.DOWN || !input.IsConsideredClick()) return;
+		if(action != InputElement.InputAction.CLICK || !input.IsConsideredClick()) return;
 		var label = element.GetComponent<ChallengeLabel>();
 		overlay.extension.PlayGhost(label.ghost);
 	}
