@@ -30,6 +30,16 @@ public class DallenexLoginViewSelector : MenuSelector {
 			// ForgottenPasswordButton, RegisterButton. LEFT from any field or button returns to
 			// the overlay menu, and RIGHT is ignored.
 			switch( currentPoint.id ) {
+				case "Close":
+			        switch( directionChange ) {
+			            case DirectionChange.LEFT:
+							GoToMenu();
+							break;
+			            case DirectionChange.DOWN:
+							ChangePoint("UsernameField");
+							break;
+			        }
+				    break;
 				case "UsernameField":
 			        switch( directionChange ) {
 			            case DirectionChange.LEFT:
@@ -39,8 +49,6 @@ public class DallenexLoginViewSelector : MenuSelector {
 							
 							break;
 			            case DirectionChange.UP:
-							// No case below handles Close. Once Close is current, direction
-							// presses are read and discarded, with no way on from this selector.
 							ChangePoint("Close");
 							break;
 			            case DirectionChange.DOWN:

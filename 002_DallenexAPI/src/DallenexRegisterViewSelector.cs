@@ -33,7 +33,18 @@ public class DallenexRegisterViewSelector : MenuSelector
 		// is cleared too, so focus simply stays put.
 		if (this.directionChange != DirectionChange.NONE)
 		{
-			if (this.currentPoint.id == "UsernameField")
+			if (this.currentPoint.id == "Close")
+			{
+				if (this.directionChange == DirectionChange.LEFT)
+				{
+					this.GoToMenu();
+				}
+				else if (this.directionChange == DirectionChange.DOWN)
+				{
+					this.ChangePoint("UsernameField");
+				}
+			}
+			else if (this.currentPoint.id == "UsernameField")
 			{
 				if (this.directionChange == DirectionChange.LEFT)
 				{
