@@ -149,6 +149,16 @@ public class OverlayTests : GameTest
     }
 
     [Fact]
+    public void AFriendsRankWithoutFacebookShowsNoRank()
+    {
+        GameObject shown = new GameObject("friendsRank");
+        shown.AddComponent<tk2dTextMesh>();
+        shown.AddComponent<DallenexRankDisplay>().rankType = DallenexRankDisplay.RankType.ProgressFriends;
+        Engine.Run(3f);
+        Assert.Equal("--", shown.GetComponent<tk2dTextMesh>().text);
+    }
+
+    [Fact]
     public void DravaRelClientIsGivenAnIdSignsItsCommandsAndLogsOut()
     {
         GameClient<GameClientUser> client = new GameClient<GameClientUser>(Backend.url + "dravarel/");

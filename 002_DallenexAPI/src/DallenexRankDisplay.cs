@@ -129,6 +129,11 @@ public class DallenexRankDisplay : MonoBehaviour {
 					textMesh.Commit();
 				});
 			}
+			else {
+				StopCoroutine("UpdateText");
+				textMesh.text = "--";
+				textMesh.Commit();
+			}
 		}
 	}
 	
