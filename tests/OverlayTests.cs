@@ -120,6 +120,25 @@ public class OverlayTests : GameTest
     }
 
     [Fact]
+    public void ALeaderboardTheServiceCannotSendSaysSoAndIsAskedForAgain()
+    {
+        Open();
+        Register("gus");
+        // What a new process has fresh: no pages kept yet.
+        ((TTLCollection<LeaderboardRequestResult>)typeof(DallenexOverlayLeaderboardView).GetField("cache", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).RemoveAll();
+        string url = DallenexClientAPI.serverURL;
+        DallenexClientAPI.serverURL = "http://127.0.0.1:9/dallenex/";
+        string shown = Tap("DallenexOverlayLeaderboardView", 1.5f);
+        DallenexClientAPI.serverURL = url;
+        Assert.Contains("loadingText: No Connection", shown);
+        Assert.DoesNotContain("No scores found", shown);
+        // Back online (the game syncs the player's data), the board is asked for again.
+        PlayerProfile.GetInstance().Sync();
+        Engine.Run(1f);
+        Assert.Contains("usernameText: gus", Tap("DallenexOverlayLeaderboardView", 1.5f));
+    }
+
+    [Fact]
     public void ForgottenPasswordMailsOnlyAKnownEmail()
     {
         Open();

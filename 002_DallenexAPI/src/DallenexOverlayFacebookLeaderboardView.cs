@@ -102,6 +102,12 @@ public class DallenexOverlayFacebookLeaderboardView : BaseDallenexView {
 		// The callback can arrive after the view has closed; in that case nothing is touched.
 		if(!isAlive) return;
 
+		if(state.result == RequestState.Result.FAIL) {
+			loadingText.text = state.error.description;
+			loadingText.Commit();
+			return;
+		}
+
 		scrollArea.ScrollToTop();
 
 		// "No scores found" needs both the score list and the friend list to be empty. Otherwise

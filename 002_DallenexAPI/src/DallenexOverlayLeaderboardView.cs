@@ -62,7 +62,8 @@ public class DallenexOverlayLeaderboardView : BaseDallenexView {
 	}
 
 	void LoadPage(int page) {
-		// Page changes are ignored while a load is in progress. isLoading is cleared only in Load.
+		// Page changes are ignored while a load is in progress. isLoading is cleared in Load, or
+		// when the request fails.
 		if(isLoading) return;
 
 		isLoading = true;
@@ -163,6 +164,13 @@ public class DallenexOverlayLeaderboardView : BaseDallenexView {
 
 	protected virtual void HandleLeaderboardRequest(LeaderboardRequest request, LeaderboardRequestResult result, RequestState state) {
 		if(!isAlive) return;
+
+		if(state.result == RequestState.Result.FAIL) {
+			isLoading = false;
+			loadingText.text = state.error.description;
+			loadingText.Commit();
+			return;
+		}
 
 		// The entry is stored under the page the server returned, not the page that was asked for.
 		cache.Set(gameObject.name + result.page, new TTLData<LeaderboardRequestResult>(result, CACHE_TTL));
