@@ -57,6 +57,10 @@ public class DallenexOverlayPvPView : DallenexOverlayFacebookListView {
 		if(!isAlive) {
 			return;
 		}
+		if(state.result == RequestState.Result.FAIL) {
+			loaderText = state.error.description;
+			return;
+		}
 
 		this.connections = result.connections;
 
@@ -87,6 +91,10 @@ public class DallenexOverlayPvPView : DallenexOverlayFacebookListView {
 
 	void HandlePvPRequest (PvPRequest request, PvPRequestResult result, RequestState state) {
 		if(!isAlive) {
+			return;
+		}
+		if(state.result == RequestState.Result.FAIL) {
+			loaderText = state.error.description;
 			return;
 		}
 
