@@ -57,6 +57,17 @@ public class OverlayTests : GameTest
     }
 
     [Fact]
+    public void OverlayOpenedAgainWhileItSlidesClosedKeepsItsView()
+    {
+        DallenexOverlay overlay = Open();
+        Tap("closeButton", 0.2f);
+        Tap("dallenexButton", 4f);
+        Assert.True(DallenexOverlay.IsOpen());
+        Assert.IsType<DallenexOverlayWelcomeView>(overlay.GetCurrentView());
+        Assert.NotNull(Engine.Find("DallenexOverlayWelcomeView(Clone)"));
+    }
+
+    [Fact]
     public void RegisterRefusesEmptyFieldsThenRegistersShowsStatsAndLogsOut()
     {
         DallenexOverlay overlay = Open();
@@ -71,6 +82,16 @@ public class OverlayTests : GameTest
         Tap("logoutButton", 1.5f);
         Assert.False(DallenexClientAPI.instance.isLoggedIn);
         Assert.IsType<DallenexOverlayWelcomeView>(overlay.GetCurrentView());
+    }
+
+    [Fact]
+    public void APasswordTypedPastItsLongestStaysMasked()
+    {
+        Open();
+        Tap("registerButton", 1.5f);
+        string shown = Output(() => Type("password", new string('p', 50)));
+        Assert.DoesNotContain("textMesh: p", shown);
+        Assert.Equal(45, Engine.Find("password").GetComponent<DallenexUITextField>().GetText().Length);
     }
 
     [Fact]
@@ -96,6 +117,25 @@ public class OverlayTests : GameTest
             Assert.Contains("usernameText: bob", shown);
             Assert.Single(overlay.transform.GetComponentsInChildren<DallenexOverlayLeaderboardView>());
         }
+    }
+
+    [Fact]
+    public void ALeaderboardTheServiceCannotSendSaysSoAndIsAskedForAgain()
+    {
+        Open();
+        Register("gus");
+        // What a new process has fresh: no pages kept yet.
+        ((TTLCollection<LeaderboardRequestResult>)typeof(DallenexOverlayLeaderboardView).GetField("cache", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).RemoveAll();
+        string url = DallenexClientAPI.serverURL;
+        DallenexClientAPI.serverURL = "http://127.0.0.1:9/dallenex/";
+        string shown = Tap("DallenexOverlayLeaderboardView", 1.5f);
+        DallenexClientAPI.serverURL = url;
+        Assert.Contains("loadingText: No Connection", shown);
+        Assert.DoesNotContain("No scores found", shown);
+        // Back online (the game syncs the player's data), the board is asked for again.
+        PlayerProfile.GetInstance().Sync();
+        Engine.Run(1f);
+        Assert.Contains("usernameText: gus", Tap("DallenexOverlayLeaderboardView", 1.5f));
     }
 
     [Fact]
@@ -125,6 +165,16 @@ public class OverlayTests : GameTest
         Engine.Run(1f);
         Assert.Contains("Facebook sign-in is not available", Tap("facebookButton", 1.5f));
         Assert.Equal("FacebookConnectButton", Engine.Find("facebookButton").GetComponent<GeekSprite>().sprite.spriteName);
+    }
+
+    [Fact]
+    public void AFriendsRankWithoutFacebookShowsNoRank()
+    {
+        GameObject shown = new GameObject("friendsRank");
+        shown.AddComponent<tk2dTextMesh>();
+        shown.AddComponent<DallenexRankDisplay>().rankType = DallenexRankDisplay.RankType.ProgressFriends;
+        Engine.Run(3f);
+        Assert.Equal("--", shown.GetComponent<tk2dTextMesh>().text);
     }
 
     [Fact]
