@@ -33,6 +33,26 @@ public class SettingsTests : GameTest
     }
 
     [Fact]
+    public void SettingsWithoutRanksStillLoadTheFieldsAfterThem()
+    {
+        JSONWrapper saved = new JSONWrapper((Resources.Load("GameSettings", typeof(TextAsset)) as TextAsset).text);
+        saved.data.Remove("rankLevels");
+        saved.Put("energyPerVideo", 4);
+        PlayerPrefs.SetString("RawSettingsJSON", saved.ToString());
+        LoadShippedSettings();
+        Assert.Equal(4, GameSettings.instance.definition.energyPerVideo);
+
+        saved.data["rankLevels"] = new List<object>();
+        saved.Put("energyPerVideo", 6);
+        PlayerPrefs.SetString("RawSettingsJSON", saved.ToString());
+        LoadShippedSettings();
+        Assert.Equal(6, GameSettings.instance.definition.energyPerVideo);
+
+        PlayerPrefs.DeleteKey("RawSettingsJSON");
+        LoadShippedSettings();
+    }
+
+    [Fact]
     public void TrackingItemIsSentOnceItsSettingsArrive()
     {
         RawplotImpression impression = null;

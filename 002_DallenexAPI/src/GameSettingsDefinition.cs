@@ -104,9 +104,8 @@ public class GameSettingsDefinition
   allMonkeySettings = _data.Get("monkeys", typeof(BMonkeySettings)) as BMonkeySettings[];
   xpLevels = _data.Get("xpLevels", typeof(XPLevel)) as XPLevel[];
   rankLevels = _data.Get("rankLevels", typeof(Rank)) as Rank[];
-  // The last remote rank is flagged as final, so "rankLevels" must hold at least one entry or this
-  // index fails.
-  rankLevels[rankLevels.Length-1].isFinalRank = true;
+  // The last remote rank, if there is one, is flagged as final.
+  if(rankLevels != null && rankLevels.Length > 0) rankLevels[rankLevels.Length-1].isFinalRank = true;
   singleRewards = _data.Get("singleRewards", typeof(SingleReward)) as SingleReward[];
 
   // The JSON key is "itemCosts", not the field name.
