@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.Json.Nodes;
 using System.Threading;
 using DallenexAPI;
 using UnityEngine;
@@ -50,5 +51,23 @@ public class DallenexTests : GameTest
         DallenexClientAPI.serverURL = Backend.url + "dallenex/";
         Assert.False(client.isOnline);
         Assert.False(client.isLoggedIn);
+    }
+
+    [Fact]
+    public void ProfileSyncKeepsTheServersExtraPayload()
+    {
+        DallenexClientAPI client = Start();
+        RequestState state = null;
+        client.Register("cid", "pw", "cid@example.com", true, 30, (request, result, s) => state = s);
+        WaitFor(() => state != null);
+        DallenexServer.ChangeRecord("cid", user => user["extra_payload"] = "{\"note\":\"kept\"}");
+
+        client = Start();
+        state = null;
+        client.HandleRequest<SyncUserRequest, SyncUserRequestResult>(new SyncUserRequest(), (request, result, s) => state = s);
+        WaitFor(() => state != null);
+        Assert.Equal(RequestState.Result.SUCCESS, state.result);
+        JsonNode users = JsonNode.Parse(File.ReadAllText(Path.Combine(Backend.dataFolder, "dallenex-users.json")));
+        Assert.Equal("{\"note\":\"kept\"}", (string)users[0]["extra_payload"]);
     }
 }

@@ -486,7 +486,7 @@ public class PlayerProfile : IJSONEncodable
         data += "\"gems2\":" + gems2.GetAmount() + ",";
         data += "\"energy\":" + energy.GetAmount() + ",";
 
-        data += "\"extra_payload\":\"" + extraPayload + "\",";
+        data += "\"extra_payload\":" + JSONWrapper.JSONEncode(extraPayload) + ",";
 
         data += "\"achievements\":\"" + achievementManager.ExportAchievements() + "\",";
 
