@@ -82,6 +82,10 @@ public class UtilityTests : GameTest
         new CachedTTLCollection<JSONWrapper>("board").Set("old", new JSONWrapper("{}"), 0);
         Assert.Null(new CachedTTLCollection<JSONWrapper>("board").Get("old"));
         Assert.Equal(string.Empty, PlayerPrefs.GetString("board_old", string.Empty));
+
+        new CachedTTLCollection<JSONWrapper>("board").Set("gone", new JSONWrapper("{}"), 60);
+        new CachedTTLCollection<JSONWrapper>("board").Remove("gone");
+        Assert.Null(new CachedTTLCollection<JSONWrapper>("board").Get("gone"));
     }
 
     [Fact]

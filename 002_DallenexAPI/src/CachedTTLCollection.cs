@@ -101,6 +101,7 @@ public class CachedTTLCollection<T> where T: class, IJSONEntity, IJSONEncodable,
 		foreach(JSONTTLData<T> item in data.FindAll((JSONTTLData<T> obj) => { return obj.key == key; })) {
 			Remove(item);
 		}
+		PlayerPrefs.DeleteKey(storageName+"_"+key);
 	}
 	
 	private void Remove(JSONTTLData<T> item) {
