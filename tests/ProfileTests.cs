@@ -12,4 +12,11 @@ public class ProfileTests : GameTest
         Assert.True(coins.CanSpend(140));
         Assert.Equal(140, new Currency(200) { dataId = 1 }.GetAmount());
     }
+
+    [Fact]
+    public void ANewPlayersMonkeysStartWithTheirStartXp()
+    {
+        foreach (MonkeyProfile monkey in PlayerProfile.GetInstance().monkeys)
+            Assert.Equal(GameSettings.instance.definition.allMonkeySettings[monkey.id].xpStart, monkey.xp);
+    }
 }
