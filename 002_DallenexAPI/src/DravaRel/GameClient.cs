@@ -46,7 +46,7 @@ namespace DravaRel {
 		}
 		
 		public float SecondsUntil(MongoDate date) {
-			return (float)(date - serverAdjustedUTC).sec / 100f;
+			return (float)(date - serverAdjustedUTC).sec;
 		}
 
 		
