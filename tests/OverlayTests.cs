@@ -136,6 +136,9 @@ public class OverlayTests : GameTest
         for (int i = 0; i < 100 && result == null; i++) Engine.Run(0.1f);
         Assert.True(client.isLoggedIn);
         Assert.Equal(client.UserID, client.User._id);
+        Assert.InRange(client.SecondsUntil(new MongoDate(client.serverAdjustedUTC.sec + 60)), 59f, 60f);
+        client.User.PopulateFromJSON(new JSONWrapper("{\"_id\":\"" + client.UserID + "\",\"consecutiveDays\":3,\"dailyReward\":true}"));
+        Assert.Equal((3, true), (client.User.consecutiveDays, client.User.dailyReward));
 
         result = null;
         client.Send(new DravaRel.Requests.PushTokenRequest("token2"), (request, r) => result = r);

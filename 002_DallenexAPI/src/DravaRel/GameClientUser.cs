@@ -25,6 +25,8 @@ namespace DravaRel {
 			dateAdded = json.Get<MongoDate>("dateAdded");
 			lastUpdate = json.Get<MongoDate>("lastUpdate");
 			facebookId = json.GetString("facebookId", facebookId);
+			consecutiveDays = json.GetInt("consecutiveDays", consecutiveDays);
+			dailyReward = json.GetBool("dailyReward", dailyReward);
 		}
 
 	}
