@@ -30,4 +30,15 @@ public class EconomyTests : GameTest
         gems.SpendAmount(20, true);
         Assert.Equal(0, gems.GetAmount());
     }
+
+    [Fact]
+    public void InitialPayloadOnceAppliedStaysApplied()
+    {
+        InitialPayload.Init();
+        Assert.False(InitialPayload.hasBeenApplied);
+        InitialPayload.Apply();
+        Assert.True(InitialPayload.hasBeenApplied);
+        InitialPayload.Init();
+        Assert.True(InitialPayload.hasBeenApplied);
+    }
 }

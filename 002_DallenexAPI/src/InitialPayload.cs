@@ -16,5 +16,6 @@ public class InitialPayload
     public static void Apply()
     {
         PlayerPrefs.SetInt("initApplied", 1);
+        hasBeenApplied = true;
     }
 }
