@@ -360,8 +360,8 @@ public class PlayerProfile : IJSONEncodable
         Debug.Log("---state.result:"+state.result);
         if (state.result == RequestState.Result.SUCCESS) {
             earnedCurrencyStore.Clear();
-            isUpdatingEarnedCurrency = false;
         }
+        isUpdatingEarnedCurrency = false;
     }
 
     public Currency gems
