@@ -54,6 +54,17 @@ public class DallenexTests : GameTest
     }
 
     [Fact]
+    public void ARegisteredPlayersNewMonkeysHaveTheirStartXp()
+    {
+        DallenexClientAPI client = Start();
+        RequestState state = null;
+        client.Register("dee", "pw", "dee@example.com", true, 30, (request, result, s) => state = s);
+        WaitFor(() => state != null);
+        foreach (MonkeyProfile monkey in PlayerProfile.GetInstance().monkeys)
+            Assert.Equal(GameSettings.instance.definition.allMonkeySettings[monkey.id].xpStart, monkey.xp);
+    }
+
+    [Fact]
     public void ProfileSyncKeepsTheServersExtraPayload()
     {
         DallenexClientAPI client = Start();

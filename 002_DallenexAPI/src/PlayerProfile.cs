@@ -458,7 +458,7 @@ public class PlayerProfile : IJSONEncodable
             monkey.Populate
             (
               json.GetInt("monkey" + (i + 1) + "_unlocked", 0) == 1,
-              json.GetInt("monkey" + (i + 1) + "_xp", 10),
+              json.GetInt("monkey" + (i + 1) + "_xp", monkey.startXP),
               json.GetString("monkey" + (i + 1) + "_data", ""),
               json.GetInt("monkey" + (i + 1) + "_celebration", 0)
             );
