@@ -360,8 +360,8 @@ public class PlayerProfile : IJSONEncodable
         Debug.Log("---state.result:"+state.result);
         if (state.result == RequestState.Result.SUCCESS) {
             earnedCurrencyStore.Clear();
-            isUpdatingEarnedCurrency = false;
         }
+        isUpdatingEarnedCurrency = false;
     }
 
     public Currency gems
@@ -458,7 +458,7 @@ public class PlayerProfile : IJSONEncodable
             monkey.Populate
             (
               json.GetInt("monkey" + (i + 1) + "_unlocked", 0) == 1,
-              json.GetInt("monkey" + (i + 1) + "_xp", 10),
+              json.GetInt("monkey" + (i + 1) + "_xp", monkey.startXP),
               json.GetString("monkey" + (i + 1) + "_data", ""),
               json.GetInt("monkey" + (i + 1) + "_celebration", 0)
             );
@@ -486,7 +486,7 @@ public class PlayerProfile : IJSONEncodable
         data += "\"gems2\":" + gems2.GetAmount() + ",";
         data += "\"energy\":" + energy.GetAmount() + ",";
 
-        data += "\"extra_payload\":\"" + extraPayload + "\",";
+        data += "\"extra_payload\":" + JSONWrapper.JSONEncode(extraPayload) + ",";
 
         data += "\"achievements\":\"" + achievementManager.ExportAchievements() + "\",";
 
