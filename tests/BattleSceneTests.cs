@@ -73,6 +73,18 @@ public class BattleSceneTests : GameTest
     }
 
     [Fact]
+    public void GameOverSignUpButtonOpensRegistering()
+    {
+        Boot();
+        KillOthers(Play(GameMode.LOCAL));
+        Engine.Run(2f);
+        Input.Tap(Engine.Find("GameOverMenu").GetComponent<GameOverMenu>().regButton.gameObject);
+        Engine.Run(1.5f);
+        Assert.True(DallenexOverlay.IsOpen());
+        Assert.IsType<DallenexOverlayRegisterView>(DallenexOverlay.instance.GetCurrentView());
+    }
+
+    [Fact]
     public void TheWinnerDancesItsBoughtDanceForItsLengthBeforeTheGameOver()
     {
         Boot();

@@ -59,6 +59,8 @@ public class GameOverMenu : Window2
 	{
 		playAgainButton.inputAction += OnInputAction;
 		mainMenuButton.inputAction += OnInputAction;
+		facebookShareButton.inputAction += OnInputAction;
+		regButton.inputAction += OnInputAction;
 		dallenexInfoButton.inputAction += OnInputAction;
 		
 		AchievementManager.GetInstance().ProcessRecordedAchievements();
@@ -141,6 +143,8 @@ public class GameOverMenu : Window2
 	{
 		playAgainButton.inputAction -= OnInputAction;
 		mainMenuButton.inputAction -= OnInputAction;
+		facebookShareButton.inputAction -= OnInputAction;
+		regButton.inputAction -= OnInputAction;
 		dallenexInfoButton.inputAction -= OnInputAction;
 		
 		menuSelector.onSelectMenuItem -= OnSelectMenuItem;
