@@ -68,8 +68,12 @@ public class BattleSceneTests : GameTest
         int coins = PlayerProfile.GetInstance().coins.GetAmount();
         KillOthers(game);
         Engine.Run(2f);
-        Assert.NotNull(Engine.Find("GameOverMenu"));
+        GameOverMenu menu = Engine.Find("GameOverMenu").GetComponent<GameOverMenu>();
         Assert.Equal(coins + GameSettings.instance.definition.singleRewards[0].amount1, PlayerProfile.GetInstance().coins.GetAmount());
+        // A single game's result shows the single player's panel, not the multiplayer ones.
+        Assert.True(menu.dallenexSingle.gameObject.activeSelf);
+        Assert.False(menu.dallenexMultiUnreg.gameObject.activeSelf);
+        Assert.False(menu.dallenexMultiLoggedIn.gameObject.activeSelf);
     }
 
     [Fact]

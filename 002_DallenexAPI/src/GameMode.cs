@@ -5,6 +5,5 @@ public enum GameMode
 {
     LOCAL,
     SERVER,
-    TRAINING,
-    SINGLE
+    TRAINING
 }

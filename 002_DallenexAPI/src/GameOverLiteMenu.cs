@@ -3,7 +3,7 @@ using System.Collections;
 
 public class GameOverLiteMenuParams : Window2Params
 {
-	public GameMode			gameMode			= GameMode.SINGLE;
+	public GameMode			gameMode			= GameMode.LOCAL;
 	public int				pos;
 	public Texture2D		monkeyTexture		= null;
 	public int				pointsMultiplier	= 0;

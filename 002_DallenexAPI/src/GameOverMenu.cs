@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class GameOverMenuParams : Window2Params
 {
-	public GameMode			gameMode			= GameMode.SINGLE;
+	public GameMode			gameMode			= GameMode.LOCAL;
 	public int				pos;
 	public int				coins				= 0;
 	public int				gems				= 0;
@@ -369,7 +369,7 @@ public class GameOverMenu : Window2
 				dallenexMultiLoggedIn.gameObject.SetActive(false);
 			}
 		}
-		else if (param.gameMode == GameMode.SINGLE)
+		else if (param.gameMode == GameMode.LOCAL)
 		{
 			// Turning it off first makes the following SetActive(true) run its OnEnable again,
 			// even if it was already active.
