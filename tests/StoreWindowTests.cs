@@ -48,6 +48,15 @@ public class StoreWindowTests : GameTest
     }
 
     [Fact]
+    public void RestoreIsReachedByKeysToo()
+    {
+        Open("Default", "OptionsSmallMenu");
+        // From Sound On down the column to Restore Purchases.
+        Assert.Contains("[Billing] restore started", Keys(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return));
+        Assert.Null(WindowManager2.GetInstance("Alerts").currentWindow);
+    }
+
+    [Fact]
     public void FreeEnergyWithoutVideoShowsTheNoVideosAlert()
     {
         Open("Alerts", "AlertNotEnoughEnergyMenu", new AlertNotEnoughEnergyMenuParams());
