@@ -61,7 +61,6 @@ public class AchievementAlertMenu : Window2
 		
 		label.Commit();
 		
-		OnOpenComplete();
 		yield return StartCoroutine(AnimateIn());
 	}
 

@@ -538,6 +538,7 @@ public class MainMenu : Window2 {
             // A gem cost of 0 or less hides the gem price. Only unlocked characters skip the price
             // update entirely.
             if (settings.gemCost > 0) {
+                unlockPriceGems.gameObject.SetActive(true);
                 unlockPriceGems.UpdateValue(settings.gemCost);
             } else {
                 unlockPriceGems.gameObject.SetActive(false);

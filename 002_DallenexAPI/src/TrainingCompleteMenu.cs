@@ -62,11 +62,11 @@ public class TrainingCompleteMenu : Window2 {
 			// Saved at once so the granted coins persist even if the game stops here.
 			PlayerPrefs.Save();
 		}
-		yield return new WaitForSeconds(0.2f);
 		// The battle's queued achievements are applied here, as the other game-over windows do.
 		AchievementManager.GetInstance().ProcessRecordedAchievements();
 		// Recording the achievement makes later completions take the no-reward branch.
 		AchievementManager.GetInstance().RecordAchievement(AchievementType.TRAINING_COMPLETE);
+		yield return new WaitForSeconds(0.2f);
 	}
 
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input) {
