@@ -68,8 +68,24 @@ public class BattleSceneTests : GameTest
         int coins = PlayerProfile.GetInstance().coins.GetAmount();
         KillOthers(game);
         Engine.Run(2f);
-        Assert.NotNull(Engine.Find("GameOverMenu"));
+        GameOverMenu menu = Engine.Find("GameOverMenu").GetComponent<GameOverMenu>();
         Assert.Equal(coins + GameSettings.instance.definition.singleRewards[0].amount1, PlayerProfile.GetInstance().coins.GetAmount());
+        // A single game's result shows the single player's panel, not the multiplayer ones.
+        Assert.True(menu.dallenexSingle.gameObject.activeSelf);
+        Assert.False(menu.dallenexMultiUnreg.gameObject.activeSelf);
+        Assert.False(menu.dallenexMultiLoggedIn.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void GameOverSignUpButtonOpensRegistering()
+    {
+        Boot();
+        KillOthers(Play(GameMode.LOCAL));
+        Engine.Run(2f);
+        Input.Tap(Engine.Find("GameOverMenu").GetComponent<GameOverMenu>().regButton.gameObject);
+        Engine.Run(1.5f);
+        Assert.True(DallenexOverlay.IsOpen());
+        Assert.IsType<DallenexOverlayRegisterView>(DallenexOverlay.instance.GetCurrentView());
     }
 
     [Fact]
