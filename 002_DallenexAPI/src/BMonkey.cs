@@ -1892,7 +1892,6 @@ public class BMonkey : MonoBehaviour
 
                 if (gamePlayer != null)
                 {
-                    baseTexture = null;
                     Resources.UnloadAsset(baseTexture);
                 }
             }
