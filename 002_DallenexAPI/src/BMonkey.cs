@@ -1859,7 +1859,7 @@ public class BMonkey : MonoBehaviour
 
                             float tS = (float)texW / (!item.isTextureLo ? 1024f : 512f);
                             float pS = (float)texW / 1024f;
-                            this.debugStr += "tS:" + tS + ", pS:" + pS + ", tex1.w:" + tex1.width + ", tex1.h:" + tex1.height + ", c.x:" + item.coords.x + ", c.y:" + item.coords.y + "\n";
+                            this.debugStr += "tS:" + tS + ", pS:" + pS + ", tex2.w:" + tex2.width + ", tex2.h:" + tex2.height + ", c.x:" + item.coords.x + ", c.y:" + item.coords.y + "\n";
                             Rect pasteRect = new Rect(461f * pS, 870f * pS, (float)tex2.width * tS * pS, (float)tex2.height * tS * pS);
                             Graphics.DrawTexture(pasteRect, tex2, mat);
                         }
