@@ -46,6 +46,19 @@ public class NavigationTests : GameTest
 	}
 
 	[Fact]
+	public void DownFromBackReachesTheHeadArrowBelowIt()
+	{
+		Boot();
+		Tap("customiseButton", 3f);
+		System.Predicate<WearableItem> isHead = item => item.type == ItemType.HEAD;
+		WearableItem head = Cave.GetInstance().GetCurrentMonkey().mainOutfit.GetAllWearableItems().Find(isHead);
+		// Up from the head's left arrow to Back above it, down again, and Return steps the head piece.
+		Keys(KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.Return);
+		Assert.IsType<CustomiseMenu>(WindowManager2.GetInstance().currentWindow);
+		Assert.NotEqual(head, Cave.GetInstance().GetCurrentMonkey().mainOutfit.GetAllWearableItems().Find(isHead));
+	}
+
+	[Fact]
 	public void ReturnClosesTheNotEnoughCoinsAlertAndTheWindowBelowTakesKeysAgain()
 	{
 		Boot();

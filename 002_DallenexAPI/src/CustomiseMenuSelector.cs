@@ -517,7 +517,7 @@ public class CustomiseMenuSelector : MenuSelector {
 					}
 						break;
 					
-				// Back connects the column to the tabs. RIGHT goes to the active tab, and UP goes
+				// Back connects the column to the tabs. RIGHT goes to the active tab, and DOWN goes
 				// to the topmost active left-hand slot. If nothing qualifies, the press is
 				// ignored.
 				case "Back":
@@ -533,7 +533,7 @@ public class CustomiseMenuSelector : MenuSelector {
 								ChangePoint("Dances");
 							}
 						    break;
-					    case DirectionChange.UP:
+					    case DirectionChange.DOWN:
 							if( GetPointById("HeadLeft").IsActive() ) {
 								ChangePoint("HeadLeft");
 							}
@@ -550,7 +550,7 @@ public class CustomiseMenuSelector : MenuSelector {
 								ChangePoint("ExtraLeft");
 							}
 						    break;
-					    case DirectionChange.DOWN:
+					    case DirectionChange.UP:
 						    break;
 					}
 					break;
