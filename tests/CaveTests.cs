@@ -55,6 +55,20 @@ public class CaveTests : GameTest
     }
 
     [Fact]
+    public void StartLoadLocalOutfitsLoadsEachMonkeysCorePack()
+    {
+        Wardrobe wardrobe = Jungle.GetInstance().wardrobe;
+        wardrobe.Init();
+        Jungle.GetInstance().StartLoadLocalOutfits();
+        Engine.Run(3f);
+        foreach (MonkeyType type in System.Enum.GetValues(typeof(MonkeyType)))
+        {
+            Assert.NotEmpty(wardrobe.GetOutfits(type));
+            Assert.NotEmpty(wardrobe.GetAnimations(type));
+        }
+    }
+
+    [Fact]
     public void AchievementsViewGoesBackToTheMainMenu()
     {
         Boot();

@@ -215,7 +215,7 @@ public class Jungle : MonoBehaviour
 
     public void StartLoadLocalOutfits()
     {
-        StartCoroutine(LoadCharacterAssetBundles(null, 0, 0));
+        StartCoroutine(LoadLocalOutfits(null, 0, 0));
     }
 
     public IEnumerator LoadLocalOutfits(UIMaskQuad progBar, float startVal, float barFactor)
