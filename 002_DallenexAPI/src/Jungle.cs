@@ -360,7 +360,7 @@ public class Jungle : MonoBehaviour
                         }
                         else
                         {
-                            BMGameSettings.GetInstance().GetCurrentMonkey().isNeedingRefresh = true;
+                            PlayerProfile.GetInstance().monkeys[nextItem.characterId].isNeedingRefresh = true;
                         }
                     }
                 }
