@@ -129,13 +129,28 @@ public class CaveTests : GameTest
             PlayerProfile.GetInstance().monkeys[1].isUnlocked = true;
             Tap("rightSelectButton");
             Tap("customiseButton", 2f);
-            // The server now holds the chimp's pack with a new outfit.
+            // The server now holds the chimp's pack with a new outfit, and without its dances.
             JsonNode pack = JsonNode.Parse(File.ReadAllText(Path.Combine(Engine.resourcesPath, "Outfits", "BMonkeyB-Core.json")));
             pack["components"][0]["fields"]["outfits"].AsArray().Add(JsonNode.Parse("{\"id\": 211, \"name\": \"Safari\", \"clothingItems\": [201, 202], \"addonItems\": [], \"isLocked\": true}"));
+            pack["components"].AsArray().RemoveAt(1);
             Directory.CreateDirectory(Path.Combine(Backend.dataFolder, "outfits", "Standalone"));
             File.WriteAllText(Path.Combine(Backend.dataFolder, "outfits", "Standalone", file), pack.ToJsonString());
-            Assert.Contains("titleLocked: SAFARI", Tap("downloadNowButton", 3f));
+            string shown = Tap("downloadNowButton", 3f);
+            Assert.Contains("titleLocked: SAFARI", shown);
+            Assert.DoesNotContain("Exception", shown);
             Assert.False(chimp.isNew);
+
+            // The dances are still missing, so Download Now shows again, and the dances' tab shows an empty list.
+            shown = Tap("downloadNowButton", 3f) + Tap("animationsTabButton") + Tap("clothingTabButton");
+            Assert.DoesNotContain("Exception", shown);
+            Assert.True(Engine.Find("tabStateClothing").activeSelf);
+            // Each redraw replaces the list it drew before.
+            int lists = 0;
+            foreach (Transform child in Engine.Find("mainPanel").transform)
+            {
+                if (child.gameObject.name == "CustomisableItems_CLOTHING") lists++;
+            }
+            Assert.Equal(1, lists);
         }
         finally
         {

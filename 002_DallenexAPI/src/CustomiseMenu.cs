@@ -275,6 +275,17 @@ public class CustomiseMenu : Window2
 	{
 		downloadNowButton.gameObject.SetActive(false);
 		
+		// The lists drawn before go, so only the redrawn rows are shown and listed.
+		if(itemContainer1 != null)
+		{
+			Destroy(itemContainer1);
+		}
+		if(itemContainer2 != null)
+		{
+			Destroy(itemContainer2);
+		}
+		itemDispList.Clear();
+		
 		DrawItems(CustomisationMode.CLOTHING);
 		DrawItems(CustomisationMode.ANIMATIONS);
 		
@@ -965,7 +976,10 @@ public class CustomiseMenu : Window2
                     tabStateAnimations.SetActive(false);
 
                     itemContainer1.SetActive(true);
-                    itemContainer2.SetActive(false);
+                    if(itemContainer2 != null)
+                    {
+                        itemContainer2.SetActive(false);
+                    }
 
                     int i;
                     for(i=0; i<len; i++)
@@ -988,7 +1002,10 @@ public class CustomiseMenu : Window2
                     tabStateAnimations.SetActive(true);
 
                     itemContainer1.SetActive(false);
-                    itemContainer2.SetActive(true);
+                    if(itemContainer2 != null)
+                    {
+                        itemContainer2.SetActive(true);
+                    }
 
                     for(i=0; i<len; i++)
                     {
@@ -1006,8 +1023,11 @@ public class CustomiseMenu : Window2
 			
 			// Each mode switch resets the list to its top and re-derives minScrollY from the start
 			// position.
-			curItemContainer.transform.localPosition = itemContainerInitPos;
-			minScrollY = curItemContainer.transform.localPosition.y;
+			if(curItemContainer != null)
+			{
+				curItemContainer.transform.localPosition = itemContainerInitPos;
+				minScrollY = curItemContainer.transform.localPosition.y;
+			}
 		}
 	}
 	
