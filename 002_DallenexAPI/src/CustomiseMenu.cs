@@ -1084,6 +1084,7 @@ public class CustomiseMenu : Window2
 					// so the list can rise 13.5 units above its start. With 3 or fewer it stays at
 					// 0, which gives no scroll range.
 					maxScrollY = paddingY * l - 25.5f;
+					isScrollable = true;
 				}
 				
 				if(!isScrollable)
