@@ -469,9 +469,12 @@ public class GamePlayer
 	
 	public void Die()
 	{
-		character.nameLabel.color = Color.red;
-		character.nameLabel.color2 = Color.red;
-		character.nameLabel.Commit();
+		if (character.nameLabel != null)
+		{
+			character.nameLabel.color = Color.red;
+			character.nameLabel.color2 = Color.red;
+			character.nameLabel.Commit();
+		}
         if (die != null)
         {
             die(this);
