@@ -257,7 +257,10 @@ public class GamePlayer
 		// Shows one less than turnsLeft: a 3-turn bonus shows "+2 TURNS".
 		int turns = bonus.turnsLeft-1;
 		
-		character.ShowMessage("+"+turns+" TURN"+(turns==1?string.Empty:"S"), Bonus.LIGHT_BLUE, Bonus.DARK_BLUE, true);
+		if (isShowMessage)
+		{
+			character.ShowMessage("+"+turns+" TURN"+(turns==1?string.Empty:"S"), Bonus.LIGHT_BLUE, Bonus.DARK_BLUE, true);
+		}
 		BonusUpdated();
 	}
 	
