@@ -89,6 +89,15 @@ public class BattleSceneTests : GameTest
     }
 
     [Fact]
+    public void ArenaAskedForBeforeTheBattleIsBuiltWithItsBoard()
+    {
+        Arena arena = Arena.GetInstance();
+        Engine.Step();
+        Assert.NotNull(arena.tiles[arena.boardWidth - 1, arena.boardHeight - 1]);
+        Assert.Same(arena, Arena.GetInstance());
+    }
+
+    [Fact]
     public void TappedTileIsTheMove()
     {
         Play(GameMode.TRAINING);

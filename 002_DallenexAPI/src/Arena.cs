@@ -42,8 +42,8 @@ public class Arena: MonoBehaviour {
 
 	public static Arena GetInstance()	{
 		if(instance == null)		{
-			GameObject container = new GameObject("Arena");
-			instance = container.AddComponent<Arena>();
+			GameObject container = Instantiate(Resources.Load("Arena")) as GameObject;
+			instance = container.GetComponent<Arena>();
 		}
 		
 		return instance;	
