@@ -257,7 +257,10 @@ public class GamePlayer
 		// Shows one less than turnsLeft: a 3-turn bonus shows "+2 TURNS".
 		int turns = bonus.turnsLeft-1;
 		
-		character.ShowMessage("+"+turns+" TURN"+(turns==1?string.Empty:"S"), Bonus.LIGHT_BLUE, Bonus.DARK_BLUE, true);
+		if (isShowMessage)
+		{
+			character.ShowMessage("+"+turns+" TURN"+(turns==1?string.Empty:"S"), Bonus.LIGHT_BLUE, Bonus.DARK_BLUE, true);
+		}
 		BonusUpdated();
 	}
 	
@@ -469,9 +472,12 @@ public class GamePlayer
 	
 	public void Die()
 	{
-		character.nameLabel.color = Color.red;
-		character.nameLabel.color2 = Color.red;
-		character.nameLabel.Commit();
+		if (character.nameLabel != null)
+		{
+			character.nameLabel.color = Color.red;
+			character.nameLabel.color2 = Color.red;
+			character.nameLabel.Commit();
+		}
         if (die != null)
         {
             die(this);
