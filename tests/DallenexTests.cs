@@ -32,13 +32,18 @@ public class DallenexTests : GameTest
         return DallenexClientAPI.instance;
     }
 
+    static void Register(DallenexClientAPI client, string name)
+    {
+        RequestState state = null;
+        client.Register(name, "pw", name + "@example.com", true, 30, (request, result, s) => state = s);
+        WaitFor(() => state != null);
+    }
+
     [Fact]
     public void NextStartIsStillLoggedInAndNoServerStillInitsOffline()
     {
         DallenexClientAPI client = Start();
-        RequestState state = null;
-        client.Register("bob", "pw", "bob@example.com", true, 30, (request, result, s) => state = s);
-        WaitFor(() => state != null);
+        Register(client, "bob");
 
         client = Start();
         Assert.True(client.isOnline);
@@ -57,9 +62,7 @@ public class DallenexTests : GameTest
     public void ARegisteredPlayersNewMonkeysHaveTheirStartXp()
     {
         DallenexClientAPI client = Start();
-        RequestState state = null;
-        client.Register("dee", "pw", "dee@example.com", true, 30, (request, result, s) => state = s);
-        WaitFor(() => state != null);
+        Register(client, "dee");
         foreach (MonkeyProfile monkey in PlayerProfile.GetInstance().monkeys)
             Assert.Equal(GameSettings.instance.definition.allMonkeySettings[monkey.id].xpStart, monkey.xp);
     }
@@ -68,13 +71,11 @@ public class DallenexTests : GameTest
     public void ProfileSyncKeepsTheServersExtraPayload()
     {
         DallenexClientAPI client = Start();
-        RequestState state = null;
-        client.Register("cid", "pw", "cid@example.com", true, 30, (request, result, s) => state = s);
-        WaitFor(() => state != null);
+        Register(client, "cid");
         DallenexServer.ChangeRecord("cid", user => user["extra_payload"] = "{\"note\":\"kept\"}");
 
         client = Start();
-        state = null;
+        RequestState state = null;
         client.HandleRequest<SyncUserRequest, SyncUserRequestResult>(new SyncUserRequest(), (request, result, s) => state = s);
         WaitFor(() => state != null);
         Assert.Equal(RequestState.Result.SUCCESS, state.result);
