@@ -55,7 +55,7 @@ public class GameScene : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
-		arena = (Instantiate(Resources.Load("Arena")) as GameObject).GetComponent<Arena>();
+		arena = Arena.GetInstance();
 		scoreboard = (Instantiate(Resources.Load("Scoreboard")) as GameObject).GetComponent<Scoreboard>();
 		string[] idList = new string[] { "A", "B", "C", "D", "E" };
 		presetMonkeys = new BMonkey[idList.Length];
