@@ -35,7 +35,7 @@ public static class GeekLog {
 	static readonly List<Type> focus = new List<Type>();
 
 	/// <summary>
-	/// History grows without bound for the whole session, since no code shown trims or clears it.
+	/// History grows without bound for the whole session, since nothing trims or clears it.
 	/// </summary>
 	public static readonly List<LogItem> history = new List<LogItem>();
 
