@@ -56,8 +56,8 @@ public class AlertNotEnoughEnergyMenu : Window2
         // this window's manager closes this window; otherwise it closes itself.
         if (!ChartboostHandler.ShowRewardedVideo("energy"))
         {
-            WindowManager2 eam = WindowManager2.GetInstance("Alerts");
-            eam.OpenWindow("AlertNoVideosAvailableMenu", new AlertNoVideosAvailableMenuParams());
+            WindowManager2 alertsManager = WindowManager2.GetInstance("Alerts");
+            alertsManager.OpenWindow("AlertNoVideosAvailableMenu", new AlertNoVideosAvailableMenuParams());
         }
         else
         {
