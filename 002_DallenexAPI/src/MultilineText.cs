@@ -116,34 +116,34 @@ public class MultilineText : MonoBehaviour
 				lines.Add(comp);
 			}
 
-			int numLines2 = lines.Count;
+			int lineCount = lines.Count;
 
 			switch(align)
 			{
 				case MultilineVerticalAlign.TOP:
 				
-					for(int i = 0; i < numLines2; i++)
+					for(int i = 0; i < lineCount; i++)
 					{
-						GameObject tmp = lines[i].gameObject;
-						tmp.transform.localPosition = new Vector3(0, -i * realLineHeight, 0);
+						GameObject lineObj = lines[i].gameObject;
+						lineObj.transform.localPosition = new Vector3(0, -i * realLineHeight, 0);
 					}
 				break;
 
 				case MultilineVerticalAlign.MIDDLE:
 
-					for(int i = 0; i < numLines2; i++)
+					for(int i = 0; i < lineCount; i++)
 					{
-						GameObject tmp = lines[i].gameObject;
-						tmp.transform.localPosition = new Vector3(0, -i * realLineHeight + fieldHeight / 2, 0);
+						GameObject lineObj = lines[i].gameObject;
+						lineObj.transform.localPosition = new Vector3(0, -i * realLineHeight + fieldHeight / 2, 0);
 					}
 				break;
 
 				case MultilineVerticalAlign.BOTTOM:
 
-					for(int i = 0; i < numLines2; i++)
+					for(int i = 0; i < lineCount; i++)
 					{
-						GameObject tmp = lines[i].gameObject;
-						tmp.transform.localPosition = new Vector3(0, -i * realLineHeight + fieldHeight, 0);
+						GameObject lineObj = lines[i].gameObject;
+						lineObj.transform.localPosition = new Vector3(0, -i * realLineHeight + fieldHeight, 0);
 					}
 				break;
 			}
