@@ -136,19 +136,19 @@ public class DallenexOverlayLeaderboardView : BaseDallenexView {
 			moveTween.delay = i * 0.1f;
 			moveTween.moveFromRelative(new Vector3(0f, -10f, 0f));	
 
-			LeaderboardLabel component = label.GetComponent<LeaderboardLabel>();
-			component.SetDetails(result.scores[i]);
+			LeaderboardLabel leaderboardLabel = label.GetComponent<LeaderboardLabel>();
+			leaderboardLabel.SetDetails(result.scores[i]);
 
 			// Rank, name and score text are written again after SetDetails, using thousand
 			// separators and the presentable name.
-			component.rankText.text = result.scores[i].rank.ThousandSeperate();
-			component.rankText.Commit();
+			leaderboardLabel.rankText.text = result.scores[i].rank.ThousandSeperate();
+			leaderboardLabel.rankText.Commit();
 
-			component.usernameText.text = result.scores[i].user.GetPresentableName();
-			component.usernameText.Commit();
+			leaderboardLabel.usernameText.text = result.scores[i].user.GetPresentableName();
+			leaderboardLabel.usernameText.Commit();
 
-			component.scoreText.text = result.scores[i].score.ThousandSeperate();
-			component.scoreText.Commit();
+			leaderboardLabel.scoreText.text = result.scores[i].score.ThousandSeperate();
+			leaderboardLabel.scoreText.Commit();
 			
 			y -= itemSize;
 
