@@ -68,8 +68,8 @@ public class DallenexOverlayFriendBattleView : BaseDallenexView
             case "Results":
 				// Joins the first highlighted game and closes the overlay. If nothing is
 				// highlighted, nothing happens.
-				int a = currentTabs.Count;
-				for(int i =0; i < a; i ++)
+				int len = currentTabs.Count;
+				for(int i =0; i < len; i ++)
 				{
 					CustomGameLabel game = currentTabs[i].GetComponentInChildren<CustomGameLabel>();
 					if(game.isHighlighted)
@@ -167,13 +167,13 @@ public class DallenexOverlayFriendBattleView : BaseDallenexView
 		
         // Local results go first, then search results. When both contain the same game id, the
         // first row wins.
-        string[] rsl = new string[localResults.Length + searchResults.Length];
-        System.Array.Copy(localResults, rsl, localResults.Length);
-        System.Array.Copy(searchResults, 0, rsl, localResults.Length, searchResults.Length);
+        string[] allResults = new string[localResults.Length + searchResults.Length];
+        System.Array.Copy(localResults, allResults, localResults.Length);
+        System.Array.Copy(searchResults, 0, allResults, localResults.Length, searchResults.Length);
 
-        int len = rsl.Length;
+        int len = allResults.Length;
 
-        float _yPos = scoreLabel.transform.localPosition.y;
+        float yPos = scoreLabel.transform.localPosition.y;
 
         if (len == 0 && hasSearched)
         {
@@ -191,15 +191,15 @@ public class DallenexOverlayFriendBattleView : BaseDallenexView
             // Each row is "id,name,score,isMe,playerCount", e.g. "42,host,1200,false,2". Only the
             // id is required, and it must parse as an integer or Parse throws. Missing fields
             // default to empty, 0 or false.
-            string[] data = rsl[d].Split(',');
+            string[] data = allResults[d].Split(',');
             Debug.Log("---data:" + data);
-            int myId = Int32.Parse(data[0]);
-            if (!added.Contains(myId))
+            int gameId = Int32.Parse(data[0]);
+            if (!added.Contains(gameId))
             {
                 string userName = string.Empty;
                 if (data.Length > 1)
                 {
-                    userName = (string)data[1];
+                    userName = data[1];
                 }
                 int score = 0;
                 if (data.Length > 2)
@@ -211,20 +211,20 @@ public class DallenexOverlayFriendBattleView : BaseDallenexView
                 {
                     isMe = data[3] == "true";
                 }
-                int num = 0;
+                int playerCount = 0;
                 if (data.Length > 4)
                 {
-                    num = Int32.Parse(data[4]);
+                    playerCount = Int32.Parse(data[4]);
                 }
                 // Rows with a player count of 0 are skipped. Their id is not recorded, so a later
                 // duplicate with players can still appear.
-                if (num > 0)
+                if (playerCount > 0)
                 {
                     GameObject itemDisp = GameObject.Instantiate(scoreLabel) as GameObject;
                     itemDisp.SetActive(true);
                     itemDisp.transform.parent = scoreLabel.transform.parent;
                     itemDisp.transform.localScale = new Vector3(1f, 1f, 1f);
-                    itemDisp.transform.localPosition = new Vector3(scoreLabel.transform.localPosition.x, _yPos, 0);
+                    itemDisp.transform.localPosition = new Vector3(scoreLabel.transform.localPosition.x, yPos, 0);
                     DMoveTween tween = itemDisp.AddComponent<DMoveTween>();
                     tween.easing = DTween.Easing.EASEOUTSINE;
                     // The stagger uses the index in the merged array, so skipped rows still add to
@@ -232,22 +232,22 @@ public class DallenexOverlayFriendBattleView : BaseDallenexView
                     tween.delay = d * 0.1f;
                     tween.moveFromRelative(new Vector3(0, -10, 0));
                     CustomGameLabel game = itemDisp.GetComponent<CustomGameLabel>();
-                    game.SetDetails(myId, userName, score, num, isMe);
-                    _yPos -= itemSize;
+                    game.SetDetails(gameId, userName, score, playerCount, isMe);
+                    yPos -= itemSize;
                     // Only games with fewer than 4 players that are not the player's own get a
                     // click handler.
-                    if (num < 4 && !isMe)
+                    if (playerCount < 4 && !isMe)
                     {
                         itemDisp.GetComponentInChildren<InputElement>().inputAction += HandleInputAction;
                     }
                     currentTabs.Add(itemDisp);
-                    added.Add(myId);
+                    added.Add(gameId);
                 }
             }
         }
 		// Content height is at least the visible area. Its y is negative because rows are stacked
 		// downward from the template.
-		scrollArea.contentExtents.height = Math.Max(-_yPos, scrollArea.boundExtents.height);
+		scrollArea.contentExtents.height = Math.Max(-yPos, scrollArea.boundExtents.height);
 		scrollArea.contentExtents.y = -scrollArea.contentExtents.height;
 	}
 
@@ -266,7 +266,7 @@ public class DallenexOverlayFriendBattleView : BaseDallenexView
             Debug.Log("---start:" + start + "< end:" + end);			
             for (int i = start; i != end; i += inc )
             {
-                GameObject itemDisp = currentTabs[i] as GameObject;
+                GameObject itemDisp = currentTabs[i];
                 Debug.Log("---itemDisp.activeInHierarchy:" + itemDisp.activeInHierarchy);
                 if (itemDisp.activeInHierarchy)
                 {
@@ -284,21 +284,21 @@ public class DallenexOverlayFriendBattleView : BaseDallenexView
     /// </summary>
     public bool NavigateItems(int direction)
     {
-        int a = currentTabs.Count;
-        for (int i = 0; i < a; i++)
+        int len = currentTabs.Count;
+        for (int i = 0; i < len; i++)
         {
-            GameObject itemDisp = currentTabs[i] as GameObject;
-            CustomGameLabel inputText = currentTabs[i].GetComponentInChildren<CustomGameLabel>();
-            if (inputText.isHighlighted && itemDisp.gameObject.activeInHierarchy)
+            GameObject itemDisp = currentTabs[i];
+            CustomGameLabel label = currentTabs[i].GetComponentInChildren<CustomGameLabel>();
+            if (label.isHighlighted && itemDisp.gameObject.activeInHierarchy)
             {
-                inputText.Unhighlight();
+                label.Unhighlight();
                 int j = i + direction;
-                if (j >= 0 && j < a)
+                if (j >= 0 && j < len)
                 {
                     if (currentTabs[j].gameObject.activeInHierarchy)
                     {
-                        CustomGameLabel iT = currentTabs[j].GetComponentInChildren<CustomGameLabel>();
-                        iT.Highlight();
+                        CustomGameLabel nextLabel = currentTabs[j].GetComponentInChildren<CustomGameLabel>();
+                        nextLabel.Highlight();
                         return true;
                     }
                     else
@@ -323,8 +323,8 @@ public class DallenexOverlayFriendBattleView : BaseDallenexView
 
         // The label is read from the element that raised the event, so the InputElement and
         // CustomGameLabel must sit on the same object.
-        CustomGameLabel userButton = element.GetComponent<CustomGameLabel>();
-        BMSmartFoxManager.GetInstance().JoinCustomGame(userButton.gameId);
+        CustomGameLabel game = element.GetComponent<CustomGameLabel>();
+        BMSmartFoxManager.GetInstance().JoinCustomGame(game.gameId);
         DallenexOverlay.Close();
     }
 }
