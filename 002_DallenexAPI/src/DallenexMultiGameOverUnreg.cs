@@ -22,7 +22,7 @@ public class DallenexMultiGameOverUnreg : MonoBehaviour
 
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == 0 && target == this.regButton)
+		if (action == InputElement.InputAction.DOWN && target == this.regButton)
 		{
             DallenexOverlay.Open();
 			DallenexOverlay.instance.ShowView<DallenexOverlayRegisterView>();
