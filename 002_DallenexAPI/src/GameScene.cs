@@ -281,9 +281,9 @@ public class GameScene : MonoBehaviour
 			{
 				if (loser == winner) continue;
 				// Facing the winner the loser is shoved; beside it, punched to that side.
-				int turn = ((loser.dir - winner.dir) % 360 + 360) % 360;
-				if (turn == 180) yield return StartCoroutine(winner.character.Shove(loser));
-				else if (turn == 90) yield return StartCoroutine(winner.character.PunchRight(loser));
+				int angle = ((loser.dir - winner.dir) % 360 + 360) % 360;
+				if (angle == 180) yield return StartCoroutine(winner.character.Shove(loser));
+				else if (angle == 90) yield return StartCoroutine(winner.character.PunchRight(loser));
 				else yield return StartCoroutine(winner.character.PunchLeft(loser));
 			}
 			foreach (GamePlayer player in group)
