@@ -47,8 +47,8 @@ public class Window2 : MonoBehaviour {
 		Disable();
 	}
 	
-	private void GetGameObjectsInChildren(ref List<GameObject> objs, GameObject obj) {
-		foreach(Transform child in obj.transform) {
+	private void GetGameObjectsInChildren(ref List<GameObject> objs, GameObject parent) {
+		foreach(Transform child in parent.transform) {
 			// Only children on the UI layer are collected and descended into; any other child and
 			// its whole subtree are skipped.
 			if (child.gameObject.layer == LayerMask.NameToLayer("UI")) {
