@@ -1094,14 +1094,14 @@ public class CustomiseMenu : Window2
 				
 				for(i=0; i<l; i++)
 				{
-					GameObject obj = GameObject.Instantiate(customisableItemDisp) as GameObject;
+					GameObject itemObj = GameObject.Instantiate(customisableItemDisp) as GameObject;
 
-					obj.transform.parent = itemContainer.transform;
+					itemObj.transform.parent = itemContainer.transform;
 					// Rows are stacked downward from the container origin, 7.8 apart: 0, -7.8,
 					// -15.6 and so on.
-					obj.transform.localPosition = new Vector3(initSpacingY, posY, 0);
+					itemObj.transform.localPosition = new Vector3(initSpacingY, posY, 0);
 					
-					CustomisableItemDisplay itemDisp = obj.GetComponent<CustomisableItemDisplay>();
+					CustomisableItemDisplay itemDisp = itemObj.GetComponent<CustomisableItemDisplay>();
 														
 					itemDispList.Add(itemDisp);
 					
