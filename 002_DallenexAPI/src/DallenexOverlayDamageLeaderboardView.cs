@@ -4,10 +4,10 @@ public class DallenexOverlayDamageLeaderboardView : DallenexOverlayLeaderboardVi
 	{
 		// The cache key is the object name plus the zero-based page, so each view caches its pages
 		// separately from the other boards.
-		TTLData<DallenexAPI.LeaderboardRequestResult> tTLData = cache.Get(base.gameObject.name + (pagination.GetCurrentPage() - 1).ToString());
-		if (tTLData != null)
+		TTLData<DallenexAPI.LeaderboardRequestResult> cacheEntry = cache.Get(base.gameObject.name + (pagination.GetCurrentPage() - 1).ToString());
+		if (cacheEntry != null)
 		{
-			Load(tTLData.data);
+			Load(cacheEntry.data);
 		}
 		else
 		{
