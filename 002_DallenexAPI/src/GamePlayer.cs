@@ -528,22 +528,22 @@ public class GamePlayer
 			// dropped.
 			switch(typeId)
 			{
-			case 3:
+			case (int)BonusType.VANISH:
 				AddBonus(new Vanish(turns), false);
 				break;
-			case 4:
+			case (int)BonusType.BERSERKER:
 				AddBonus(new Berserker(turns, Berserker.MULTIPLIER), false);
 				break;
-			case 5:
+			case (int)BonusType.SHIELD:
 				AddBonus(new Shield(turns), false);
 				break;
-			case 11:
+			case (int)BonusType.MACE:
 				AddBonus(new Mace(turns, 4), false);
 				break;
-			case 13:
+			case (int)BonusType.EXTRA_JUMP:
 				AddBonus(new ExtraJump(turns, ExtraJump.EXTRA_RANGE), false);
 				break;
-			case 14:
+			case (int)BonusType.SLEEP:
 				// Sleep and Poison need their effect instance attached before the bonus is
 				// created.
 				GameObject sleepEffect1 = BonusManager.GetInstance().sleepEffect;
@@ -554,7 +554,7 @@ public class GamePlayer
 				
 				AddBonus(new Sleep(turns, sleepInstance1), false);
 				break;
-			case 16:
+			case (int)BonusType.POISON:
 				GameObject poisonEffect1 = BonusManager.GetInstance().poisonEffect;
 				GameObject poisonInstance1 = UnityEngine.Object.Instantiate(poisonEffect1) as GameObject;
 				poisonInstance1.transform.parent = character.head.transform;
