@@ -546,21 +546,21 @@ public class GamePlayer
 			case (int)BonusType.SLEEP:
 				// Sleep and Poison need their effect instance attached before the bonus is
 				// created.
-				GameObject sleepEffect1 = BonusManager.GetInstance().sleepEffect;
-				GameObject sleepInstance1 = UnityEngine.Object.Instantiate(sleepEffect1) as GameObject;
-				sleepInstance1.transform.parent = character.spine.transform;
-				sleepInstance1.transform.localPosition = sleepEffect1.transform.position;
-				sleepInstance1.transform.rotation = sleepEffect1.transform.rotation;
+				GameObject sleepEffect = BonusManager.GetInstance().sleepEffect;
+				GameObject sleepInstance = UnityEngine.Object.Instantiate(sleepEffect) as GameObject;
+				sleepInstance.transform.parent = character.spine.transform;
+				sleepInstance.transform.localPosition = sleepEffect.transform.position;
+				sleepInstance.transform.rotation = sleepEffect.transform.rotation;
 				
-				AddBonus(new Sleep(turns, sleepInstance1), false);
+				AddBonus(new Sleep(turns, sleepInstance), false);
 				break;
 			case (int)BonusType.POISON:
-				GameObject poisonEffect1 = BonusManager.GetInstance().poisonEffect;
-				GameObject poisonInstance1 = UnityEngine.Object.Instantiate(poisonEffect1) as GameObject;
-				poisonInstance1.transform.parent = character.head.transform;
-				poisonInstance1.transform.localPosition = Vector3.zero;
-				poisonInstance1.transform.rotation = Quaternion.identity;
-				AddBonus(new Poison(turns, Poison.DAMAGE, playerId, poisonInstance1), false);
+				GameObject poisonEffect = BonusManager.GetInstance().poisonEffect;
+				GameObject poisonInstance = UnityEngine.Object.Instantiate(poisonEffect) as GameObject;
+				poisonInstance.transform.parent = character.head.transform;
+				poisonInstance.transform.localPosition = Vector3.zero;
+				poisonInstance.transform.rotation = Quaternion.identity;
+				AddBonus(new Poison(turns, Poison.DAMAGE, playerId, poisonInstance), false);
 				break;
 			}
 		}
