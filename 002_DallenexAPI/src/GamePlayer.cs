@@ -935,16 +935,16 @@ public class GamePlayer
 		{
 			int rot = (int)character.transform.localRotation.eulerAngles.y;
 			
-			int rot2 = rot%45;
+			int remainder = rot%45;
 			
-			int num = Mathf.FloorToInt((float)(rot/45));
+			int steps = Mathf.FloorToInt(rot/45);
 			
-			if (rot2 > 22)
+			if (remainder > 22)
 			{
-				return ((num + 1) * 45);
+				return ((steps + 1) * 45);
 			}
 
-			return (num*45);
+			return (steps*45);
 	  	}
   	}
 	
