@@ -107,7 +107,7 @@ public class Tile : MonoBehaviour
 	}
 	
 	
-	void Rotate()
+	void ScaleMesh()
 	{
 		Mesh mesh = GetComponent<MeshFilter>().mesh;
 		Vector3[] vertices = mesh.vertices;
