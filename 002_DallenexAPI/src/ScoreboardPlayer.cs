@@ -76,18 +76,18 @@ public class ScoreboardPlayer : MonoBehaviour
 			
 			if(addon.id != -1 && addon.parentNode == BodyPart.HEAD)
 			{
-				GameObject prefab = Instantiate(addon.prefab) as GameObject;
+				GameObject addonObject = Instantiate(addon.prefab) as GameObject;
 				
 				//remap layer
-	    		prefab.layer = LayerMask.NameToLayer("Scoreboard");
+	    		addonObject.layer = LayerMask.NameToLayer("Scoreboard");
 				
-				prefab.transform.parent = head.transform;
-				prefab.transform.localPosition = Vector3.zero;
-				prefab.transform.localRotation = Quaternion.identity;
-				prefab.transform.localScale = Vector3.one;
+				addonObject.transform.parent = head.transform;
+				addonObject.transform.localPosition = Vector3.zero;
+				addonObject.transform.localRotation = Quaternion.identity;
+				addonObject.transform.localScale = Vector3.one;
 				
 				// Shares the body material so the addon matches the character's colour.
-				prefab.renderer.sharedMaterial = player.character.mainBody.renderer.sharedMaterial;
+				addonObject.renderer.sharedMaterial = player.character.mainBody.renderer.sharedMaterial;
 			}
 		}
 
