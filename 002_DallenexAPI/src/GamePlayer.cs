@@ -528,39 +528,39 @@ public class GamePlayer
 			// dropped.
 			switch(typeId)
 			{
-			case 3:
+			case (int)BonusType.VANISH:
 				AddBonus(new Vanish(turns), false);
 				break;
-			case 4:
+			case (int)BonusType.BERSERKER:
 				AddBonus(new Berserker(turns, Berserker.MULTIPLIER), false);
 				break;
-			case 5:
+			case (int)BonusType.SHIELD:
 				AddBonus(new Shield(turns), false);
 				break;
-			case 11:
+			case (int)BonusType.MACE:
 				AddBonus(new Mace(turns, 4), false);
 				break;
-			case 13:
+			case (int)BonusType.EXTRA_JUMP:
 				AddBonus(new ExtraJump(turns, ExtraJump.EXTRA_RANGE), false);
 				break;
-			case 14:
+			case (int)BonusType.SLEEP:
 				// Sleep and Poison need their effect instance attached before the bonus is
 				// created.
-				GameObject sleepEffect1 = BonusManager.GetInstance().sleepEffect;
-				GameObject sleepInstance1 = UnityEngine.Object.Instantiate(sleepEffect1) as GameObject;
-				sleepInstance1.transform.parent = character.spine.transform;
-				sleepInstance1.transform.localPosition = sleepEffect1.transform.position;
-				sleepInstance1.transform.rotation = sleepEffect1.transform.rotation;
+				GameObject sleepEffect = BonusManager.GetInstance().sleepEffect;
+				GameObject sleepInstance = UnityEngine.Object.Instantiate(sleepEffect) as GameObject;
+				sleepInstance.transform.parent = character.spine.transform;
+				sleepInstance.transform.localPosition = sleepEffect.transform.position;
+				sleepInstance.transform.rotation = sleepEffect.transform.rotation;
 				
-				AddBonus(new Sleep(turns, sleepInstance1), false);
+				AddBonus(new Sleep(turns, sleepInstance), false);
 				break;
-			case 16:
-				GameObject poisonEffect1 = BonusManager.GetInstance().poisonEffect;
-				GameObject poisonInstance1 = UnityEngine.Object.Instantiate(poisonEffect1) as GameObject;
-				poisonInstance1.transform.parent = character.head.transform;
-				poisonInstance1.transform.localPosition = Vector3.zero;
-				poisonInstance1.transform.rotation = Quaternion.identity;
-				AddBonus(new Poison(turns, Poison.DAMAGE, playerId, poisonInstance1), false);
+			case (int)BonusType.POISON:
+				GameObject poisonEffect = BonusManager.GetInstance().poisonEffect;
+				GameObject poisonInstance = UnityEngine.Object.Instantiate(poisonEffect) as GameObject;
+				poisonInstance.transform.parent = character.head.transform;
+				poisonInstance.transform.localPosition = Vector3.zero;
+				poisonInstance.transform.rotation = Quaternion.identity;
+				AddBonus(new Poison(turns, Poison.DAMAGE, playerId, poisonInstance), false);
 				break;
 			}
 		}
@@ -935,16 +935,16 @@ public class GamePlayer
 		{
 			int rot = (int)character.transform.localRotation.eulerAngles.y;
 			
-			int rot2 = rot%45;
+			int remainder = rot%45;
 			
-			int num = Mathf.FloorToInt((float)(rot/45));
+			int steps = Mathf.FloorToInt(rot/45);
 			
-			if (rot2 > 22)
+			if (remainder > 22)
 			{
-				return ((num + 1) * 45);
+				return ((steps + 1) * 45);
 			}
 
-			return (num*45);
+			return (steps*45);
 	  	}
   	}
 	
