@@ -62,7 +62,7 @@ public class BattleMonkeysDallenexExtension : DallenexExtension
 
 	public override void PvPComplete(PvP pvp, bool didWin) {}
 
-	public override String PvPReward(PvP ghost)
+	public override String PvPReward(PvP pvp)
 	{
 		return String.Empty;
 	}
