@@ -90,9 +90,9 @@ public class Berserker : TurnBonus
 			bonusPrefab = BonusManager.GetInstance().berserkerEffect;
 		}
 		
-		GameObject scoreEffect = GameObject.Instantiate(bonusPrefab) as GameObject;
-		scoreEffect.audio.pitch = character.audioPitch;
-		scoreEffect.transform.position = character.transform.position;
+		GameObject effect = GameObject.Instantiate(bonusPrefab) as GameObject;
+		effect.audio.pitch = character.audioPitch;
+		effect.transform.position = character.transform.position;
 		
 		if( character.gamePlayer.HasBonus(BonusType.BERSERKER) == false )
 		{
