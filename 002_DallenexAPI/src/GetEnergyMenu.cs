@@ -125,7 +125,7 @@ public class GetEnergyMenu : Window2
 		        ActivatePurchaseButton(IAPManager.IAP.INFINITE_ENERGY);
                 break;
             case "FreeEnergy":
-		        SelectFreeGems();
+		        SelectFreeEnergy();
                 break;
             case "DoubleDeal":
 		        ActivatePurchaseButton(IAPManager.IAP.FULLY_LOADED);
@@ -136,7 +136,7 @@ public class GetEnergyMenu : Window2
         }
     }
 
-    void SelectFreeGems()
+    void SelectFreeEnergy()
     {
         // Passes the energy currency's Tapjoy ID, so the wall is tied to energy rather than gems.
         TapjoyHandler.ShowOffersWithCurrencyID(PlayerProfile.GetInstance().energy.tapjoyID, false);
@@ -173,7 +173,7 @@ public class GetEnergyMenu : Window2
             }
             else if (target == freeButton)
             {
-                SelectFreeGems();
+                SelectFreeEnergy();
             }
 			else if (target == macDownloadNowButton || target == macFullyLoadedButton){
 				Application.OpenURL(GameSettings.instance.definition.macFullyLoadedLink);
