@@ -119,20 +119,20 @@ public class AchievementsMenu : Window2
                 // On release, a position past a soft limit is replaced by the damped value that
                 // Update was displaying. The spring-back then starts where the camera already is.
                 isScrollX = false;
-                float est = _scrollPosition;
+                float damped = _scrollPosition;
                 if (_scrollPosition <= 0.05f)
                 {
-                    float num2 = 0.05f - _scrollPosition;
-                    num2 /= 4f;
-                    est = 0.05f - num2;
-                    _scrollPosition = est;
+                    float overshoot = 0.05f - _scrollPosition;
+                    overshoot /= 4f;
+                    damped = 0.05f - overshoot;
+                    _scrollPosition = damped;
                 }
                 else if (_scrollPosition >= 0.95f)
                 {
-                    float num3 = 0.95f - _scrollPosition;
-                    num3 /= 4f;
-                    est = 0.95f - num3;
-                    _scrollPosition = est;
+                    float overshoot = 0.95f - _scrollPosition;
+                    overshoot /= 4f;
+                    damped = 0.95f - overshoot;
+                    _scrollPosition = damped;
                 }
             }
             // Any click sets this back to true; a drag of more than 0.01 sets it to false.
@@ -145,9 +145,8 @@ public class AchievementsMenu : Window2
                 if (target == camInput)
                 {
                     Vector2 position = input.GetPosition();
-                    AchievementsMenu menu1 = this;
-                    Vector3 vector2 = scaleInterface.cam.ScreenToWorldPoint(new Vector3(position.x, position.y, 0f));
-                    menu1.startScrollX = vector2.x;
+                    Vector3 touchWorldPos = scaleInterface.cam.ScreenToWorldPoint(new Vector3(position.x, position.y, 0f));
+                    startScrollX = touchWorldPos.x;
                     // The old and start positions are equal, so the first frame of a drag has zero
                     // velocity.
                     startScrollPos = _oldScrollPosition = _scrollPosition;
@@ -159,16 +158,16 @@ public class AchievementsMenu : Window2
             {
                 if (isScrollX)
                 {
-                    Vector2 vector4 = input.GetPosition();
-                    float x = scaleInterface.cam.ScreenToWorldPoint(new Vector3(vector4.x, vector4.y, 0f)).x;
+                    Vector2 position = input.GetPosition();
+                    float x = scaleInterface.cam.ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)).x;
                     // 300 world units of finger travel cover the whole path, and dragging right
                     // moves backwards. For example, 60 units right from 0.5 gives 0.3.
-                    float num5 = (x - startScrollX) / 300f;
+                    float dragDelta = (x - startScrollX) / 300f;
                     _oldScrollPosition = _scrollPosition;
-                    _scrollPosition = startScrollPos - num5;
+                    _scrollPosition = startScrollPos - dragDelta;
                     // Past 0.01 (3 world units) the touch counts as a drag, and trophies are
                     // flagged unavailable.
-                    if (Mathf.Abs(num5) > 0.01f)
+                    if (Mathf.Abs(dragDelta) > 0.01f)
                     {
                         AchievementTrophy.isAvailable = false;
                     }
@@ -189,22 +188,22 @@ public class AchievementsMenu : Window2
     private void Update()
     {
         Update2();
-        float num = _scrollPosition;
+        float shownPosition = _scrollPosition;
         if (isScrollX)
         {
             // While dragging, overshoot is shown at a quarter of its size: -0.15 displays as 0.0
             // and 1.15 as 1.0.
             if (_scrollPosition <= 0.05f)
             {
-                float num2 = 0.05f - _scrollPosition;
-                num2 /= 4f;
-                num = 0.05f - num2;
+                float overshoot = 0.05f - _scrollPosition;
+                overshoot /= 4f;
+                shownPosition = 0.05f - overshoot;
             }
             else if (_scrollPosition >= 0.95f)
             {
-                float num3 = 0.95f - _scrollPosition;
-                num3 /= 4f;
-                num = 0.95f - num3;
+                float overshoot = 0.95f - _scrollPosition;
+                overshoot /= 4f;
+                shownPosition = 0.95f - overshoot;
             }
             // Per-frame change, kept as momentum after release.
             scrollVel = _scrollPosition - _oldScrollPosition;
@@ -229,12 +228,12 @@ public class AchievementsMenu : Window2
                 scrollVel *= 0.92f;
                 _scrollPosition += scrollVel;
             }
-            num = _scrollPosition;
+            shownPosition = _scrollPosition;
         }
         // PointOnPath takes a 0..1 fraction, and large overshoot can still leave that range. For
         // example, -0.5 damps to -0.0875 and clamps to 0.
-        num = Mathf.Clamp(num, 0f, 1f);
-        Cave.GetInstance().mainCam.transform.position = iTween.PointOnPath(iTweenPath.GetPath("AchievementsCamPos"), num);
-        Cave.GetInstance().mainCam.transform.LookAt(iTween.PointOnPath(iTweenPath.GetPath("AchievementsCamLook"), num));
+        shownPosition = Mathf.Clamp(shownPosition, 0f, 1f);
+        Cave.GetInstance().mainCam.transform.position = iTween.PointOnPath(iTweenPath.GetPath("AchievementsCamPos"), shownPosition);
+        Cave.GetInstance().mainCam.transform.LookAt(iTween.PointOnPath(iTweenPath.GetPath("AchievementsCamLook"), shownPosition));
     }
 }
