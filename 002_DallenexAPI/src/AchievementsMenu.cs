@@ -84,7 +84,7 @@ public class AchievementsMenu : Window2
         }
     }
 
-    private void Update2()
+    private void CheckBackKey()
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
@@ -187,7 +187,7 @@ public class AchievementsMenu : Window2
 
     private void Update()
     {
-        Update2();
+        CheckBackKey();
         float shownPosition = _scrollPosition;
         if (isScrollX)
         {
