@@ -41,7 +41,7 @@ public class AlertOptionsMenu : Window2 {
         switch (itemId)
         {
             case "OpenHelp":
-                SelectOpenHelp();
+                SelectReplayTraining();
                 break;
             case "Back":
                 SelectBack();
@@ -50,7 +50,7 @@ public class AlertOptionsMenu : Window2 {
     }
 
 
-    void SelectOpenHelp()
+    void SelectReplayTraining()
     {
         // Restores normal game speed before closing, so the game does not stay frozen behind a
         // closed dialog.
@@ -85,7 +85,7 @@ public class AlertOptionsMenu : Window2 {
 			}
 			else if (target == replayTrainingButton)
 			{
-				SelectOpenHelp();
+				SelectReplayTraining();
 			}
 		}
 	}
