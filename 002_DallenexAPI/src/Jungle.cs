@@ -277,7 +277,7 @@ public class Jungle : MonoBehaviour
             while (itemQueue.Count > 0)
             {
                 BMonkeySettings nextItem = itemQueue.Dequeue();
-                string tempData = string.Empty;
+                string savedOutfit = string.Empty;
                 bool isResetting = false;
                 // An already loaded bundle is unloaded along with its objects. The character's
                 // outfit data is saved first so it can be reapplied after the reload.
@@ -285,7 +285,7 @@ public class Jungle : MonoBehaviour
                 {
                     isResetting = true;
                     wardrobe.bundles[nextItem.characterId].Unload(true);
-                    tempData = Cave.GetInstance().monkeyList[nextItem.characterId].mainOutfit.GetData();
+                    savedOutfit = Cave.GetInstance().monkeyList[nextItem.characterId].mainOutfit.GetData();
                     Cave.GetInstance().monkeyList[nextItem.characterId].mainOutfit.Clear(false);
                 }
                 // Runs even when the download later fails, so a failed item leaves that
@@ -293,9 +293,9 @@ public class Jungle : MonoBehaviour
                 wardrobe.RemoveItemsByMonkey(nextItem.characterId);
 
                 string[] stringSeparators = new string[] { "[platform]" };
-                string[] urlP = nextItem.url.Split(stringSeparators, StringSplitOptions.None);
+                string[] urlParts = nextItem.url.Split(stringSeparators, StringSplitOptions.None);
                 // Every "[platform]" token in the URL becomes "Standalone".
-                string url = string.Join("Standalone", urlP);
+                string url = string.Join("Standalone", urlParts);
 
                 // The random query value makes each request URL differ. The version is passed as
                 // the cache version.
@@ -335,10 +335,10 @@ public class Jungle : MonoBehaviour
                         wardrobe.AddWearableItemPack(pack);
                     }
 
-                    AnimationPack pack2 = ((GameObject)www.assetBundle.mainAsset).GetComponent<AnimationPack>();
-                    if (pack2 != null)
+                    AnimationPack animationPack = ((GameObject)www.assetBundle.mainAsset).GetComponent<AnimationPack>();
+                    if (animationPack != null)
                     {
-                        wardrobe.AddAnimationPack(pack2);
+                        wardrobe.AddAnimationPack(animationPack);
                     }
                     // Cleared only on success, so CheckCharacterAssetBundles no longer queues this
                     // item.
@@ -351,9 +351,9 @@ public class Jungle : MonoBehaviour
 
                     // Reapplies the saved outfit. Only the selected character is refreshed at
                     // once; otherwise a refresh flag is set instead.
-                    if (tempData != string.Empty)
+                    if (savedOutfit != string.Empty)
                     {
-                        Cave.GetInstance().monkeyList[nextItem.characterId].mainOutfit.LoadData(tempData);
+                        Cave.GetInstance().monkeyList[nextItem.characterId].mainOutfit.LoadData(savedOutfit);
                         if (nextItem.characterId == BMGameSettings.GetInstance().currentSelectedMonkey)
                         {
                             Cave.GetInstance().monkeyList[nextItem.characterId].RefreshCharacter();
