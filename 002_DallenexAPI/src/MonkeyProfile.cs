@@ -85,8 +85,8 @@ public class MonkeyProfile
 		data[0] = id + string.Empty;
 		data[1] = outfit.GetData ();
 
-		AnimationItem ele = Jungle.GetInstance().wardrobe.GetAnimationItemById(celebration);
-		data[2] = (ele == null) ? string.Empty : ele.animName;
+		AnimationItem celebrationItem = Jungle.GetInstance().wardrobe.GetAnimationItemById(celebration);
+		data[2] = (celebrationItem == null) ? string.Empty : celebrationItem.animName;
 		return data;
 	}
 
