@@ -58,16 +58,16 @@ public class MonkeyFace : MonoBehaviour
 		ToggleMouth(isDefaultMouthShown);
 	}
 
-	public void SetDefaultEyes(bool flag)
+	public void SetDefaultEyes(bool isShown)
 	{
-		isDefaultEyesShown = flag;
-		ToggleEyes(flag);
+		isDefaultEyesShown = isShown;
+		ToggleEyes(isShown);
 	}
 
-	public void SetDefaultMouth(bool flag)
+	public void SetDefaultMouth(bool isShown)
 	{
-		isDefaultMouthShown = flag;
-		ToggleMouth(flag);
+		isDefaultMouthShown = isShown;
+		ToggleMouth(isShown);
 	}
 
 	public void ToggleEyes(bool visible)
