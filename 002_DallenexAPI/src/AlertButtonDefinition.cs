@@ -11,10 +11,10 @@ public class AlertButtonDefinition : IJSONEntity
 	{
 		json.Get("text", ref text);
 		text = ReflectiveStrings.GetValue(text);
-		JSONWrapper a = null;
-		if (json.Get("action", ref a))
+		JSONWrapper actionJson = null;
+		if (json.Get("action", ref actionJson))
 		{
-			action = new RemoteAction { type = a.GetString("type", string.Empty), payload = a.GetString("payload", string.Empty) };
+			action = new RemoteAction { type = actionJson.GetString("type", string.Empty), payload = actionJson.GetString("payload", string.Empty) };
 		}
 	}
 }
