@@ -102,7 +102,7 @@ public class CustomiseMenuSelector : MenuSelector {
 					// deal with direction requests (LEFT, RIGHT, UP, DOWN)
 					switch( directionChange ) {
 					    case DirectionChange.LEFT:
-						    // LEFT from GetGems searches the right-hand slots bottom to bottom-up,
+						    // LEFT from GetGems searches the right-hand slots bottom-up,
 						    // starting at ExtraRight. This lands on the active slot nearest the
 						    // bottom.
 						    if( GetPointById("ExtraRight").IsActive() ) {
