@@ -6,9 +6,9 @@ public class DefaultToggleQualityButton : DefaultToggleButton
 
 	public override void Start()
 	{
-		// Compares against the 0 to 2 level this button stands for, not the raw quality index.
-		int num = BMQualityManager.LevelFromQuality(QualitySettings.GetQualityLevel());
-		isSelected = num == quality;
+		// LevelFromQuality returns Unity's quality index unchanged, so that index is compared.
+		int level = BMQualityManager.LevelFromQuality(QualitySettings.GetQualityLevel());
+		isSelected = level == quality;
 		base.Start();
 	}
 
