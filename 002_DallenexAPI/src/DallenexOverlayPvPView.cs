@@ -81,8 +81,8 @@ public class DallenexOverlayPvPView : DallenexOverlayFacebookListView {
 		for(int i=fromIndex; i<toIndex; i++) {
 			LabelDetails label = cache[i];
 
-			GameObject obj = CreateAndAnimate();
-			PvPLabel pvpLabel = obj.GetComponent<PvPLabel>();
+			GameObject labelObject = CreateAndAnimate();
+			PvPLabel pvpLabel = labelObject.GetComponent<PvPLabel>();
 			pvpLabel.SetDetails( label.pvp, label.rewardText );
 		}
 
