@@ -59,9 +59,7 @@ public class DallenexUITextField : MonoBehaviour {
 					advance(this, Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift) ? -1 : 1);
 				}
 			} else {
-				char c;
-				foreach (char key in Input.inputString) {
-					c = key;
+				foreach (char c in Input.inputString) {
 					if (c == "\b"[0]) {
 						if (inputText.Length != 0) {
 							inputText = inputText.Substring(0, inputText.Length - 1);
