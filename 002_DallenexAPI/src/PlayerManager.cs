@@ -65,7 +65,7 @@ public class PlayerManager
 			player.die += OnPlayerDie;
 			// The AI in seat i uses MonkeyType i+1, so seat 2 becomes MonkeyType 3.
 			int characterIndex = i + 1;
-			string[] achievementData = new string[]{characterIndex.ToString()};
+			string[] charParams = new string[]{characterIndex.ToString()};
 
 			if (i == playerNum) 
       		{
@@ -79,7 +79,7 @@ public class PlayerManager
 				player.ai = ai;
 
 				string monkeyName = ((MonkeyType)characterIndex).ToString();
-				player.CreateFromLocalData(monkeyName, achievementData,
+				player.CreateFromLocalData(monkeyName, charParams,
 				                           presetMonkeys);
 
 				monkeyIndex++;
