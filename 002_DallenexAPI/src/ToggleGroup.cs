@@ -38,16 +38,16 @@ public class ToggleGroup : MonoBehaviour
 	{
 		for (int i = 0; i < this.buttons.Length; i++)
 		{
-			DefaultToggleButton defaultToggleButton = this.buttons[i];
-			if (selectedBut == defaultToggleButton)
+			DefaultToggleButton button = this.buttons[i];
+			if (selectedBut == button)
 			{
-				defaultToggleButton.isSelected = true;
+				button.isSelected = true;
 			}
 			else
 			{
-				defaultToggleButton.isSelected = false;
+				button.isSelected = false;
 			}
-			defaultToggleButton.RefreshToggle();
+			button.RefreshToggle();
 		}
 	}
 }
