@@ -164,8 +164,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
     public bool GetBool(string name, bool defaultVal)
     {
         bool target = defaultVal;
-        bool bRet = Get(name, ref target);
-        if (!bRet)
+        if (!Get(name, ref target))
             target = defaultVal;
         return target;
     }
@@ -182,8 +181,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
     public string GetString(string name, string defaultVal)
     {
         string target = defaultVal;
-        bool bRet = Get(name, ref target);
-        if (!bRet)
+        if (!Get(name, ref target))
             target = defaultVal;
         return target;
     }
@@ -200,8 +198,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
     public int GetInt(string name, int defaultVal)
     {
         int target = defaultVal;
-        bool bRet = Get(name, ref target);
-        if (!bRet)
+        if (!Get(name, ref target))
             target = defaultVal;
         return target;
     }
@@ -216,8 +213,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
     public long GetLong(string name, long defaultVal)
     {
         long target = defaultVal;
-        bool bRet = Get(name, ref target);
-        if (!bRet)
+        if (!Get(name, ref target))
             target = defaultVal;
         return target;
     }
@@ -240,8 +236,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
     public float GetFloat(string name, float defaultVal)
     {
         float target = defaultVal;
-        bool bRet = Get(name, ref target);
-        if (!bRet)
+        if (!Get(name, ref target))
             target = defaultVal;
         return target;
     }
