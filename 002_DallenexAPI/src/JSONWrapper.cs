@@ -151,12 +151,12 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
 
     public T GetEnum<T>(string name, T defaultVal)
     {
-        string temp = GetString(name, defaultVal.ToString());
+        string valueName = GetString(name, defaultVal.ToString());
         foreach (Enum i in Enum.GetValues(typeof(T)))
         {
             // Matches the exact, case-sensitive member name. A numeric string such as "2" matches
             // no name and gives defaultVal.
-            if (i.ToString() == temp) return (T)Enum.Parse(typeof(T), i.ToString()); ;
+            if (i.ToString() == valueName) return (T)Enum.Parse(typeof(T), i.ToString()); ;
         }
         return defaultVal;
     }
