@@ -307,7 +307,7 @@ public class MainLiteMenu : Window2
     {
         iTween.MoveTo(mainPanel, iTween.Hash("x", mainPanelInX, "time", 0.4f, "islocal", true, "easetype", iTween.EaseType.easeOutQuad));
 
-        // The code waits for the slide to finish so the arrows and monkey details only appear once
+        // Waits for the slide to finish so the arrows and monkey details only appear once
         // the panel is in place.
         while(iTween.Count(mainPanel) > 0)
             
