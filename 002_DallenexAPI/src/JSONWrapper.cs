@@ -151,12 +151,12 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
 
     public T GetEnum<T>(string name, T defaultVal)
     {
-        string temp = GetString(name, defaultVal.ToString());
+        string valueName = GetString(name, defaultVal.ToString());
         foreach (Enum i in Enum.GetValues(typeof(T)))
         {
             // Matches the exact, case-sensitive member name. A numeric string such as "2" matches
             // no name and gives defaultVal.
-            if (i.ToString() == temp) return (T)Enum.Parse(typeof(T), i.ToString()); ;
+            if (i.ToString() == valueName) return (T)Enum.Parse(typeof(T), i.ToString()); ;
         }
         return defaultVal;
     }
@@ -164,8 +164,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
     public bool GetBool(string name, bool defaultVal)
     {
         bool target = defaultVal;
-        bool bRet = Get(name, ref target);
-        if (!bRet)
+        if (!Get(name, ref target))
             target = defaultVal;
         return target;
     }
@@ -182,8 +181,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
     public string GetString(string name, string defaultVal)
     {
         string target = defaultVal;
-        bool bRet = Get(name, ref target);
-        if (!bRet)
+        if (!Get(name, ref target))
             target = defaultVal;
         return target;
     }
@@ -200,8 +198,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
     public int GetInt(string name, int defaultVal)
     {
         int target = defaultVal;
-        bool bRet = Get(name, ref target);
-        if (!bRet)
+        if (!Get(name, ref target))
             target = defaultVal;
         return target;
     }
@@ -216,8 +213,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
     public long GetLong(string name, long defaultVal)
     {
         long target = defaultVal;
-        bool bRet = Get(name, ref target);
-        if (!bRet)
+        if (!Get(name, ref target))
             target = defaultVal;
         return target;
     }
@@ -240,8 +236,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity
     public float GetFloat(string name, float defaultVal)
     {
         float target = defaultVal;
-        bool bRet = Get(name, ref target);
-        if (!bRet)
+        if (!Get(name, ref target))
             target = defaultVal;
         return target;
     }
