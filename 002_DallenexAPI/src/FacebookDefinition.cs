@@ -25,7 +25,7 @@ public class FacebookDefinition : IJSONEntity
 	}
 }
 
-public static class FacebookDefinitionDefinitionTrackingExtension
+public static class GameSettingsDefinitionFacebookExtension
 {
 	public static FacebookDefinition GetFacebookDefinition(this GameSettingsDefinition settings)
 	{
